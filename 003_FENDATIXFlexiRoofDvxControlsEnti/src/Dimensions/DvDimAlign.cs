@@ -1,0 +1,9 @@
+namespace FENDATIX.FlexiRoof.DvxControls.Entities.Dimensions
+{
+    public enum DvDimAlign
+    {
+        HORIZONTAL,
+        VERTICAL,
+        SLANTED
+    }
+}

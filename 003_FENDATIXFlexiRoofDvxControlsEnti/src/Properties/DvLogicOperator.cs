@@ -1,0 +1,8 @@
+namespace FENDATIX.FlexiRoof.DvxControls.Entities.Properties
+{
+    public enum DvLogicOperator
+    {
+        AND,
+        OR
+    }
+}

@@ -1,0 +1,12 @@
+namespace FENDATIX.FlexiRoof.DvxControls.Entities.Properties
+{
+    public enum DvOperator
+    {
+        Equal,
+        NoEqual,
+        Less,
+        Greather,
+        LessEqual,
+        GreatherEqual
+    }
+}

@@ -1,0 +1,9 @@
+namespace FENDATIX.FlexiRoof.DvxControls.Entities.Properties
+{
+    public enum DvPropertyType
+    {
+        INTEGER,
+        REAL,
+        STRING
+    }
+}

@@ -1,0 +1,9 @@
+namespace FENDATIX.WoodTimber.Tools
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    public class EName
+    {
+    }
+}
