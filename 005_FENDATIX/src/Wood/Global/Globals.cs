@@ -382,7 +382,17 @@ namespace FENDATIX.Wood.Global
       ECGenerate = 6,
       ECShape = 7,
       ECQGenerate = 8,
-      ECQCopyFrom = 9
+      ECQCopyFrom = 9,
+      // The names the dialogs and the loops that reopen them use for the codes above.
+      eOk = ECOkDialog,
+      OK = ECOkDialog,
+      eCancel = ECCancelDialog,
+      Cancel = ECCancelDialog,
+      // A dialog hides itself so that the host can measure, then it is shown again.
+      eGoMeasure = ECHideDialog,
+      Measure = ECHideDialog,
+      PICKPOINT = ECHideDialog,
+      ReReadScreen = ECHideDialog
     }
   }
 }

@@ -1,0 +1,221 @@
+// Stand-in for the CAD host's Autodesk.AutoCAD.DatabaseServices API (the host cannot be had
+// here): an in-memory drawing database with object ids, objects and transactions. An object
+// opened for write, or added, in a transaction is put back as it was when the transaction is
+// aborted or disposed without Commit.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using Autodesk.AutoCAD.Runtime;
+
+namespace Autodesk.AutoCAD.DatabaseServices
+{
+    public enum OpenMode
+    {
+        ForRead = 0,
+        ForWrite = 1,
+        ForNotify = 2
+    }
+
+    public struct ObjectId : IEquatable<ObjectId>
+    {
+        internal ObjectId(DBObject obj) { Object = obj; }
+
+        internal DBObject Object { get; }
+
+        public static ObjectId Null { get { return new ObjectId(); } }
+        public bool IsNull { get { return Object == null; } }
+        public bool IsErased { get { return Object != null && Object.IsErased; } }
+        public bool IsValid { get { return Object != null; } }
+        public Database Database { get { return Object?.Database; } }
+
+        public bool Equals(ObjectId other) { return ReferenceEquals(Object, other.Object); }
+        public override bool Equals(object obj) { return obj is ObjectId id && Equals(id); }
+        public override int GetHashCode() { return Object == null ? 0 : Object.GetHashCode(); }
+        public static bool operator ==(ObjectId a, ObjectId b) { return a.Equals(b); }
+        public static bool operator !=(ObjectId a, ObjectId b) { return !a.Equals(b); }
+
+        public override string ToString() { return Object == null ? "(0)" : "(" + Object.Number + ")"; }
+    }
+
+    public abstract class DBObject : IDisposable
+    {
+        internal long Number;
+
+        public ObjectId ObjectId { get; internal set; }
+        public ObjectId OwnerId { get; internal set; }
+        public Database Database { get; internal set; }
+        public bool IsErased { get; internal set; }
+
+        /// <summary>Opening for write inside a transaction keeps the state to roll back to.</summary>
+        public void UpgradeOpen()
+        {
+            Database?.TransactionManager.Opened(this);
+        }
+
+        public void DowngradeOpen() { }
+
+        public void Dispose() { }
+
+        /// <summary>All fields, with lists and dictionaries copied one level deep.</summary>
+        internal Dictionary<FieldInfo, object> Snapshot()
+        {
+            var state = new Dictionary<FieldInfo, object>();
+            for (Type t = GetType(); t != null && t != typeof(object); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    object v = f.GetValue(this);
+                    if (v is ICollection && v.GetType().IsGenericType)
+                        v = Activator.CreateInstance(v.GetType(), v);
+                    state[f] = v;
+                }
+            return state;
+        }
+
+        internal void Restore(Dictionary<FieldInfo, object> state)
+        {
+            foreach (var kv in state) kv.Key.SetValue(this, kv.Value);
+        }
+    }
+
+    public class Database : IDisposable
+    {
+        private long next = 1;
+
+        public Database() : this(true, false) { }
+
+        public Database(bool buildDefaultDrawing, bool noDocument)
+        {
+            TransactionManager = new TransactionManager(this);
+            var bt = new BlockTable();
+            BlockTableId = Register(bt);
+            var rat = new RegAppTable();
+            RegAppTableId = Register(rat);
+            rat.Add(new RegAppTableRecord { Name = "ACAD" });
+            var model = new BlockTableRecord { Name = BlockTableRecord.ModelSpace };
+            CurrentSpaceId = bt.Add(model);
+            bt.Add(new BlockTableRecord { Name = BlockTableRecord.PaperSpace });
+            Layouts = new LayoutManager(this);
+        }
+
+        public ObjectId BlockTableId { get; }
+        public ObjectId RegAppTableId { get; }
+        public ObjectId CurrentSpaceId { get; internal set; }
+        public TransactionManager TransactionManager { get; }
+        internal LayoutManager Layouts { get; }
+
+        /// <summary>Gives the object its id in this database.</summary>
+        internal ObjectId Register(DBObject obj)
+        {
+            if (obj.ObjectId.IsNull)
+            {
+                obj.Number = next++;
+                obj.Database = this;
+                obj.ObjectId = new ObjectId(obj);
+                TransactionManager.Added(obj);
+            }
+            return obj.ObjectId;
+        }
+
+        public void Dispose() { }
+    }
+
+    public static class HostApplicationServices
+    {
+        private static Database working;
+
+        /// <summary>The database of the open document unless another one is set.</summary>
+        public static Database WorkingDatabase
+        {
+            get { return working ?? ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Database; }
+            set { working = value; }
+        }
+    }
+
+    public class TransactionManager
+    {
+        private readonly Database db;
+        private readonly Stack<Transaction> open = new Stack<Transaction>();
+
+        internal TransactionManager(Database db) { this.db = db; }
+
+        public Transaction TopTransaction { get { return open.Count == 0 ? null : open.Peek(); } }
+        public int NumberOfActiveTransactions { get { return open.Count; } }
+
+        public Transaction StartTransaction()
+        {
+            var tr = new Transaction(this);
+            open.Push(tr);
+            return tr;
+        }
+
+        internal void Opened(DBObject obj) { TopTransaction?.Keep(obj); }
+
+        internal void Added(DBObject obj) { TopTransaction?.added.Add(obj); }
+
+        internal void End(Transaction tr)
+        {
+            while (open.Count > 0 && open.Peek() != tr) open.Pop().Abort();
+            if (open.Count > 0) open.Pop();
+        }
+    }
+
+    public class Transaction : IDisposable
+    {
+        private readonly TransactionManager manager;
+        private readonly Dictionary<DBObject, Dictionary<FieldInfo, object>> kept = new Dictionary<DBObject, Dictionary<FieldInfo, object>>();
+        internal readonly List<DBObject> added = new List<DBObject>();
+        private bool ended;
+
+        internal Transaction(TransactionManager manager) { this.manager = manager; }
+
+        public TransactionManager TransactionManager { get { return manager; } }
+
+        internal void Keep(DBObject obj)
+        {
+            if (!kept.ContainsKey(obj)) kept[obj] = obj.Snapshot();
+        }
+
+        public DBObject GetObject(ObjectId id, OpenMode mode)
+        {
+            return GetObject(id, mode, false);
+        }
+
+        public DBObject GetObject(ObjectId id, OpenMode mode, bool openErased)
+        {
+            if (id.IsNull) throw new Runtime.Exception(ErrorStatus.NullObjectId);
+            if (id.IsErased && !openErased) throw new Runtime.Exception(ErrorStatus.WasErased);
+            if (mode == OpenMode.ForWrite) Keep(id.Object);
+            return id.Object;
+        }
+
+        public void AddNewlyCreatedDBObject(DBObject obj, bool add)
+        {
+            if (!add) obj.IsErased = true;
+        }
+
+        /// <summary>An inner transaction hands what it kept on to the one around it.</summary>
+        public void Commit()
+        {
+            if (ended) return;
+            ended = true;
+            manager.End(this);
+            Transaction outer = manager.TopTransaction;
+            if (outer == null) return;
+            foreach (var kv in kept)
+                if (!outer.kept.ContainsKey(kv.Key)) outer.kept[kv.Key] = kv.Value;
+            outer.added.AddRange(added);
+        }
+
+        public void Abort()
+        {
+            if (ended) return;
+            ended = true;
+            manager.End(this);
+            foreach (var kv in kept) kv.Key.Restore(kv.Value);
+            foreach (DBObject obj in added) obj.IsErased = true;
+        }
+
+        public void Dispose() { Abort(); }
+    }
+}

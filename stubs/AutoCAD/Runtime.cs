@@ -1,0 +1,46 @@
+// Stand-in for the CAD host's Autodesk.AutoCAD.Runtime API (the host cannot be had here):
+// the Lisp type codes and the host's exception, as the plug-ins call them.
+namespace Autodesk.AutoCAD.Runtime
+{
+    /// <summary>The type codes of Lisp values in a ResultBuffer.</summary>
+    public enum LispDataType
+    {
+        None = 5000,
+        Double = 5001,
+        Point2d = 5002,
+        Int16 = 5003,
+        Angle = 5004,
+        Text = 5005,
+        ObjectId = 5006,
+        SelectionSet = 5007,
+        Orientation = 5008,
+        Point3d = 5009,
+        Int32 = 5010,
+        Void = 5014,
+        ListBegin = 5016,
+        ListEnd = 5017,
+        DottedPair = 5018,
+        Nil = 5019,
+        DxfCode = 5020,
+        T_atom = 5021
+    }
+
+    public enum ErrorStatus
+    {
+        OK = 0,
+        KeyNotFound,
+        DuplicateKey,
+        InvalidInput,
+        WasErased,
+        NotOpenForWrite,
+        NullObjectId
+    }
+
+    /// <summary>The host's error: its message is the status name with an "e" before it.</summary>
+    public class Exception : System.Exception
+    {
+        public Exception(ErrorStatus status) : base("e" + status) { ErrorStatus = status; }
+
+        public ErrorStatus ErrorStatus { get; }
+    }
+}
