@@ -20,7 +20,8 @@ namespace FENDATIX.WoodTimber
         {
             Round,
             Rectangle,
-            Polygon                     // params is polygon points
+            Polygon,                    // params is polygon points
+            None
         };
 
         public enum THoleRefSide

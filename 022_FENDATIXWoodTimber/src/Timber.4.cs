@@ -46,7 +46,7 @@ namespace FENDATIX.WoodTimber
                     catch  {}
                     // MoveP1Z runs only after the slice, because the solid's shape has to be final
                     // by then.
-                    this.MoveP1Z(br, s);
+                    MoveP1Z(br, s);
                     s.Dispose();
                    
                 }
@@ -136,7 +136,7 @@ namespace FENDATIX.WoodTimber
                     // An empty result after a full subtraction means the piece no longer exists.
                     if (!s.IsNull)
                     {
-                        this.MoveP1Z(br, s);
+                        MoveP1Z(br, s);
                         s.Dispose();
                     }
                     else

@@ -71,7 +71,7 @@ namespace FENDATIX.WoodTimber
 			}
 			catch (System.Exception e)
 			{
-				Wood.Global.Tools.Logger.WriteErrorIntoFile("Timber.ConvertToUCS", e.Message, ent.GetType().ToString(), e.StackTrace);
+				FENDATIX.Wood.Global.Tools.Logger.WriteErrorIntoFile("Timber.ConvertToUCS", e.Message, ent.GetType().ToString(), e.StackTrace);
 			}
 			return entc;
 		}

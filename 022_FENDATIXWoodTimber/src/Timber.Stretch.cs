@@ -116,7 +116,7 @@ namespace FENDATIX.WoodTimber
                     solid3d.Color = solid3d.Color;
                     // P1 is updated from the reshaped solid while the block reference is still
                     // open in this transaction.
-                    this.MoveP1Z(blockReferenceMTP, solid3d);
+                    MoveP1Z(blockReferenceMTP, solid3d);
                     plane2?.Dispose();
                     solid3d2?.Dispose();
                     solid3d?.Dispose();

@@ -1,18 +1,125 @@
 // Stand-in for the CAD host's command-line editor (the host cannot be had here): messages go
-// to standard output; the current view is kept per document.
+// to standard output; each prompt reads the next input line (the acad stand-in hands it the
+// lines it reads, and evaluates names it keeps); the current view is kept per document.
 using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.Geometry;
 
 namespace Autodesk.AutoCAD.EditorInput
 {
+    public enum PromptStatus
+    {
+        None = 5000,
+        OK = 5100,
+        Cancel = -5002,
+        Error = -5001
+    }
+
+    public abstract class PromptOptions
+    {
+        protected PromptOptions(string message) { Message = message; }
+
+        public string Message { get; set; }
+        public bool AllowNone { get; set; }
+    }
+
+    public class PromptPointOptions : PromptOptions
+    {
+        public PromptPointOptions(string message) : base(message) { }
+
+        public Point3d BasePoint { get; set; }
+        public bool UseBasePoint { get; set; }
+    }
+
+    public class PromptEntityOptions : PromptOptions
+    {
+        public PromptEntityOptions(string message) : base(message) { }
+    }
+
+    public class PromptDoubleOptions : PromptOptions
+    {
+        public PromptDoubleOptions(string message) : base(message) { }
+    }
+
+    public class PromptDistanceOptions : PromptDoubleOptions
+    {
+        public PromptDistanceOptions(string message) : base(message) { }
+    }
+
+    public class PromptAngleOptions : PromptOptions
+    {
+        public PromptAngleOptions(string message) : base(message) { }
+    }
+
+    public class PromptResult
+    {
+        internal PromptResult(PromptStatus status, string text) { Status = status; StringResult = text; }
+
+        public PromptStatus Status { get; }
+        public string StringResult { get; }
+    }
+
+    public class PromptPointResult : PromptResult
+    {
+        internal PromptPointResult(PromptStatus status, Point3d value) : base(status, null) { Value = value; }
+
+        public Point3d Value { get; }
+    }
+
+    public class PromptDoubleResult : PromptResult
+    {
+        internal PromptDoubleResult(PromptStatus status, double value) : base(status, null) { Value = value; }
+
+        public double Value { get; }
+    }
+
+    public class PromptEntityResult : PromptResult
+    {
+        internal PromptEntityResult(PromptStatus status, ObjectId id, Point3d picked) : base(status, null) { ObjectId = id; PickedPoint = picked; }
+
+        public ObjectId ObjectId { get; }
+        public Point3d PickedPoint { get; }
+    }
+
+    public class PromptSelectionResult : PromptResult
+    {
+        internal PromptSelectionResult(PromptStatus status, SelectionSet value) : base(status, null) { Value = value; }
+
+        public SelectionSet Value { get; }
+    }
+
+    /// <summary>A set of selected entities.</summary>
+    public class SelectionSet : IEnumerable<ObjectId>
+    {
+        private readonly List<ObjectId> ids;
+
+        internal SelectionSet(IEnumerable<ObjectId> ids) { this.ids = ids.ToList(); }
+
+        public int Count { get { return ids.Count; } }
+        public ObjectId[] GetObjectIds() { return ids.ToArray(); }
+        public IEnumerator<ObjectId> GetEnumerator() { return ids.GetEnumerator(); }
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return GetEnumerator(); }
+    }
+
     public class Editor
     {
         private ViewTableRecord view = new ViewTableRecord();
 
+        /// <summary>Reads the next input line; null at the end of input.</summary>
+        internal static Func<string> ReadInput = () => Console.In.ReadLine();
+
+        /// <summary>Turns an input word (a kept name, an entity handle) into its value, or null.</summary>
+        internal static Func<string, object> Evaluate = word => null;
+
         internal Editor(Document doc) { Document = doc; }
 
         public Document Document { get; }
+
+        public Matrix3d CurrentUserCoordinateSystem { get; set; } = Matrix3d.Identity;
 
         public void WriteMessage(string message, params object[] args)
         {
@@ -23,5 +130,95 @@ namespace Autodesk.AutoCAD.EditorInput
         public ViewTableRecord GetCurrentView() { return view.Copy(); }
 
         public void SetCurrentView(ViewTableRecord value) { view = value.Copy(); }
+
+        private string Ask(PromptOptions options)
+        {
+            WriteMessage(options.Message.Trim('\n') + ": ");
+            string line = ReadInput();
+            Console.Out.WriteLine(line);
+            return line?.Trim();
+        }
+
+        private static double[] Numbers(string text)
+        {
+            var nums = new List<double>();
+            foreach (string part in text.Trim('(', ')').Split(new[] { ',', ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                if (!double.TryParse(part, NumberStyles.Float, CultureInfo.InvariantCulture, out double d)) return null;
+                nums.Add(d);
+            }
+            return nums.ToArray();
+        }
+
+        private static PromptStatus Empty(string line, PromptOptions options)
+        {
+            return line == null ? PromptStatus.Cancel : options.AllowNone ? PromptStatus.None : PromptStatus.Error;
+        }
+
+        /// <summary>A point as "x,y[,z]" or "(x y z)", or a name that holds one.</summary>
+        public PromptPointResult GetPoint(PromptPointOptions options)
+        {
+            string line = Ask(options);
+            if (string.IsNullOrEmpty(line)) return new PromptPointResult(Empty(line, options), new Point3d());
+            if (Evaluate(line) is Point3d kept) return new PromptPointResult(PromptStatus.OK, kept);
+            double[] n = Numbers(line);
+            if (n == null || n.Length < 2 || n.Length > 3) return new PromptPointResult(PromptStatus.Error, new Point3d());
+            return new PromptPointResult(PromptStatus.OK, new Point3d(n[0], n[1], n.Length == 3 ? n[2] : 0));
+        }
+
+        public PromptPointResult GetPoint(string message) { return GetPoint(new PromptPointOptions(message)); }
+
+        /// <summary>An entity as a kept name or its handle, optionally followed by the picked point.</summary>
+        public PromptEntityResult GetEntity(PromptEntityOptions options)
+        {
+            string line = Ask(options);
+            if (string.IsNullOrEmpty(line)) return new PromptEntityResult(Empty(line, options), ObjectId.Null, new Point3d());
+            string[] parts = line.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+            ObjectId id = Entity(parts[0]);
+            if (id.IsNull) return new PromptEntityResult(PromptStatus.Error, id, new Point3d());
+            double[] n = parts.Length > 1 ? Numbers(parts[1]) : null;
+            Point3d picked = n != null && n.Length == 3 ? new Point3d(n[0], n[1], n[2]) : ((Entity)id.Object).GeometricExtents.MinPoint;
+            return new PromptEntityResult(PromptStatus.OK, id, picked);
+        }
+
+        public PromptEntityResult GetEntity(string message) { return GetEntity(new PromptEntityOptions(message)); }
+
+        private ObjectId Entity(string word)
+        {
+            if (Evaluate(word) is ObjectId kept) return kept;
+            if (long.TryParse(word, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out long h))
+            {
+                try { return Document.Database.GetObjectId(false, new Handle(h), 0); }
+                catch (Runtime.Exception) { }
+            }
+            return ObjectId.Null;
+        }
+
+        private PromptDoubleResult GetNumber(PromptOptions options, double factor)
+        {
+            string line = Ask(options);
+            if (string.IsNullOrEmpty(line)) return new PromptDoubleResult(Empty(line, options), 0);
+            double[] n = Numbers(line);
+            if (n == null || n.Length != 1) return new PromptDoubleResult(PromptStatus.Error, 0);
+            return new PromptDoubleResult(PromptStatus.OK, n[0] * factor);
+        }
+
+        public PromptDoubleResult GetDouble(PromptDoubleOptions options) { return GetNumber(options, 1); }
+
+        public PromptDoubleResult GetDistance(PromptDistanceOptions options) { return GetNumber(options, 1); }
+
+        /// <summary>An angle typed in degrees, returned in radians.</summary>
+        public PromptDoubleResult GetAngle(PromptAngleOptions options) { return GetNumber(options, Math.PI / 180); }
+
+        /// <summary>Entities as kept names or handles on one line, separated by spaces.</summary>
+        public PromptSelectionResult GetSelection()
+        {
+            WriteMessage("Select objects: ");
+            string line = ReadInput();
+            Console.Out.WriteLine(line);
+            if (string.IsNullOrWhiteSpace(line)) return new PromptSelectionResult(line == null ? PromptStatus.Cancel : PromptStatus.Error, null);
+            var ids = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(Entity).Where(id => !id.IsNull).ToList();
+            return new PromptSelectionResult(ids.Count == 0 ? PromptStatus.Error : PromptStatus.OK, ids.Count == 0 ? null : new SelectionSet(ids));
+        }
     }
 }

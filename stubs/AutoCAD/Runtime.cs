@@ -44,3 +44,25 @@ namespace Autodesk.AutoCAD.Runtime
         public ErrorStatus ErrorStatus { get; }
     }
 }
+
+namespace Autodesk.AutoCAD.Runtime
+{
+    /// <summary>Marks a method as a command; the acad stand-in runs it when its name is typed.</summary>
+    [System.AttributeUsage(System.AttributeTargets.Method, AllowMultiple = true)]
+    public class CommandMethodAttribute : System.Attribute
+    {
+        public CommandMethodAttribute(string globalName) { GlobalName = globalName; }
+
+        public string GlobalName { get; }
+    }
+
+    /// <summary>Marks a method as a Lisp function; the acad stand-in calls it as (Name arg …).</summary>
+    [System.AttributeUsage(System.AttributeTargets.Method, AllowMultiple = true)]
+    public class LispFunctionAttribute : System.Attribute
+    {
+        public LispFunctionAttribute(string globalName) { GlobalName = globalName; }
+        public LispFunctionAttribute(string globalName, string localizedNameId) : this(globalName) { }
+
+        public string GlobalName { get; }
+    }
+}

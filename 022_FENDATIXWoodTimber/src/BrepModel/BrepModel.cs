@@ -636,7 +636,7 @@ namespace FENDATIX.WoodTimber.BrepModel
                             {
                                 // In the first pass the two faces are swapped, so fPlane is the
                                 // one whose normal leans more toward X.
-                                if (IsBigger(Math.Abs(fPlane.Normal.Y), Math.Abs(fPlane.Normal.X)))
+                                if (CompareTools.IsBigger(Math.Abs(fPlane.Normal.Y), Math.Abs(fPlane.Normal.X)))
                                 {
                                     BrepPlane temPlane = fPlane;
                                     fPlane = inSurface;

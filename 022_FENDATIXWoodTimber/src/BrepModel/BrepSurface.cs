@@ -19,7 +19,7 @@ namespace FENDATIX.WoodTimber.BrepModel
         /// <summary>
         /// The enum values are explicit, so numeric use depends on them staying fixed.
         /// </summary>
-        public enum eReferenceSide { SideTop = 3, TopBottom = 2, SideBottom = 1, TopTop = 4 }
+        public enum eReferenceSide { NoReference = 0, SideTop = 3, TopBottom = 2, SideBottom = 1, TopTop = 4 }
 
         /// <summary>
         /// Non-planar faces never record neighbours.

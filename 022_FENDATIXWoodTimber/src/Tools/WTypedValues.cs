@@ -15,7 +15,7 @@ namespace FENDATIX.WoodTimber.Tools
 		/// <summary>
 		/// Int16 values widen to double; any other type code throws.
 		/// </summary>
-		public static double GetDouble(TypedValue value)
+		public static double GetDouble(this TypedValue value)
 		{
 			switch (value.TypeCode)
 			{
@@ -30,7 +30,7 @@ namespace FENDATIX.WoodTimber.Tools
 		/// <summary>
 		/// True exactly for the type codes GetDouble accepts.
 		/// </summary>
-		public static bool IsDouble(TypedValue value)
+		public static bool IsDouble(this TypedValue value)
 		{
 			switch (value.TypeCode)
 			{
@@ -44,7 +44,7 @@ namespace FENDATIX.WoodTimber.Tools
 		/// <summary>
 		/// A Point3d loses Z; a lone number becomes (n, 0), e.g. Double 2.5 gives (2.5, 0).
 		/// </summary>
-		public static Point2d GetPoint2d(TypedValue value)
+		public static Point2d GetPoint2d(this TypedValue value)
 		{
 			switch (value.TypeCode)
 			{
@@ -66,7 +66,7 @@ namespace FENDATIX.WoodTimber.Tools
 		/// Missing coordinates are filled with zero: Point2d (1, 2) gives (1, 2, 0), Int16 7 gives
 		/// (7, 0, 0).
 		/// </summary>
-		public static Point3d GetPoint3d(TypedValue value)
+		public static Point3d GetPoint3d(this TypedValue value)
 		{
 			switch (value.TypeCode)
 			{
@@ -88,7 +88,7 @@ namespace FENDATIX.WoodTimber.Tools
 		/// Must match the codes GetPoint3d accepts, or callers passing this check can still hit its
 		/// throw.
 		/// </summary>
-		public static bool IsPoint3d(TypedValue value)
+		public static bool IsPoint3d(this TypedValue value)
 		{
 			switch (value.TypeCode)
 			{

@@ -6,6 +6,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+using Autodesk.AutoCAD.Colors;
 using Autodesk.AutoCAD.Runtime;
 
 namespace Autodesk.AutoCAD.DatabaseServices
@@ -28,6 +29,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public bool IsErased { get { return Object != null && Object.IsErased; } }
         public bool IsValid { get { return Object != null; } }
         public Database Database { get { return Object?.Database; } }
+        public RXClass ObjectClass { get { return new RXClass(Object.ClassName); } }
+        public Handle Handle { get { return Object == null ? new Handle() : Object.Handle; } }
 
         public bool Equals(ObjectId other) { return ReferenceEquals(Object, other.Object); }
         public override bool Equals(object obj) { return obj is ObjectId id && Equals(id); }
@@ -38,14 +41,22 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public override string ToString() { return Object == null ? "(0)" : "(" + Object.Number + ")"; }
     }
 
-    public abstract class DBObject : IDisposable
+    public abstract class DBObject : GraphicsInterface.Drawable, IDisposable
     {
         internal long Number;
+        private List<TypedValue> xdata = new List<TypedValue>();
+        private List<ObjectId> reactors = new List<ObjectId>();
 
         public ObjectId ObjectId { get; internal set; }
         public ObjectId OwnerId { get; internal set; }
         public Database Database { get; internal set; }
         public bool IsErased { get; internal set; }
+        public ObjectId ExtensionDictionary { get; private set; }
+        public Handle Handle { get { return new Handle(Number); } }
+        public bool IsWriteEnabled { get { return Database != null && Database.TransactionManager.IsKept(this); } }
+
+        /// <summary>The host's class name of the object, as ObjectId.ObjectClass gives it.</summary>
+        internal virtual string ClassName { get { return "AcDb" + GetType().Name; } }
 
         /// <summary>Opening for write inside a transaction keeps the state to roll back to.</summary>
         public void UpgradeOpen()
@@ -55,21 +66,122 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public void DowngradeOpen() { }
 
+        public void Erase() { Erase(true); }
+
+        public void Erase(bool erasing)
+        {
+            Database?.TransactionManager.Opened(this);
+            IsErased = erasing;
+        }
+
+        /// <summary>
+        /// All extended data, application by application. Setting it replaces the data of each
+        /// application the buffer names and keeps the others; an application named with nothing
+        /// after it loses its data.
+        /// </summary>
+        public ResultBuffer XData
+        {
+            get { return xdata.Count == 0 ? null : new ResultBuffer(xdata.ToArray()); }
+            set
+            {
+                Database?.TransactionManager.Opened(this);
+                if (value == null) return;
+                foreach (List<TypedValue> group in Groups(value.AsArray()))
+                {
+                    string app = (string)group[0].Value;
+                    List<TypedValue> kept = new List<TypedValue>();
+                    foreach (List<TypedValue> old in Groups(xdata.ToArray()))
+                        if (!string.Equals((string)old[0].Value, app, StringComparison.OrdinalIgnoreCase)) kept.AddRange(old);
+                    if (group.Count > 1) kept.AddRange(group);
+                    xdata = kept;
+                }
+            }
+        }
+
+        private static IEnumerable<List<TypedValue>> Groups(TypedValue[] values)
+        {
+            List<TypedValue> group = null;
+            foreach (TypedValue v in values)
+            {
+                if (v.TypeCode == (int)DxfCode.ExtendedDataRegAppName)
+                {
+                    if (group != null) yield return group;
+                    group = new List<TypedValue>();
+                }
+                if (group != null) group.Add(v);
+            }
+            if (group != null) yield return group;
+        }
+
+        public ResultBuffer GetXDataForApplication(string appName)
+        {
+            foreach (List<TypedValue> group in Groups(xdata.ToArray()))
+                if (string.Equals((string)group[0].Value, appName, StringComparison.OrdinalIgnoreCase))
+                    return new ResultBuffer(group.ToArray());
+            return null;
+        }
+
+        public void CreateExtensionDictionary()
+        {
+            if (!ExtensionDictionary.IsNull) return;
+            Database?.TransactionManager.Opened(this);
+            var dict = new DBDictionary();
+            ExtensionDictionary = Database.Register(dict);
+            dict.OwnerId = ObjectId;
+        }
+
+        public ObjectIdCollection GetPersistentReactorIds() { return new ObjectIdCollection(reactors.ToArray()); }
+
+        public void AddPersistentReactor(ObjectId id)
+        {
+            Database?.TransactionManager.Opened(this);
+            if (!reactors.Contains(id)) reactors.Add(id);
+        }
+
+        public void RemovePersistentReactor(ObjectId id)
+        {
+            Database?.TransactionManager.Opened(this);
+            reactors.Remove(id);
+        }
+
+        /// <summary>A copy that is not in any database.</summary>
+        public virtual object Clone()
+        {
+            var copy = (DBObject)MemberwiseClone();
+            copy.Restore(Snapshot());
+            copy.ObjectId = ObjectId.Null;
+            copy.OwnerId = ObjectId.Null;
+            copy.Database = null;
+            copy.IsErased = false;
+            copy.ExtensionDictionary = ObjectId.Null;
+            copy.Number = 0;
+            copy.reactors = new List<ObjectId>();
+            return copy;
+        }
+
         public void Dispose() { }
 
-        /// <summary>All fields, with lists and dictionaries copied one level deep.</summary>
+        /// <summary>All fields, with lists (and lists of lists) and dictionaries copied.</summary>
         internal Dictionary<FieldInfo, object> Snapshot()
         {
             var state = new Dictionary<FieldInfo, object>();
             for (Type t = GetType(); t != null && t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    object v = f.GetValue(this);
-                    if (v is ICollection && v.GetType().IsGenericType)
-                        v = Activator.CreateInstance(v.GetType(), v);
-                    state[f] = v;
-                }
+                    state[f] = Copy(f.GetValue(this));
             return state;
+        }
+
+        private static object Copy(object v)
+        {
+            if (v is IList list && v.GetType().IsGenericType)
+            {
+                var copy = (IList)Activator.CreateInstance(v.GetType());
+                foreach (object item in list) copy.Add(Copy(item));
+                return copy;
+            }
+            if (v is ICollection && v.GetType().IsGenericType)
+                return Activator.CreateInstance(v.GetType(), v);
+            return v;
         }
 
         internal void Restore(Dictionary<FieldInfo, object> state)
@@ -96,6 +208,31 @@ namespace Autodesk.AutoCAD.DatabaseServices
             CurrentSpaceId = bt.Add(model);
             bt.Add(new BlockTableRecord { Name = BlockTableRecord.PaperSpace });
             Layouts = new LayoutManager(this);
+            var lt = new LayerTable();
+            LayerTableId = Register(lt);
+            Clayer = lt.Add(new LayerTableRecord { Name = "0" });
+            var nod = new DBDictionary();
+            NamedObjectsDictionaryId = Register(nod);
+            var groups = new DBDictionary();
+            GroupDictionaryId = nod.SetAt("ACAD_GROUP", groups);
+        }
+
+        public ObjectId LayerTableId { get; }
+        public ObjectId NamedObjectsDictionaryId { get; }
+        public ObjectId GroupDictionaryId { get; }
+        public ObjectId Clayer { get; set; }
+        public Color Cecolor { get; set; } = Color.FromColorIndex(ColorMethod.ByLayer, 256);
+
+        private readonly List<DBObject> all = new List<DBObject>();
+
+        internal IEnumerable<DBObject> Objects { get { return all; } }
+
+        /// <summary>The object with the handle; throws when the drawing has none.</summary>
+        public ObjectId GetObjectId(bool createIfNotFound, Handle handle, int identifier)
+        {
+            DBObject obj = all.Find(o => o.Number == handle.Value);
+            if (obj == null) throw new Runtime.Exception(ErrorStatus.KeyNotFound);
+            return obj.ObjectId;
         }
 
         public ObjectId BlockTableId { get; }
@@ -112,6 +249,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 obj.Number = next++;
                 obj.Database = this;
                 obj.ObjectId = new ObjectId(obj);
+                all.Add(obj);
                 TransactionManager.Added(obj);
             }
             return obj.ObjectId;
@@ -151,6 +289,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         internal void Opened(DBObject obj) { TopTransaction?.Keep(obj); }
 
+        internal bool IsKept(DBObject obj)
+        {
+            foreach (Transaction tr in open) if (tr.Has(obj)) return true;
+            return false;
+        }
+
         internal void Added(DBObject obj) { TopTransaction?.added.Add(obj); }
 
         internal void End(Transaction tr)
@@ -171,6 +315,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public TransactionManager TransactionManager { get { return manager; } }
 
+        internal bool Has(DBObject obj) { return kept.ContainsKey(obj); }
+
         internal void Keep(DBObject obj)
         {
             if (!kept.ContainsKey(obj)) kept[obj] = obj.Snapshot();
@@ -179,6 +325,11 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public DBObject GetObject(ObjectId id, OpenMode mode)
         {
             return GetObject(id, mode, false);
+        }
+
+        public DBObject GetObject(ObjectId id, OpenMode mode, bool openErased, bool forceOpenOnLockedLayer)
+        {
+            return GetObject(id, mode, openErased);
         }
 
         public DBObject GetObject(ObjectId id, OpenMode mode, bool openErased)

@@ -14,7 +14,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
     }
 
     /// <summary>Records by name, names compared without case; the order of adding is kept.</summary>
-    public abstract class SymbolTable : DBObject, IEnumerable
+    public abstract class SymbolTable : DBObject, IEnumerable<ObjectId>
     {
         private List<ObjectId> records = new List<ObjectId>();
 
@@ -41,6 +41,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public ObjectId Add(SymbolTableRecord record)
         {
             if (string.IsNullOrEmpty(record.Name)) throw new Runtime.Exception(ErrorStatus.InvalidInput);
+            record.Name = NameOnAdd(record.Name);
             if (Has(record.Name)) throw new Runtime.Exception(ErrorStatus.DuplicateKey);
             Database?.TransactionManager.Opened(this);
             ObjectId id = Database.Register(record);
@@ -49,24 +50,73 @@ namespace Autodesk.AutoCAD.DatabaseServices
             return id;
         }
 
-        public IEnumerator GetEnumerator()
+        public IEnumerator<ObjectId> GetEnumerator()
         {
             return records.FindAll(id => !id.IsErased).GetEnumerator();
         }
+
+        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+
+        internal virtual string NameOnAdd(string name) { return name; }
     }
 
     public class RegAppTable : SymbolTable { }
 
     public class RegAppTableRecord : SymbolTableRecord { }
 
-    public class BlockTable : SymbolTable { }
 
-    public class BlockTableRecord : SymbolTableRecord
+    public class BlockTable : SymbolTable
+    {
+        private int anonymous;
+
+        /// <summary>A name "*U" is anonymous: the table makes it unique.</summary>
+        internal override string NameOnAdd(string name)
+        {
+            return string.Equals(name, "*U", StringComparison.OrdinalIgnoreCase) || name.StartsWith("*U", StringComparison.OrdinalIgnoreCase) ? "*U" + (++anonymous) : name;
+        }
+    }
+
+    /// <summary>A block definition: the ids of its entities in the order they were appended.</summary>
+    public class BlockTableRecord : SymbolTableRecord, IEnumerable<ObjectId>
     {
         public static readonly string ModelSpace = "*Model_Space";
         public static readonly string PaperSpace = "*Paper_Space";
 
+        private List<ObjectId> entities = new List<ObjectId>();
+
         public ObjectId LayoutId { get; set; }
+        public bool IsAnonymous { get { return Name != null && Name.StartsWith("*U", StringComparison.OrdinalIgnoreCase); } }
+        public bool IsLayout { get { return !LayoutId.IsNull; } }
+
+        public ObjectId AppendEntity(Entity entity)
+        {
+            Database?.TransactionManager.Opened(this);
+            ObjectId id = Database.Register(entity);
+            entity.OwnerId = ObjectId;
+            entities.Add(id);
+            return id;
+        }
+
+        public IEnumerator<ObjectId> GetEnumerator() { return entities.FindAll(id => !id.IsErased).GetEnumerator(); }
+        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+
+        /// <summary>The references to this block, erased ones too.</summary>
+        public ObjectIdCollection GetBlockReferenceIds(bool directOnly, bool forceValidity)
+        {
+            var ids = new ObjectIdCollection();
+            foreach (DBObject obj in Database.Objects)
+                if (obj is BlockReference br && br.BlockTableRecord == ObjectId) ids.Add(obj.ObjectId);
+            return ids;
+        }
+
+        /// <summary>The record alone, without its entities.</summary>
+        public override object Clone()
+        {
+            var copy = (BlockTableRecord)base.Clone();
+            copy.entities = new List<ObjectId>();
+            copy.LayoutId = ObjectId.Null;
+            return copy;
+        }
     }
 
     public class ViewTableRecord : SymbolTableRecord

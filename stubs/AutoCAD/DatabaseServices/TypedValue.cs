@@ -59,9 +59,28 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public TypedValue[] AsArray() { return values.ToArray(); }
 
-        public IEnumerator GetEnumerator() { return values.GetEnumerator(); }
+        public ResultBufferEnumerator GetEnumerator() { return new ResultBufferEnumerator(values.ToArray()); }
+        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
 
-        public void Dispose() { }
+        /// <summary>
+        /// Where the host would hand a native buffer: a handle that leads back to this buffer
+        /// (see Interop.cs), freed with Dispose.
+        /// </summary>
+        public IntPtr UnmanagedObject
+        {
+            get
+            {
+                if (!handle.IsAllocated) handle = System.Runtime.InteropServices.GCHandle.Alloc(this);
+                return System.Runtime.InteropServices.GCHandle.ToIntPtr(handle);
+            }
+        }
+
+        private System.Runtime.InteropServices.GCHandle handle;
+
+        public void Dispose()
+        {
+            if (handle.IsAllocated) handle.Free();
+        }
 
         /// <summary>The type a code stands for: DXF group ranges and the Lisp codes.</summary>
         internal static Type ValueTypeOf(int code)

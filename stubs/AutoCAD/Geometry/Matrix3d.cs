@@ -4,6 +4,19 @@ using System;
 
 namespace Autodesk.AutoCAD.Geometry
 {
+    public struct CoordinateSystem3d
+    {
+        public CoordinateSystem3d(Point3d origin, Vector3d xAxis, Vector3d yAxis)
+        {
+            Origin = origin; Xaxis = xAxis; Yaxis = yAxis; Zaxis = xAxis.CrossProduct(yAxis);
+        }
+
+        public Point3d Origin { get; }
+        public Vector3d Xaxis { get; }
+        public Vector3d Yaxis { get; }
+        public Vector3d Zaxis { get; }
+    }
+
     public struct Matrix3d
     {
         private readonly double[] m; // row-major 4x4; null is the identity
@@ -58,6 +71,54 @@ namespace Autodesk.AutoCAD.Geometry
                 ? Vector3d.YAxis.CrossProduct(z).GetNormal()
                 : Vector3d.ZAxis.CrossProduct(z).GetNormal();
             return FromColumns(x, z.CrossProduct(x), z, new Vector3d(0, 0, 0));
+        }
+
+        /// <summary>The transform that takes the first coordinate system onto the second.</summary>
+        public static Matrix3d AlignCoordinateSystem(Point3d fromOrigin, Vector3d fromXAxis, Vector3d fromYAxis, Vector3d fromZAxis,
+            Point3d toOrigin, Vector3d toXAxis, Vector3d toYAxis, Vector3d toZAxis)
+        {
+            Matrix3d from = FromColumns(fromXAxis, fromYAxis, fromZAxis, fromOrigin - Point3d.Origin);
+            Matrix3d to = FromColumns(toXAxis, toYAxis, toZAxis, toOrigin - Point3d.Origin);
+            return to * from.Inverse();
+        }
+
+        /// <summary>The reflection in a plane.</summary>
+        public static Matrix3d Mirroring(Plane plane)
+        {
+            Vector3d n = plane.Normal;
+            Vector3d o = plane.PointOnPlane - Point3d.Origin;
+            double d = 2 * n.DotProduct(o);
+            return new Matrix3d(new double[] {
+                1 - 2 * n.X * n.X, -2 * n.X * n.Y, -2 * n.X * n.Z, d * n.X,
+                -2 * n.Y * n.X, 1 - 2 * n.Y * n.Y, -2 * n.Y * n.Z, d * n.Y,
+                -2 * n.Z * n.X, -2 * n.Z * n.Y, 1 - 2 * n.Z * n.Z, d * n.Z,
+                0, 0, 0, 1 });
+        }
+
+        internal static Matrix3d Scaling(Scale3d s)
+        {
+            return new Matrix3d(new double[] { s.X, 0, 0, 0, 0, s.Y, 0, 0, 0, 0, s.Z, 0, 0, 0, 0, 1 });
+        }
+
+        public double Determinant
+        {
+            get
+            {
+                Vector3d x = Column(0), y = Column(1), z = Column(2);
+                return x.DotProduct(y.CrossProduct(z));
+            }
+        }
+
+        internal Vector3d Column(int c) { return new Vector3d(this[0, c], this[1, c], this[2, c]); }
+
+        internal static Matrix3d FromAxes(Vector3d x, Vector3d y, Vector3d z, Point3d origin)
+        {
+            return FromColumns(x, y, z, origin - Point3d.Origin);
+        }
+
+        public CoordinateSystem3d CoordinateSystem3d
+        {
+            get { return new CoordinateSystem3d(Point3d.Origin + Column(3), Column(0), Column(1)); }
         }
 
         public static Matrix3d operator *(Matrix3d a, Matrix3d b)

@@ -39,7 +39,7 @@ namespace FendaTix.AutoCAD.Tools
             return false;
         }
 
-        public static bool IsBigger(double v1, double v2)
+        public static bool IsBigger(this double v1, double v2)
         {
             // Needs both a real difference and one beyond the tolerance: with precision 0.01,
             // 1.005 is not bigger than 1.0.
@@ -51,7 +51,7 @@ namespace FendaTix.AutoCAD.Tools
             return v1 > v2 && !IsSameValue(v1, v2, prec);
         }
 
-        public static bool IsBiggerOrSame(double v1, double v2)
+        public static bool IsBiggerOrSame(this double v1, double v2)
         {
             // With the default tolerance, 0.995 counts as bigger-or-same than 1.0.
             return v1 > v2 || IsSameValue(v1, v2, precision);
@@ -72,7 +72,7 @@ namespace FendaTix.AutoCAD.Tools
             return v1 < v2 && !IsSameValue(v1, v2, prec);
         }
 
-        public static bool IsSmallerOrSame(double v1, double v2)
+        public static bool IsSmallerOrSame(this double v1, double v2)
         {
             return v1 < v2 || IsSameValue(v1, v2, precision);
         }

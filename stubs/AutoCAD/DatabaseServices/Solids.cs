@@ -1,0 +1,424 @@
+// Stand-in for the CAD host's solid modelling (the host cannot be had here), as a plain model:
+// a Region is planar loops of straight edges, a Solid3d a body of planar faces (each a list of
+// loops, the first the outer one, counter-clockwise seen from outside). Extrusion, moving,
+// slicing by a plane, sections, extents, volume and the faces (see BoundaryRepresentation.cs)
+// are real. What would need a real solid modeller leaves the body as it is: BooleanOperation
+// of regions and of solids, SeparateBody (the body stays one piece), taper angles, and arcs
+// (bulges), which are taken as straight edges.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.AutoCAD.Geometry;
+using Autodesk.AutoCAD.Runtime;
+
+namespace Autodesk.AutoCAD.DatabaseServices
+{
+    public enum BooleanOperationType
+    {
+        BoolUnite = 0,
+        BoolIntersect = 1,
+        BoolSubtract = 2
+    }
+
+    internal static class Poly
+    {
+        public const double Eps = 1e-7;
+
+        /// <summary>Newell's normal: its length is twice the loop's area.</summary>
+        public static Vector3d Newell(IList<Point3d> loop)
+        {
+            double x = 0, y = 0, z = 0;
+            for (int i = 0; i < loop.Count; i++)
+            {
+                Point3d a = loop[i], b = loop[(i + 1) % loop.Count];
+                x += (a.Y - b.Y) * (a.Z + b.Z);
+                y += (a.Z - b.Z) * (a.X + b.X);
+                z += (a.X - b.X) * (a.Y + b.Y);
+            }
+            return new Vector3d(x, y, z);
+        }
+
+        public static double Area(IList<Point3d> loop) { return Newell(loop).Length / 2; }
+
+        /// <summary>Joins segments that meet end to end into closed loops.</summary>
+        public static List<List<Point3d>> Chain(List<Point3d[]> segments)
+        {
+            var loops = new List<List<Point3d>>();
+            var left = new List<Point3d[]>(segments.Where(s => s[0].DistanceTo(s[1]) > Eps));
+            while (left.Count > 0)
+            {
+                var loop = new List<Point3d> { left[0][0] };
+                Point3d end = left[0][1];
+                left.RemoveAt(0);
+                while (end.DistanceTo(loop[0]) > 1e-6)
+                {
+                    int i = left.FindIndex(s => s[0].DistanceTo(end) <= 1e-6 || s[1].DistanceTo(end) <= 1e-6);
+                    if (i < 0) break;
+                    Point3d next = left[i][0].DistanceTo(end) <= 1e-6 ? left[i][1] : left[i][0];
+                    loop.Add(end);
+                    end = next;
+                    left.RemoveAt(i);
+                }
+                if (end.DistanceTo(loop[0]) <= 1e-6 && loop.Count >= 3) loops.Add(Simplify(loop));
+            }
+            return loops;
+        }
+
+        /// <summary>Drops points that lie on the line of their neighbours.</summary>
+        public static List<Point3d> Simplify(List<Point3d> loop)
+        {
+            var r = new List<Point3d>(loop);
+            bool changed = true;
+            while (changed && r.Count > 3)
+            {
+                changed = false;
+                for (int i = 0; i < r.Count; i++)
+                {
+                    Point3d a = r[(i + r.Count - 1) % r.Count], b = r[i], c = r[(i + 1) % r.Count];
+                    if ((b - a).CrossProduct(c - b).Length <= 1e-9 * Math.Max(1, (b - a).Length * (c - b).Length) || a.DistanceTo(b) <= Eps)
+                    {
+                        r.RemoveAt(i);
+                        changed = true;
+                        break;
+                    }
+                }
+            }
+            return r;
+        }
+
+        /// <summary>Whether a point of the loop's plane lies inside it (even-odd rule).</summary>
+        public static bool Contains(IList<Point3d> loop, Vector3d normal, Point3d p)
+        {
+            Vector3d u = normal.GetPerpendicularVector(), v = normal.GetNormal().CrossProduct(u);
+            bool inside = false;
+            for (int i = 0, j = loop.Count - 1; i < loop.Count; j = i++)
+            {
+                double xi = (loop[i] - p).DotProduct(u), yi = (loop[i] - p).DotProduct(v);
+                double xj = (loop[j] - p).DotProduct(u), yj = (loop[j] - p).DotProduct(v);
+                if ((yi > 0) != (yj > 0) && 0 < xi + (0 - yi) * (xj - xi) / (yj - yi)) inside = !inside;
+            }
+            return inside;
+        }
+    }
+
+    /// <summary>A planar area: its loops, the first the outline, the others holes.</summary>
+    public class Region : Entity
+    {
+        internal List<List<Point3d>> loops = new List<List<Point3d>>();
+
+        internal Region(List<List<Point3d>> loops) { this.loops = loops; }
+
+        public Region() { }
+
+        public Vector3d Normal { get { return loops.Count == 0 ? Vector3d.ZAxis : Poly.Newell(loops[0]).GetNormal(); } }
+
+        public double Area
+        {
+            get { return loops.Count == 0 ? 0 : Poly.Area(loops[0]) - loops.Skip(1).Sum(l => Poly.Area(l)); }
+        }
+
+        public bool IsNull { get { return loops.Count == 0; } }
+
+        /// <summary>
+        /// One region for each closed curve, or each closed chain of curves that meet end to end;
+        /// its outline runs counter-clockwise about +Z (or the curve's normal).
+        /// </summary>
+        public static DBObjectCollection CreateFromCurves(DBObjectCollection curveSegments)
+        {
+            var result = new DBObjectCollection();
+            var segments = new List<Point3d[]>();
+            foreach (DBObject obj in curveSegments)
+            {
+                if (obj is Polyline pl && pl.Closed)
+                {
+                    List<Point3d> pts = Poly.Simplify(pl.Points3d());
+                    if (Poly.Newell(pts).DotProduct(pl.Normal) < 0) pts.Reverse();
+                    result.Add(new Region(new List<List<Point3d>> { pts }));
+                }
+                else if (obj is Curve c)
+                {
+                    var parts = new DBObjectCollection();
+                    if (c is Polyline) c.Explode(parts); else parts.Add(c);
+                    foreach (Curve part in parts) segments.Add(new[] { part.StartPoint, part.EndPoint });
+                }
+            }
+            foreach (List<Point3d> loop in Poly.Chain(segments))
+            {
+                Vector3d n = Poly.Newell(loop);
+                if (n.Z < 0 || (n.Z == 0 && (n.Y < 0 || (n.Y == 0 && n.X < 0)))) loop.Reverse();
+                result.Add(new Region(new List<List<Point3d>> { loop }));
+            }
+            if (result.Count == 0) throw new Runtime.Exception(ErrorStatus.InvalidInput);
+            return result;
+        }
+
+        internal override IEnumerable<Point3d> ExtentPoints() { return loops.SelectMany(l => l); }
+
+        public override void TransformBy(Matrix3d transform)
+        {
+            loops = loops.Select(l => l.Select(p => p.TransformBy(transform)).ToList()).ToList();
+        }
+
+        /// <summary>The edges as lines, loop by loop, each starting where the one before ends.</summary>
+        public override void Explode(DBObjectCollection entitySet)
+        {
+            foreach (List<Point3d> loop in loops)
+                for (int i = 0; i < loop.Count; i++)
+                    entitySet.Add(new Line(loop[i], loop[(i + 1) % loop.Count]) { Layer = Layer, Color = Color });
+        }
+
+        /// <summary>Needs a real modeller: both regions are left as they are.</summary>
+        public void BooleanOperation(BooleanOperationType operation, Region otherRegion) { }
+    }
+
+    public struct Solid3dMassProperties
+    {
+        internal Solid3dMassProperties(double volume, Point3d centroid) { Volume = volume; Centroid = centroid; }
+
+        public double Volume { get; }
+        public Point3d Centroid { get; }
+    }
+
+    public class Solid3d : Entity
+    {
+        internal List<List<List<Point3d>>> faces = new List<List<List<Point3d>>>();
+
+        public Solid3d() { }
+
+        internal override string ClassName { get { return "AcDb3dSolid"; } }
+
+        public bool IsNull { get { return faces.Count == 0; } }
+
+        internal override IEnumerable<Point3d> ExtentPoints() { return faces.SelectMany(f => f.SelectMany(l => l)); }
+
+        /// <summary>
+        /// The body swept by the region along its normal over height (against it when height is
+        /// negative).
+        /// </summary>
+        public void Extrude(Region region, double height, double taperAngle)
+        {
+            if (region.IsNull || height == 0) throw new Runtime.Exception(ErrorStatus.InvalidInput);
+            Vector3d d = region.Normal.MultiplyBy(height);
+            bool flip = height < 0;
+            faces = new List<List<List<Point3d>>>();
+            var bottom = new List<List<Point3d>>();
+            var top = new List<List<Point3d>>();
+            foreach (List<Point3d> source in region.loops)
+            {
+                List<Point3d> loop = flip ? Enumerable.Reverse(source).ToList() : new List<Point3d>(source);
+                bottom.Add(Enumerable.Reverse(loop).ToList());
+                top.Add(loop.Select(p => p + d).ToList());
+                for (int i = 0; i < loop.Count; i++)
+                {
+                    Point3d a = loop[i], b = loop[(i + 1) % loop.Count];
+                    faces.Add(new List<List<Point3d>> { new List<Point3d> { a, b, b + d, a + d } });
+                }
+            }
+            faces.Insert(0, top);
+            faces.Insert(0, bottom);
+        }
+
+        public override void TransformBy(Matrix3d transform)
+        {
+            bool mirrored = transform.Determinant < 0;
+            faces = faces.Select(f => f.Select(l =>
+            {
+                List<Point3d> r = l.Select(p => p.TransformBy(transform)).ToList();
+                if (mirrored) r.Reverse();
+                return r;
+            }).ToList()).ToList();
+        }
+
+        /// <summary>Volume and centroid by the divergence theorem over the faces.</summary>
+        public Solid3dMassProperties MassProperties
+        {
+            get
+            {
+                double v = 0, cx = 0, cy = 0, cz = 0;
+                Point3d o = faces.Count > 0 ? faces[0][0][0] : Point3d.Origin;
+                foreach (List<List<Point3d>> face in faces)
+                    foreach (List<Point3d> loop in face)
+                        for (int i = 1; i + 1 < loop.Count; i++)
+                        {
+                            Vector3d a = loop[0] - o, b = loop[i] - o, c = loop[i + 1] - o;
+                            double t = a.DotProduct(b.CrossProduct(c)) / 6;
+                            v += t;
+                            Vector3d s = (a + b + c) / 4;
+                            cx += t * s.X; cy += t * s.Y; cz += t * s.Z;
+                        }
+                return new Solid3dMassProperties(v, v == 0 ? o : new Point3d(o.X + cx / v, o.Y + cy / v, o.Z + cz / v));
+            }
+        }
+
+        /// <summary>The faces as regions.</summary>
+        public override void Explode(DBObjectCollection entitySet)
+        {
+            foreach (List<List<Point3d>> face in faces)
+                entitySet.Add(new Region(face.Select(l => new List<Point3d>(l)).ToList()) { Layer = Layer, Color = Color });
+        }
+
+        /// <summary>The cut of the body by the plane, as a region in that plane.</summary>
+        public Region GetSection(Plane plane)
+        {
+            var segments = new List<Point3d[]>();
+            foreach (List<List<Point3d>> face in faces)
+            {
+                Vector3d n = Poly.Newell(face[0]).GetNormal();
+                if (n.IsParallelTo(plane.Normal, new Tolerance(1e-9, 1e-9))) continue;
+                var hits = new List<Point3d>();
+                foreach (List<Point3d> loop in face)
+                    for (int i = 0; i < loop.Count; i++)
+                    {
+                        Point3d a = loop[i], b = loop[(i + 1) % loop.Count];
+                        double da = plane.GetSignedDistanceTo(a), db = plane.GetSignedDistanceTo(b);
+                        if ((da > Poly.Eps && db <= Poly.Eps) || (da <= Poly.Eps && db > Poly.Eps))
+                        {
+                            if (Math.Abs(da) <= Poly.Eps) hits.Add(a);
+                            else if (Math.Abs(db) <= Poly.Eps) hits.Add(b);
+                            else hits.Add(a + (b - a).MultiplyBy(da / (da - db)));
+                        }
+                    }
+                Vector3d along = n.CrossProduct(plane.Normal);
+                hits = hits.OrderBy(p => (p - Point3d.Origin).DotProduct(along)).ToList();
+                for (int i = 0; i + 1 < hits.Count; i += 2) segments.Add(new[] { hits[i], hits[i + 1] });
+            }
+            List<List<Point3d>> loops = Poly.Chain(segments).OrderByDescending(l => Poly.Area(l)).ToList();
+            foreach (List<Point3d> loop in loops)
+                if (Poly.Newell(loop).DotProduct(plane.Normal) < 0) loop.Reverse();
+            for (int i = 1; i < loops.Count; i++) loops[i].Reverse();
+            return new Region(loops);
+        }
+
+        /// <summary>Keeps the part on the side the plane's normal points to.</summary>
+        public void Slice(Plane plane)
+        {
+            Slice(plane, false);
+        }
+
+        /// <summary>
+        /// Keeps the part on the side the plane's normal points to; the other part is returned
+        /// when asked for (null when it is empty).
+        /// </summary>
+        public Solid3d Slice(Plane plane, bool getNegHalfToo)
+        {
+            List<List<List<Point3d>>> negative = getNegHalfToo ? Clip(faces, plane, -1) : null;
+            faces = Clip(faces, plane, 1);
+            if (negative == null || negative.Count == 0) return null;
+            return new Solid3d { faces = negative, Layer = Layer, Color = Color };
+        }
+
+        /// <summary>The faces on one side of the plane, closed by a cap in the plane.</summary>
+        private static List<List<List<Point3d>>> Clip(List<List<List<Point3d>>> body, Plane plane, int side)
+        {
+            var result = new List<List<List<Point3d>>>();
+            var capEdges = new List<Point3d[]>();
+            foreach (List<List<Point3d>> face in body)
+            {
+                var clipped = new List<List<Point3d>>();
+                foreach (List<Point3d> loop in face)
+                {
+                    var r = new List<Point3d>();
+                    for (int i = 0; i < loop.Count; i++)
+                    {
+                        Point3d a = loop[i], b = loop[(i + 1) % loop.Count];
+                        double da = side * plane.GetSignedDistanceTo(a), db = side * plane.GetSignedDistanceTo(b);
+                        if (da >= -Poly.Eps) r.Add(a);
+                        if ((da > Poly.Eps && db < -Poly.Eps) || (da < -Poly.Eps && db > Poly.Eps))
+                            r.Add(a + (b - a).MultiplyBy(da / (da - db)));
+                    }
+                    if (r.Count >= 3 && Poly.Area(r) > Poly.Eps) clipped.Add(Poly.Simplify(r));
+                }
+                if (clipped.Count == 0) continue;
+                bool onPlane = clipped[0].All(p => Math.Abs(plane.GetSignedDistanceTo(p)) <= Poly.Eps);
+                if (onPlane) continue;
+                result.Add(clipped);
+                foreach (List<Point3d> loop in clipped)
+                    for (int i = 0; i < loop.Count; i++)
+                    {
+                        Point3d a = loop[i], b = loop[(i + 1) % loop.Count];
+                        if (Math.Abs(plane.GetSignedDistanceTo(a)) <= Poly.Eps && Math.Abs(plane.GetSignedDistanceTo(b)) <= Poly.Eps)
+                            capEdges.Add(new[] { b, a });
+                    }
+            }
+            if (result.Count == 0) return result;
+            List<List<Point3d>> cap = Poly.Chain(capEdges).OrderByDescending(l => Poly.Area(l)).ToList();
+            Vector3d outward = plane.Normal.MultiplyBy(-side);
+            foreach (List<Point3d> loop in cap)
+                if (Poly.Newell(loop).DotProduct(outward) < 0) loop.Reverse();
+            for (int i = 1; i < cap.Count; i++) cap[i].Reverse();
+            if (cap.Count > 0) result.Add(cap);
+            return result;
+        }
+
+        /// <summary>
+        /// Slices by a planar surface as by its plane; a surface that is not planar needs a real
+        /// modeller and leaves the body as it is.
+        /// </summary>
+        public Solid3d Slice(Surface surface, bool getNegHalfToo)
+        {
+            Plane plane = surface.GetPlane();
+            return plane == null ? null : Slice(plane, getNegHalfToo);
+        }
+
+        public void Slice(Surface surface) { Slice(surface, false); }
+
+        /// <summary>Needs a real modeller: both solids are left as they are.</summary>
+        public void BooleanOperation(BooleanOperationType operation, Solid3d solid) { }
+
+        /// <summary>Needs a real modeller: the body stays one piece, so there are no others.</summary>
+        public Solid3d[] SeparateBody() { return new Solid3d[0]; }
+    }
+
+    /// <summary>The profile of a swept surface: the curve it is made from.</summary>
+    public class Profile3d : IDisposable
+    {
+        public Profile3d(Entity entity) { Entity = entity; }
+
+        public Entity Entity { get; }
+
+        public void Dispose() { }
+    }
+
+    public class SweepOptions : IDisposable
+    {
+        public void Dispose() { }
+    }
+
+    /// <summary>A surface swept from a profile curve along a direction: strips of the curve's segments.</summary>
+    public class Surface : Entity
+    {
+        private List<Point3d> profile = new List<Point3d>();
+        private Vector3d direction;
+
+        public static Surface CreateExtrudedSurface(Profile3d sweepProfile, Vector3d directionVector, SweepOptions sweepOptions)
+        {
+            var s = new Surface { direction = directionVector };
+            if (sweepProfile.Entity is Polyline pl) s.profile = pl.Points3d();
+            else if (sweepProfile.Entity is Curve c) s.profile = new List<Point3d> { c.StartPoint, c.EndPoint };
+            return s;
+        }
+
+        internal override IEnumerable<Point3d> ExtentPoints() { return profile.Concat(profile.Select(p => p + direction)); }
+
+        public override void TransformBy(Matrix3d transform)
+        {
+            profile = profile.Select(p => p.TransformBy(transform)).ToList();
+            direction = direction.TransformBy(transform);
+        }
+
+        /// <summary>
+        /// Joining two sheets needs a real modeller: this surface is kept as it is. Sheets swept
+        /// from one straight profile lie in one plane, and slicing takes only that plane.
+        /// </summary>
+        public Surface BooleanUnion(Surface surface) { return (Surface)Clone(); }
+
+        /// <summary>The surface's plane, when the profile is straight; otherwise null.</summary>
+        internal Plane GetPlane()
+        {
+            if (profile.Count < 2) return null;
+            Vector3d along = profile[profile.Count - 1] - profile[0];
+            if (profile.Any(p => (p - profile[0]).CrossProduct(along).Length > 1e-6 * along.Length)) return null;
+            return new Plane(profile[0], along.CrossProduct(direction).GetNormal());
+        }
+    }
+}
