@@ -70,6 +70,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         {
             get
             {
+                Interop.Register();
                 if (!handle.IsAllocated) handle = System.Runtime.InteropServices.GCHandle.Alloc(this);
                 return System.Runtime.InteropServices.GCHandle.ToIntPtr(handle);
             }
