@@ -92,6 +92,15 @@ namespace FENDATIX.Tests
         }
 
         [Fact]
+        public void TheShapeOfATurnedBeamIsTheUnionOfItsFacesInPlan()
+        {
+            Run("(setq tb (T_Make nil '((0 0 0) 0) '((2000 0 0) 0) '(0.5 0.5) 0.5))");
+            double half = 0.5 * (200 * Math.Cos(0.5) + 80 * Math.Sin(0.5));
+            string y = half.ToString("0.0###########", System.Globalization.CultureInfo.InvariantCulture);
+            Assert.Equal("((0.0 -" + y + " 0.0) (2000.0 -" + y + " 0.0) (2000.0 " + y + " 0.0) (0.0 " + y + " 0.0))", Run("(T_Shape tb)"));
+        }
+
+        [Fact]
         public void TheSectionShapeOfABeamIsItsCrossSection()
         {
             Point2d[] section = Timber.GetTimber(Beam("ss")).GetSectionShape();

@@ -2,9 +2,10 @@
 // a Region is planar loops of straight edges, a Solid3d a body of planar faces (each a list of
 // loops, the first the outer one, counter-clockwise seen from outside). Extrusion, moving,
 // slicing by a plane, sections, extents, volume and the faces (see BoundaryRepresentation.cs)
-// are real. What would need a real solid modeller leaves the body as it is: BooleanOperation
-// of regions and of solids, SeparateBody (the body stays one piece), taper angles, and arcs
-// (bulges), which are taken as straight edges.
+// are real, and so are region booleans of convex outlines. What would need a real solid
+// modeller leaves the body as it is: BooleanOperation of solids and of other regions,
+// SeparateBody (the body stays one piece), taper angles, and arcs (bulges), which are taken as
+// straight edges.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -167,8 +168,103 @@ namespace Autodesk.AutoCAD.DatabaseServices
                     entitySet.Add(new Line(loop[i], loop[(i + 1) % loop.Count]) { Layer = Layer, Color = Color });
         }
 
-        /// <summary>Needs a real modeller: both regions are left as they are.</summary>
-        public void BooleanOperation(BooleanOperationType operation, Region otherRegion) { }
+        /// <summary>
+        /// Done for two convex outlines in one plane: the intersection, the union where it is
+        /// convex, and the difference where nothing or everything is taken away; the other region
+        /// is then used up. Anything else needs a real modeller and leaves both as they are.
+        /// </summary>
+        public void BooleanOperation(BooleanOperationType operation, Region otherRegion)
+        {
+            if (loops.Count != 1 || otherRegion.loops.Count != 1) return;
+            Vector3d n = Normal;
+            Vector3d u = n.GetPerpendicularVector(), v = n.CrossProduct(u);
+            Point3d o = loops[0][0];
+            if (otherRegion.loops[0].Any(p => Math.Abs((p - o).DotProduct(n)) > 1e-6)) return;
+            Func<List<Point3d>, List<Point2d>> flat = l => l.Select(p => new Point2d((p - o).DotProduct(u), (p - o).DotProduct(v))).ToList();
+            Func<List<Point2d>, List<Point3d>> back = l => l.Select(p => o + u.MultiplyBy(p.X) + v.MultiplyBy(p.Y)).ToList();
+            List<Point2d> a = flat(loops[0]), b = flat(otherRegion.loops[0]);
+            if (Area2d(b) < 0) b.Reverse();
+            if (!Convex(a) || !Convex(b)) return;
+            List<Point2d> common = Clip(a, b);
+            double areaA = Math.Abs(Area2d(a)), areaB = Math.Abs(Area2d(b)), areaC = common.Count < 3 ? 0 : Math.Abs(Area2d(common));
+            double eps = 1e-6 * Math.Max(1, Math.Max(areaA, areaB));
+            switch (operation)
+            {
+                case BooleanOperationType.BoolUnite:
+                    List<Point2d> hull = Hull(a.Concat(b));
+                    if (Math.Abs(Math.Abs(Area2d(hull)) - (areaA + areaB - areaC)) > eps) return;
+                    loops = new List<List<Point3d>> { back(hull) };
+                    break;
+                case BooleanOperationType.BoolIntersect:
+                    loops = areaC > eps ? new List<List<Point3d>> { back(common) } : new List<List<Point3d>>();
+                    break;
+                case BooleanOperationType.BoolSubtract:
+                    if (areaC > eps && Math.Abs(areaC - areaA) > eps) return;
+                    if (areaC > eps) loops = new List<List<Point3d>>();
+                    break;
+            }
+            otherRegion.loops = new List<List<Point3d>>();
+        }
+
+        private static double Area2d(List<Point2d> l)
+        {
+            double s = 0;
+            for (int i = 0; i < l.Count; i++) s += l[i].X * l[(i + 1) % l.Count].Y - l[(i + 1) % l.Count].X * l[i].Y;
+            return s / 2;
+        }
+
+        private static double Cross(Point2d o, Point2d a, Point2d b) { return (a.X - o.X) * (b.Y - o.Y) - (a.Y - o.Y) * (b.X - o.X); }
+
+        private static bool Convex(List<Point2d> l)
+        {
+            int sign = 0;
+            for (int i = 0; i < l.Count; i++)
+            {
+                double c = Cross(l[i], l[(i + 1) % l.Count], l[(i + 2) % l.Count]);
+                if (Math.Abs(c) < 1e-9) continue;
+                if (sign == 0) sign = Math.Sign(c); else if (Math.Sign(c) != sign) return false;
+            }
+            return true;
+        }
+
+        /// <summary>The convex hull, counter-clockwise (monotone chain).</summary>
+        private static List<Point2d> Hull(IEnumerable<Point2d> points)
+        {
+            List<Point2d> p = points.OrderBy(q => q.X).ThenBy(q => q.Y).ToList();
+            var h = new List<Point2d>();
+            for (int pass = 0; pass < 2; pass++)
+            {
+                int start = h.Count;
+                foreach (Point2d q in p)
+                {
+                    while (h.Count >= start + 2 && Cross(h[h.Count - 2], h[h.Count - 1], q) <= 1e-9) h.RemoveAt(h.Count - 1);
+                    h.Add(q);
+                }
+                h.RemoveAt(h.Count - 1);
+                p.Reverse();
+            }
+            return h;
+        }
+
+        /// <summary>The polygon clipped by each edge of the convex, counter-clockwise clip.</summary>
+        private static List<Point2d> Clip(List<Point2d> subject, List<Point2d> clip)
+        {
+            List<Point2d> r = subject;
+            for (int i = 0; i < clip.Count && r.Count > 0; i++)
+            {
+                Point2d c1 = clip[i], c2 = clip[(i + 1) % clip.Count];
+                var next = new List<Point2d>();
+                for (int j = 0; j < r.Count; j++)
+                {
+                    Point2d p = r[j], q = r[(j + 1) % r.Count];
+                    double dp = Cross(c1, c2, p), dq = Cross(c1, c2, q);
+                    if (dp >= 0) next.Add(p);
+                    if ((dp >= 0) != (dq >= 0)) next.Add(p + (q - p).MultiplyBy(dp / (dp - dq)));
+                }
+                r = next;
+            }
+            return r;
+        }
     }
 
     public struct Solid3dMassProperties
