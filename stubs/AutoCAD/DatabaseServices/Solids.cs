@@ -170,8 +170,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         /// <summary>
         /// Done for two convex outlines in one plane: the intersection, the union where it is
-        /// convex, and the difference where nothing or everything is taken away; the other region
-        /// is then used up. Anything else needs a real modeller and leaves both as they are.
+        /// convex, and the difference where the other region lies apart; the other region is then
+        /// used up. Anything else needs a real modeller and leaves both as they are.
         /// </summary>
         public void BooleanOperation(BooleanOperationType operation, Region otherRegion)
         {
@@ -191,6 +191,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
             switch (operation)
             {
                 case BooleanOperationType.BoolUnite:
+                    if (Math.Abs(areaC - areaB) <= eps) break;
+                    if (Math.Abs(areaC - areaA) <= eps) { loops = new List<List<Point3d>> { back(b) }; break; }
                     List<Point2d> hull = Hull(a.Concat(b));
                     if (Math.Abs(Math.Abs(Area2d(hull)) - (areaA + areaB - areaC)) > eps) return;
                     loops = new List<List<Point3d>> { back(hull) };
@@ -199,8 +201,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
                     loops = areaC > eps ? new List<List<Point3d>> { back(common) } : new List<List<Point3d>>();
                     break;
                 case BooleanOperationType.BoolSubtract:
-                    if (areaC > eps && Math.Abs(areaC - areaA) > eps) return;
-                    if (areaC > eps) loops = new List<List<Point3d>>();
+                    if (areaC > eps) return;
                     break;
             }
             otherRegion.loops = new List<List<Point3d>>();
