@@ -135,7 +135,7 @@ namespace Autodesk.Aec.PropertyData.DatabaseServices
 
         public void SetAt(int id, object value)
         {
-            Database?.TransactionManager.Opened(this);
+            AssertWriteEnabled();
             values[id] = value;
         }
     }

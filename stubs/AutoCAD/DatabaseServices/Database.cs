@@ -53,7 +53,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public bool IsErased { get; internal set; }
         public ObjectId ExtensionDictionary { get; private set; }
         public Handle Handle { get { return new Handle(Number); } }
-        public bool IsWriteEnabled { get { return Database != null && Database.TransactionManager.IsKept(this); } }
+        public bool IsWriteEnabled { get { return Database != null && Database.TransactionManager.IsWritable(this); } }
 
         /// <summary>The host's class name of the object, as ObjectId.ObjectClass gives it.</summary>
         internal virtual string ClassName { get { return "AcDb" + GetType().Name; } }
@@ -66,11 +66,17 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public void DowngradeOpen() { }
 
+        /// <summary>An object of the drawing changes only while a transaction has it open for write.</summary>
+        protected internal void AssertWriteEnabled()
+        {
+            if (Database != null && !Database.Building && !IsWriteEnabled) throw new Runtime.Exception(ErrorStatus.NotOpenForWrite);
+        }
+
         public void Erase() { Erase(true); }
 
         public void Erase(bool erasing)
         {
-            Database?.TransactionManager.Opened(this);
+            AssertWriteEnabled();
             IsErased = erasing;
         }
 
@@ -84,7 +90,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             get { return xdata.Count == 0 ? null : new ResultBuffer(xdata.ToArray()); }
             set
             {
-                Database?.TransactionManager.Opened(this);
+                AssertWriteEnabled();
                 if (value == null) return;
                 foreach (List<TypedValue> group in Groups(value.AsArray()))
                 {
@@ -124,7 +130,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public void CreateExtensionDictionary()
         {
             if (!ExtensionDictionary.IsNull) return;
-            Database?.TransactionManager.Opened(this);
+            AssertWriteEnabled();
             var dict = new DBDictionary();
             ExtensionDictionary = Database.Register(dict);
             dict.OwnerId = ObjectId;
@@ -198,6 +204,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public Database(bool buildDefaultDrawing, bool noDocument)
         {
+            Building = true;
             TransactionManager = new TransactionManager(this);
             var bt = new BlockTable();
             BlockTableId = Register(bt);
@@ -215,7 +222,11 @@ namespace Autodesk.AutoCAD.DatabaseServices
             NamedObjectsDictionaryId = Register(nod);
             var groups = new DBDictionary();
             GroupDictionaryId = nod.SetAt("ACAD_GROUP", groups);
+            Building = false;
         }
+
+        /// <summary>Set while the database changes itself, outside the plug-ins' transactions.</summary>
+        internal bool Building { get; set; }
 
         public ObjectId LayerTableId { get; }
         public ObjectId NamedObjectsDictionaryId { get; }
@@ -289,9 +300,10 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         internal void Opened(DBObject obj) { TopTransaction?.Keep(obj); }
 
-        internal bool IsKept(DBObject obj)
+        /// <summary>Opened for write, or added, in a transaction still open.</summary>
+        internal bool IsWritable(DBObject obj)
         {
-            foreach (Transaction tr in open) if (tr.Has(obj)) return true;
+            foreach (Transaction tr in open) if (tr.Has(obj) || tr.added.Contains(obj)) return true;
             return false;
         }
 

@@ -81,6 +81,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public override void TransformBy(Matrix3d transform)
         {
+            AssertWriteEnabled();
             start = start.TransformBy(transform);
             end = end.TransformBy(transform);
         }
@@ -151,6 +152,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public override void TransformBy(Matrix3d transform)
         {
+            AssertWriteEnabled();
             List<Point3d> pts = Points3d().Select(p => p.TransformBy(transform)).ToList();
             Vector3d n = normal.TransformBy(transform);
             bool mirrored = transform.Determinant < 0;
@@ -185,13 +187,19 @@ namespace Autodesk.AutoCAD.DatabaseServices
             BlockTableRecord = blockTableRecord;
         }
 
-        public ObjectId BlockTableRecord { get; set; }
+        private ObjectId blockTableRecord;
+
+        public ObjectId BlockTableRecord
+        {
+            get { return blockTableRecord; }
+            set { AssertWriteEnabled(); blockTableRecord = value; }
+        }
         public string Name { get { return ((BlockTableRecord)BlockTableRecord.Object).Name; } }
 
         public Matrix3d BlockTransform
         {
             get { return transform; }
-            set { transform = value; }
+            set { AssertWriteEnabled(); transform = value; }
         }
 
         /// <summary>The transform from the block's coordinates to the world's.</summary>
@@ -212,6 +220,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         private void Compose(Point3d position, Vector3d normal, double rotation, Scale3d scale)
         {
+            AssertWriteEnabled();
             transform = Matrix3d.Displacement(position - Point3d.Origin) * Matrix3d.PlaneToWorld(normal)
                 * Matrix3d.Rotation(rotation, Vector3d.ZAxis, Point3d.Origin) * scale.GetMatrix();
         }
@@ -240,7 +249,11 @@ namespace Autodesk.AutoCAD.DatabaseServices
             set { Decompose(out Point3d p, out Vector3d n, out double r, out _); Compose(p, n, r, value); }
         }
 
-        public override void TransformBy(Matrix3d m) { transform = m * transform; }
+        public override void TransformBy(Matrix3d m)
+        {
+            AssertWriteEnabled();
+            transform = m * transform;
+        }
 
         private IEnumerable<Entity> Contents()
         {

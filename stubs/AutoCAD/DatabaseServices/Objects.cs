@@ -94,7 +94,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         /// <summary>Puts the object under the key, adding it to the database.</summary>
         public ObjectId SetAt(string key, DBObject value)
         {
-            Database?.TransactionManager.Opened(this);
+            AssertWriteEnabled();
             ObjectId id = Database.Register(value);
             value.OwnerId = ObjectId;
             int i = Find(key);
@@ -106,7 +106,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         {
             int i = Find(key);
             if (i < 0) throw new Runtime.Exception(ErrorStatus.KeyNotFound);
-            Database?.TransactionManager.Opened(this);
+            AssertWriteEnabled();
             entries.RemoveAt(i);
         }
 
@@ -133,6 +133,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public void Append(ObjectId id)
         {
+            AssertWriteEnabled();
             if (members.Contains(id)) return;
             members.Add(id);
             id.Object.AddPersistentReactor(ObjectId);

@@ -157,6 +157,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public override void TransformBy(Matrix3d transform)
         {
+            AssertWriteEnabled();
             loops = loops.Select(l => l.Select(p => p.TransformBy(transform)).ToList()).ToList();
         }
 
@@ -175,6 +176,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         /// </summary>
         public void BooleanOperation(BooleanOperationType operation, Region otherRegion)
         {
+            AssertWriteEnabled();
             if (loops.Count != 1 || otherRegion.loops.Count != 1) return;
             Vector3d n = Normal;
             Vector3d u = n.GetPerpendicularVector(), v = n.CrossProduct(u);
@@ -294,6 +296,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         /// </summary>
         public void Extrude(Region region, double height, double taperAngle)
         {
+            AssertWriteEnabled();
             if (region.IsNull || height == 0) throw new Runtime.Exception(ErrorStatus.InvalidInput);
             Vector3d d = region.Normal.MultiplyBy(height);
             bool flip = height < 0;
@@ -317,6 +320,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public override void TransformBy(Matrix3d transform)
         {
+            AssertWriteEnabled();
             bool mirrored = transform.Determinant < 0;
             faces = faces.Select(f => f.Select(l =>
             {
@@ -398,6 +402,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         /// </summary>
         public Solid3d Slice(Plane plane, bool getNegHalfToo)
         {
+            AssertWriteEnabled();
             List<List<List<Point3d>>> negative = getNegHalfToo ? Clip(faces, plane, -1) : null;
             faces = Clip(faces, plane, 1);
             if (negative == null || negative.Count == 0) return null;
@@ -460,7 +465,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public void Slice(Surface surface) { Slice(surface, false); }
 
         /// <summary>Needs a real modeller: both solids are left as they are.</summary>
-        public void BooleanOperation(BooleanOperationType operation, Solid3d solid) { }
+        public void BooleanOperation(BooleanOperationType operation, Solid3d solid) { AssertWriteEnabled(); }
 
         /// <summary>Needs a real modeller: the body stays one piece, so there are no others.</summary>
         public Solid3d[] SeparateBody() { return new Solid3d[0]; }
@@ -499,6 +504,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public override void TransformBy(Matrix3d transform)
         {
+            AssertWriteEnabled();
             profile = profile.Select(p => p.TransformBy(transform)).ToList();
             direction = direction.TransformBy(transform);
         }

@@ -10,7 +10,13 @@ namespace Autodesk.AutoCAD.DatabaseServices
 {
     public abstract class SymbolTableRecord : DBObject
     {
-        public string Name { get; set; }
+        private string name;
+
+        public string Name
+        {
+            get { return name; }
+            set { AssertWriteEnabled(); name = value; }
+        }
     }
 
     /// <summary>Records by name, names compared without case; the order of adding is kept.</summary>
@@ -43,7 +49,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             if (string.IsNullOrEmpty(record.Name)) throw new Runtime.Exception(ErrorStatus.InvalidInput);
             record.Name = NameOnAdd(record.Name);
             if (Has(record.Name)) throw new Runtime.Exception(ErrorStatus.DuplicateKey);
-            Database?.TransactionManager.Opened(this);
+            AssertWriteEnabled();
             ObjectId id = Database.Register(record);
             record.OwnerId = ObjectId;
             records.Add(id);
@@ -90,7 +96,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public ObjectId AppendEntity(Entity entity)
         {
-            Database?.TransactionManager.Opened(this);
+            AssertWriteEnabled();
             ObjectId id = Database.Register(entity);
             entity.OwnerId = ObjectId;
             entities.Add(id);
@@ -194,8 +200,16 @@ namespace Autodesk.AutoCAD.DatabaseServices
         {
             if (Find(name) != null) throw new Runtime.Exception(ErrorStatus.DuplicateKey);
             var bt = (BlockTable)db.BlockTableId.Object;
-            ObjectId btr = bt.Add(new BlockTableRecord { Name = BlockTableRecord.PaperSpace + (layouts.Count - 2) });
-            return AddLayout(name, btr);
+            db.Building = true;
+            try
+            {
+                ObjectId btr = bt.Add(new BlockTableRecord { Name = BlockTableRecord.PaperSpace + (layouts.Count - 2) });
+                return AddLayout(name, btr);
+            }
+            finally
+            {
+                db.Building = false;
+            }
         }
     }
 }
