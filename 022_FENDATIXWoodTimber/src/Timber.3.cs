@@ -160,14 +160,14 @@ namespace FENDATIX.WoodTimber
                 try
                 {
                     // Получаем данные о бруске
-                    var bref = (BlockReference)tr.GetObject(TimberId, OpenMode.ForRead);
+                    var bref = (BlockReference)tr.GetObject(TimberId, OpenMode.ForWrite);
                     var btr = (BlockTableRecord)tr.GetObject(bref.BlockTableRecord, OpenMode.ForRead);
                     btr = CloneBTR(btr, tr, bref);
                     Solid3d timber = null;
                     stack.Push(timber);
                     foreach (var eId in btr)
                     {
-                        var curEnt = (Entity)tr.GetObject(eId, OpenMode.ForRead);
+                        var curEnt = (Entity)tr.GetObject(eId, OpenMode.ForWrite);
                         if (curEnt is Solid3d solid)
                         {
                             timber = solid;
@@ -254,14 +254,14 @@ namespace FENDATIX.WoodTimber
                 try
                 {
                     // Получаем данные о бруске
-                    var bref = (BlockReference)tr.GetObject(TimberId, OpenMode.ForRead);
+                    var bref = (BlockReference)tr.GetObject(TimberId, OpenMode.ForWrite);
                     var btr = (BlockTableRecord)tr.GetObject(bref.BlockTableRecord, OpenMode.ForRead);
                     btr = CloneBTR(btr, tr, bref);
                     Solid3d timber = null;
                     stack.Push(timber);
                     foreach (var eId in btr)
                     {
-                        var curEnt = (Entity)tr.GetObject(eId, OpenMode.ForRead);
+                        var curEnt = (Entity)tr.GetObject(eId, OpenMode.ForWrite);
                         if (curEnt is Solid3d solid)
                         {
                             timber = solid;
@@ -359,7 +359,7 @@ namespace FENDATIX.WoodTimber
                 using (var tr = GlobalTools.NewTrans())
                 {
                     // Получаем данные о бруске
-                    var bref = (BlockReference)tr.GetObject(TimberId, OpenMode.ForRead);
+                    var bref = (BlockReference)tr.GetObject(TimberId, OpenMode.ForWrite);
                     var btr = (BlockTableRecord)tr.GetObject(bref.BlockTableRecord, OpenMode.ForRead);
                     btr = CloneBTR(btr, tr, bref);
                     bref.BlockTableRecord = btr.ObjectId;
@@ -367,7 +367,7 @@ namespace FENDATIX.WoodTimber
                     Solid3d timber = null;
                     foreach (var eId in btr)
                     {
-                        var curEnt = (Entity)tr.GetObject(eId, OpenMode.ForRead);
+                        var curEnt = (Entity)tr.GetObject(eId, OpenMode.ForWrite);
                         if (curEnt is Solid3d solid)
                         {
                             timber = solid;
@@ -464,7 +464,7 @@ namespace FENDATIX.WoodTimber
                 using (var tr = GlobalTools.NewTrans())
                 {
                     // Получаем данные о бруске
-                    var bref = (BlockReference)tr.GetObject(TimberId, OpenMode.ForRead);
+                    var bref = (BlockReference)tr.GetObject(TimberId, OpenMode.ForWrite);
                     var btr = (BlockTableRecord)tr.GetObject(bref.BlockTableRecord, OpenMode.ForRead);
                     btr = CloneBTR(btr, tr, bref);
                     bref.BlockTableRecord = btr.ObjectId;
@@ -472,7 +472,7 @@ namespace FENDATIX.WoodTimber
                     Solid3d timber = null;
                     foreach (var eId in btr)
                     {
-                        var curEnt = (Entity)tr.GetObject(eId, OpenMode.ForRead);
+                        var curEnt = (Entity)tr.GetObject(eId, OpenMode.ForWrite);
                         if (curEnt is Solid3d solid)
                         {
                             timber = solid;
@@ -570,13 +570,13 @@ namespace FENDATIX.WoodTimber
                 try
                 {
                     // Получаем данные о бруске
-                    var bref = (BlockReference)tr.GetObject(TimberId, OpenMode.ForRead);
+                    var bref = (BlockReference)tr.GetObject(TimberId, OpenMode.ForWrite);
                     var btr = (BlockTableRecord)tr.GetObject(bref.BlockTableRecord, OpenMode.ForRead);
                     bref.BlockTableRecord = btr.ObjectId;
                     Solid3d timber = null;
                     foreach (var eId in btr)
                     {
-                        var curEnt = (Entity)tr.GetObject(eId, OpenMode.ForRead);
+                        var curEnt = (Entity)tr.GetObject(eId, OpenMode.ForWrite);
                         if (curEnt is Solid3d solid)
                         {
                             timber = solid;

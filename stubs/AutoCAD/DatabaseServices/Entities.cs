@@ -154,9 +154,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
         {
             AssertWriteEnabled();
             List<Point3d> pts = Points3d().Select(p => p.TransformBy(transform)).ToList();
-            Vector3d n = normal.TransformBy(transform);
             bool mirrored = transform.Determinant < 0;
-            normal = (mirrored ? n.Negate() : n).GetNormal();
+            normal = normal.TransformBy(transform).GetNormal();
             Matrix3d toPlane = Matrix3d.PlaneToWorld(normal).Inverse();
             vertices = pts.Select(p => { Point3d q = p.TransformBy(toPlane); return new Point2d(q.X, q.Y); }).ToList();
             if (pts.Count > 0) Elevation = pts[0].TransformBy(toPlane).Z;

@@ -2,8 +2,9 @@
 // a Region is planar loops of straight edges, a Solid3d a body of planar faces (each a list of
 // loops, the first the outer one, counter-clockwise seen from outside). Extrusion, moving,
 // slicing by a plane, sections, extents, volume and the faces (see BoundaryRepresentation.cs)
-// are real, and so are region booleans of convex outlines. What would need a real solid
-// modeller leaves the body as it is: BooleanOperation of solids and of other regions,
+// are real, and so are region booleans of convex outlines and the union of bodies that meet
+// face to face. What would need a real solid modeller leaves the body as it is: other
+// BooleanOperation of solids and of regions,
 // SeparateBody (the body stays one piece), taper angles, and arcs (bulges), which are taken as
 // straight edges.
 using System;
@@ -464,8 +465,97 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public void Slice(Surface surface) { Slice(surface, false); }
 
-        /// <summary>Needs a real modeller: both solids are left as they are.</summary>
-        public void BooleanOperation(BooleanOperationType operation, Solid3d solid) { AssertWriteEnabled(); }
+        /// <summary>
+        /// Done for a union of two bodies that meet face to face (one face of each on the other),
+        /// or where a convex body holds all of this one beyond one of its faces: the faces that
+        /// meet go, faces that then lie in one plane side by side are joined, and the other solid
+        /// is used up. Anything else needs a real modeller and leaves both as they are.
+        /// </summary>
+        public void BooleanOperation(BooleanOperationType operation, Solid3d solid)
+        {
+            AssertWriteEnabled();
+            if (operation != BooleanOperationType.BoolUnite) return;
+            if (UniteTouching(faces, solid)) return;
+            if (!Convex(solid.faces)) return;
+            // Where a convex body holds all of this one beyond the plane of one of its faces,
+            // the union is the part of this body before that plane, joined to it face to face.
+            foreach (List<List<Point3d>> face in solid.faces)
+            {
+                var plane = new Plane(face[0][0], Poly.Newell(face[0]).GetNormal());
+                List<List<List<Point3d>>> beyond = Clip(faces, plane, -1);
+                if (beyond.Count == 0 || !beyond.All(f => f.All(l => l.All(p => Inside(solid.faces, p))))) continue;
+                List<List<List<Point3d>>> before = Clip(faces, plane, 1);
+                if (UniteTouching(before, solid)) return;
+            }
+        }
+
+        /// <summary>Joins the body's faces to the solid's where a face of each lies on the other.</summary>
+        private bool UniteTouching(List<List<List<Point3d>>> body, Solid3d solid)
+        {
+            for (int i = 0; i < body.Count; i++)
+                for (int j = 0; j < solid.faces.Count; j++)
+                    if (SameFaceOpposite(body[i], solid.faces[j]))
+                    {
+                        var joined = body.Where((f, k) => k != i).Concat(solid.faces.Where((f, k) => k != j)).ToList();
+                        faces = JoinCoplanar(joined);
+                        solid.faces = new List<List<List<Point3d>>>();
+                        return true;
+                    }
+            return false;
+        }
+
+        private static bool Convex(List<List<List<Point3d>>> body)
+        {
+            List<Point3d> points = body.SelectMany(f => f.SelectMany(l => l)).ToList();
+            return body.All(f => f.Count == 1) && body.All(f =>
+            {
+                Vector3d n = Poly.Newell(f[0]).GetNormal();
+                return points.All(p => (p - f[0][0]).DotProduct(n) <= 1e-6);
+            });
+        }
+
+        private static bool Inside(List<List<List<Point3d>>> convexBody, Point3d p)
+        {
+            return convexBody.All(f => (p - f[0][0]).DotProduct(Poly.Newell(f[0]).GetNormal()) <= 1e-6);
+        }
+
+        private static bool SameFaceOpposite(List<List<Point3d>> a, List<List<Point3d>> b)
+        {
+            if (a.Count != 1 || b.Count != 1 || a[0].Count != b[0].Count) return false;
+            if (Poly.Newell(a[0]).GetNormal().DotProduct(Poly.Newell(b[0]).GetNormal()) > -1 + 1e-9) return false;
+            return a[0].All(p => b[0].Any(q => q.DistanceTo(p) <= 1e-6));
+        }
+
+        /// <summary>Joins faces of one plane and one side that share an edge.</summary>
+        private static List<List<List<Point3d>>> JoinCoplanar(List<List<List<Point3d>>> body)
+        {
+            bool joined = true;
+            while (joined)
+            {
+                joined = false;
+                for (int i = 0; i < body.Count && !joined; i++)
+                    for (int j = i + 1; j < body.Count && !joined; j++)
+                    {
+                        if (body[i].Count != 1 || body[j].Count != 1) continue;
+                        List<Point3d> a = body[i][0], b = body[j][0];
+                        Vector3d n = Poly.Newell(a).GetNormal();
+                        if (n.DotProduct(Poly.Newell(b).GetNormal()) < 1 - 1e-9 || b.Any(p => Math.Abs((p - a[0]).DotProduct(n)) > 1e-6)) continue;
+                        for (int x = 0; x < a.Count && !joined; x++)
+                        {
+                            Point3d p = a[x], q = a[(x + 1) % a.Count];
+                            int y = b.FindIndex(r => r.DistanceTo(q) <= 1e-6);
+                            if (y < 0 || b[(y + 1) % b.Count].DistanceTo(p) > 1e-6) continue;
+                            var loop = new List<Point3d>();
+                            for (int k = 0; k < a.Count; k++) loop.Add(a[(x + 1 + k) % a.Count]);
+                            for (int k = 2; k < b.Count; k++) loop.Add(b[(y + k) % b.Count]);
+                            body[i] = new List<List<Point3d>> { Poly.Simplify(loop) };
+                            body.RemoveAt(j);
+                            joined = true;
+                        }
+                    }
+            }
+            return body;
+        }
 
         /// <summary>Needs a real modeller: the body stays one piece, so there are no others.</summary>
         public Solid3d[] SeparateBody() { return new Solid3d[0]; }

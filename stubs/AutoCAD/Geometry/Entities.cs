@@ -222,10 +222,14 @@ namespace Autodesk.AutoCAD.Geometry
             return new[] { p, p };
         }
 
+        /// <summary>The normal goes with the transform as a vector, a mirroring one too.</summary>
         public override Entity3d TransformBy(Matrix3d m)
         {
-            Point3d o = origin.TransformBy(m);
-            Set(o, uAxis.TransformBy(m), vAxis.TransformBy(m));
+            Vector3d n = Normal.TransformBy(m).GetNormal();
+            Vector3d u = uAxis.TransformBy(m).GetNormal();
+            origin = origin.TransformBy(m);
+            uAxis = u;
+            vAxis = n.CrossProduct(u);
             return this;
         }
     }
