@@ -360,7 +360,7 @@ namespace FENDATIX.WoodTimber
                 {
                     // Получаем данные о бруске
                     var bref = (BlockReference)tr.GetObject(TimberId, OpenMode.ForWrite);
-                    var btr = (BlockTableRecord)tr.GetObject(bref.BlockTableRecord, OpenMode.ForRead);
+                    var btr = (BlockTableRecord)tr.GetObject(bref.BlockTableRecord, OpenMode.ForWrite);
                     btr = CloneBTR(btr, tr, bref);
                     bref.BlockTableRecord = btr.ObjectId;
                     // proccess solid3d
@@ -465,7 +465,7 @@ namespace FENDATIX.WoodTimber
                 {
                     // Получаем данные о бруске
                     var bref = (BlockReference)tr.GetObject(TimberId, OpenMode.ForWrite);
-                    var btr = (BlockTableRecord)tr.GetObject(bref.BlockTableRecord, OpenMode.ForRead);
+                    var btr = (BlockTableRecord)tr.GetObject(bref.BlockTableRecord, OpenMode.ForWrite);
                     btr = CloneBTR(btr, tr, bref);
                     bref.BlockTableRecord = btr.ObjectId;
                     // proccess solid3d

@@ -511,7 +511,11 @@ namespace FENDATIX.WoodTimber
                             {
                                 BoundBlock3d bb = fs.BoundBlock;
                                 // Only faces extending in X and Y, the beam's end faces, take part
-                                // here. Faces along the length are skipped.
+                                // here, and only the first of them: the other end face is the same
+                                // outline and would take it all away. Faces along the length are
+                                // skipped.
+                                if (rgn2 != null)
+                                    break;
                                 if (!Tools.PointsTools.IsSameValue(bb.Direction1.X, 0) &&
                                     !Tools.PointsTools.IsSameValue(bb.Direction2.Y, 0))
                                 {

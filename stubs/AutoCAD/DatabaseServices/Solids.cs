@@ -204,7 +204,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
                     loops = areaC > eps ? new List<List<Point3d>> { back(common) } : new List<List<Point3d>>();
                     break;
                 case BooleanOperationType.BoolSubtract:
-                    if (areaC > eps) return;
+                    if (areaC > eps && Math.Abs(areaC - areaA) > eps) return;
+                    if (areaC > eps) loops = new List<List<Point3d>>();
                     break;
             }
             otherRegion.loops = new List<List<Point3d>>();
@@ -454,13 +455,25 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
 
         /// <summary>
-        /// Slices by a planar surface as by its plane; a surface that is not planar needs a real
-        /// modeller and leaves the body as it is.
+        /// Slices by the one strip of the surface that passes through the body, as by its plane
+        /// (its normal the profile's direction crossed with the sweep's); where several strips
+        /// pass through it, that needs a real modeller and leaves the body as it is.
         /// </summary>
         public Solid3d Slice(Surface surface, bool getNegHalfToo)
         {
-            Plane plane = surface.GetPlane();
-            return plane == null ? null : Slice(plane, getNegHalfToo);
+            Plane[] crossing = surface.Strips().Where(strip => Crosses(strip.Item1, strip.Item2, strip.Item3)).Select(strip => strip.Item1).ToArray();
+            return crossing.Length == 1 ? Slice(crossing[0], getNegHalfToo) : null;
+        }
+
+        /// <summary>Whether the body reaches both sides of the plane within the strip's bounds along it.</summary>
+        private bool Crosses(Plane plane, Point3d start, Vector3d along)
+        {
+            Region section = GetSection(plane);
+            if (section.IsNull) return false;
+            double len = along.Length;
+            Vector3d dir = along / len;
+            IEnumerable<double> t = section.loops[0].Select(p => (p - start).DotProduct(dir));
+            return t.Max() > 1e-6 && t.Min() < len - 1e-6;
         }
 
         public void Slice(Surface surface) { Slice(surface, false); }
@@ -468,12 +481,30 @@ namespace Autodesk.AutoCAD.DatabaseServices
         /// <summary>
         /// Done for a union of two bodies that meet face to face (one face of each on the other),
         /// or where a convex body holds all of this one beyond one of its faces: the faces that
-        /// meet go, faces that then lie in one plane side by side are joined, and the other solid
-        /// is used up. Anything else needs a real modeller and leaves both as they are.
+        /// meet go, faces that then lie in one plane side by side are joined. Done for taking away
+        /// a convex solid that holds all of this body on the inner side of one of its faces: the
+        /// part on the outer side is left. The other solid is then used up. Anything else needs a
+        /// real modeller and leaves both as they are.
         /// </summary>
         public void BooleanOperation(BooleanOperationType operation, Solid3d solid)
         {
             AssertWriteEnabled();
+            if (operation == BooleanOperationType.BoolSubtract)
+            {
+                // Where all of this body on the inner side of one face of a convex solid lies in
+                // that solid, what is left is the part on the outer side.
+                if (!Convex(solid.faces)) return;
+                foreach (List<List<Point3d>> face in solid.faces)
+                {
+                    var plane = new Plane(face[0][0], Poly.Newell(face[0]).GetNormal());
+                    List<List<List<Point3d>>> within = Clip(faces, plane, -1);
+                    if (!within.All(f => f.All(l => l.All(p => Inside(solid.faces, p))))) continue;
+                    faces = Clip(faces, plane, 1);
+                    solid.faces = new List<List<List<Point3d>>>();
+                    return;
+                }
+                return;
+            }
             if (operation != BooleanOperationType.BoolUnite) return;
             if (UniteTouching(faces, solid)) return;
             if (!Convex(solid.faces)) return;
@@ -601,17 +632,23 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         /// <summary>
         /// Joining two sheets needs a real modeller: this surface is kept as it is. Sheets swept
-        /// from one straight profile lie in one plane, and slicing takes only that plane.
+        /// one way and the other from one profile lie on the same strips, and slicing takes only
+        /// the strips' planes.
         /// </summary>
         public Surface BooleanUnion(Surface surface) { return (Surface)Clone(); }
 
-        /// <summary>The surface's plane, when the profile is straight; otherwise null.</summary>
-        internal Plane GetPlane()
+        /// <summary>
+        /// The flat strips the surface is made of, one a segment of the profile: the strip's plane
+        /// (its normal the segment's direction crossed with the sweep's), its start and its run.
+        /// </summary>
+        internal IEnumerable<Tuple<Plane, Point3d, Vector3d>> Strips()
         {
-            if (profile.Count < 2) return null;
-            Vector3d along = profile[profile.Count - 1] - profile[0];
-            if (profile.Any(p => (p - profile[0]).CrossProduct(along).Length > 1e-6 * along.Length)) return null;
-            return new Plane(profile[0], along.CrossProduct(direction).GetNormal());
+            for (int i = 0; i + 1 < profile.Count; i++)
+            {
+                Vector3d along = profile[i + 1] - profile[i];
+                if (along.Length < 1e-9) continue;
+                yield return Tuple.Create(new Plane(profile[i], along.CrossProduct(direction).GetNormal()), profile[i], along);
+            }
         }
     }
 }
