@@ -2,11 +2,10 @@
 // a Region is planar loops of straight edges, a Solid3d a body of planar faces (each a list of
 // loops, the first the outer one, counter-clockwise seen from outside). Extrusion, moving,
 // slicing by a plane, sections, extents, volume and the faces (see BoundaryRepresentation.cs)
-// are real, and so are region booleans of convex outlines and the union of bodies that meet
-// face to face. What would need a real solid modeller leaves the body as it is: other
-// BooleanOperation of solids and of regions,
-// SeparateBody (the body stays one piece), taper angles, and arcs (bulges), which are taken as
-// straight edges.
+// are real, and so are region booleans of convex outlines and the solid booleans described at
+// BooleanOperation. What would need a real solid modeller leaves the body as it is: other
+// booleans of solids and of regions (a tool solid left so is not used by later booleans),
+// taper angles, and arcs (bulges), which are taken as straight edges.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -283,6 +282,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public class Solid3d : Entity
     {
         internal List<List<List<Point3d>>> faces = new List<List<List<Point3d>>>();
+        private bool leftAsIs;
 
         public Solid3d() { }
 
@@ -299,6 +299,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public void Extrude(Region region, double height, double taperAngle)
         {
             AssertWriteEnabled();
+            leftAsIs = false;
             if (region.IsNull || height == 0) throw new Runtime.Exception(ErrorStatus.InvalidInput);
             Vector3d d = region.Normal.MultiplyBy(height);
             bool flip = height < 0;
@@ -481,33 +482,46 @@ namespace Autodesk.AutoCAD.DatabaseServices
         /// <summary>
         /// Done for a union of two bodies that meet face to face (one face of each on the other),
         /// or where a convex body holds all of this one beyond one of its faces: the faces that
-        /// meet go, faces that then lie in one plane side by side are joined. Done for taking away
-        /// a convex solid that holds all of this body on the inner side of one of its faces: the
-        /// part on the outer side is left. The other solid is then used up. Anything else needs a
-        /// real modeller and leaves both as they are.
+        /// meet go, faces that then lie in one plane side by side are joined. Done for the
+        /// intersection with, and the difference from, a convex solid; a difference can leave
+        /// several pieces (see SeparateBody). The other solid is then used up. Anything else needs
+        /// a real modeller and leaves both as they are.
         /// </summary>
         public void BooleanOperation(BooleanOperationType operation, Solid3d solid)
         {
             AssertWriteEnabled();
-            if (operation == BooleanOperationType.BoolSubtract)
+            // A tool body (one not in the drawing) that an operation before left as it was is
+            // not what it should be, so it is not used, and it stays so.
+            if (solid.leftAsIs || leftAsIs || !Boolean(operation, solid))
+                leftAsIs = Database == null;
+        }
+
+        /// <summary>True when the operation was done.</summary>
+        private bool Boolean(BooleanOperationType operation, Solid3d solid)
+        {
+            if (operation == BooleanOperationType.BoolSubtract || operation == BooleanOperationType.BoolIntersect)
             {
-                // Where all of this body on the inner side of one face of a convex solid lies in
-                // that solid, what is left is the part on the outer side.
-                if (!Convex(solid.faces)) return;
+                // Taking a convex solid away leaves, for each of its faces, the part of this body
+                // outside that face and inside the faces before it; what is inside all of them is
+                // the intersection.
+                if (!Convex(solid.faces)) return false;
+                var pieces = new List<List<List<List<Point3d>>>>();
+                List<List<List<Point3d>>> inside = faces;
                 foreach (List<List<Point3d>> face in solid.faces)
                 {
                     var plane = new Plane(face[0][0], Poly.Newell(face[0]).GetNormal());
-                    List<List<List<Point3d>>> within = Clip(faces, plane, -1);
-                    if (!within.All(f => f.All(l => l.All(p => Inside(solid.faces, p))))) continue;
-                    faces = Clip(faces, plane, 1);
-                    solid.faces = new List<List<List<Point3d>>>();
-                    return;
+                    List<List<List<Point3d>>> outside = Clip(inside, plane, 1);
+                    if (outside.Count > 0) pieces.Add(outside);
+                    inside = Clip(inside, plane, -1);
+                    if (inside.Count == 0) break;
                 }
-                return;
+                faces = operation == BooleanOperationType.BoolIntersect ? inside : JoinPieces(pieces);
+                solid.faces = new List<List<List<Point3d>>>();
+                return true;
             }
-            if (operation != BooleanOperationType.BoolUnite) return;
-            if (UniteTouching(faces, solid)) return;
-            if (!Convex(solid.faces)) return;
+            if (operation != BooleanOperationType.BoolUnite) return false;
+            if (UniteTouching(faces, solid)) return true;
+            if (!Convex(solid.faces)) return false;
             // Where a convex body holds all of this one beyond the plane of one of its faces,
             // the union is the part of this body before that plane, joined to it face to face.
             foreach (List<List<Point3d>> face in solid.faces)
@@ -516,8 +530,64 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 List<List<List<Point3d>>> beyond = Clip(faces, plane, -1);
                 if (beyond.Count == 0 || !beyond.All(f => f.All(l => l.All(p => Inside(solid.faces, p))))) continue;
                 List<List<List<Point3d>>> before = Clip(faces, plane, 1);
-                if (UniteTouching(before, solid)) return;
+                if (UniteTouching(before, solid)) return true;
             }
+            return false;
+        }
+
+        /// <summary>The pieces as one body, pieces that meet face to face joined.</summary>
+        private static List<List<List<Point3d>>> JoinPieces(List<List<List<List<Point3d>>>> pieces)
+        {
+            bool joined = true;
+            while (joined)
+            {
+                joined = false;
+                for (int a = 0; a < pieces.Count && !joined; a++)
+                    for (int b = a + 1; b < pieces.Count && !joined; b++)
+                        for (int i = 0; i < pieces[a].Count && !joined; i++)
+                            for (int j = 0; j < pieces[b].Count && !joined; j++)
+                                if (SameFaceOpposite(pieces[a][i], pieces[b][j]))
+                                {
+                                    pieces[a] = JoinCoplanar(pieces[a].Where((f, k) => k != i).Concat(pieces[b].Where((f, k) => k != j)).ToList());
+                                    pieces.RemoveAt(b);
+                                    joined = true;
+                                }
+            }
+            return pieces.SelectMany(p => p).ToList();
+        }
+
+        /// <summary>The faces in groups that hang together by shared corners.</summary>
+        private List<List<List<List<Point3d>>>> Lumps()
+        {
+            var lumps = new List<List<List<List<Point3d>>>>();
+            var left = new List<List<List<Point3d>>>(faces);
+            while (left.Count > 0)
+            {
+                var lump = new List<List<List<Point3d>>> { left[0] };
+                left.RemoveAt(0);
+                for (int i = 0; i < lump.Count; i++)
+                {
+                    List<Point3d> corners = lump[i].SelectMany(l => l).ToList();
+                    for (int j = left.Count - 1; j >= 0; j--)
+                        if (left[j].SelectMany(l => l).Any(p => corners.Any(q => q.DistanceTo(p) <= 1e-6)))
+                        {
+                            lump.Add(left[j]);
+                            left.RemoveAt(j);
+                        }
+                }
+                lumps.Add(lump);
+            }
+            return lumps;
+        }
+
+        /// <summary>Keeps the first piece of the body and gives the others as new solids.</summary>
+        public Solid3d[] SeparateBody()
+        {
+            AssertWriteEnabled();
+            List<List<List<List<Point3d>>>> lumps = Lumps();
+            if (lumps.Count < 2) return new Solid3d[0];
+            faces = lumps[0];
+            return lumps.Skip(1).Select(l => new Solid3d { faces = l, Layer = Layer, Color = Color }).ToArray();
         }
 
         /// <summary>Joins the body's faces to the solid's where a face of each lies on the other.</summary>
@@ -587,9 +657,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             }
             return body;
         }
-
-        /// <summary>Needs a real modeller: the body stays one piece, so there are no others.</summary>
-        public Solid3d[] SeparateBody() { return new Solid3d[0]; }
     }
 
     /// <summary>The profile of a swept surface: the curve it is made from.</summary>
