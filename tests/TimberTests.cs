@@ -77,7 +77,7 @@ namespace FENDATIX.Tests
             Assert.Equal("(0.0 0.0 1.0)", Run("(T_Get gt \"UP\")"));
             Assert.Equal("((0.0 -100.0 0.0) 0.0 2000.0 80.0 1.570796326795)", Run("(T_Get gt \"DIM_DATA\")"));
             Assert.Contains("(\"SECTION\" . \"80x200\")", Run("(T_Get gt \"ALL\")"));
-            Assert.Contains("(\"SHP_LST\" (2000.0 -100.0 0.0)", Run("(T_Get gt \"ALL_SHP\")"));
+            Assert.Contains("(\"SHP_LST\" (0.0 100.0 0.0) (0.0 -100.0 0.0) (2000.0 -100.0 0.0) (2000.0 100.0 0.0))", Run("(T_Get gt \"ALL_SHP\")"));
             Assert.StartsWith("((\"TOP\" (\"LEFT\" (\"CODE\" . 1)", Run("(T_Get gt \"END_CODE\")"));
             Assert.Equal("nil", Run("(T_Get gt \"NO_SUCH_KEY\")"));
         }
@@ -88,7 +88,7 @@ namespace FENDATIX.Tests
             Beam("sh");
             Assert.Equal("((0.0 100.0 0.0) (0.0 -100.0 0.0) (2000.0 -100.0 0.0) (2000.0 100.0 0.0))", Run("(T_Get sh \"TOP_SHAPE\")"));
             Assert.Equal("((0.0 40.0 0.0) (0.0 -40.0 0.0) (2000.0 -40.0 0.0) (2000.0 40.0 0.0))", Run("(T_Get sh \"SIDE_SHAPE\")"));
-            Assert.Equal("((2000.0 -100.0 0.0) (2000.0 100.0 0.0) (0.0 100.0 0.0) (0.0 -100.0 0.0))", Run("(T_Shape sh)"));
+            Assert.Equal("((0.0 100.0 0.0) (0.0 -100.0 0.0) (2000.0 -100.0 0.0) (2000.0 100.0 0.0))", Run("(T_Shape sh)"));
         }
 
         [Fact]

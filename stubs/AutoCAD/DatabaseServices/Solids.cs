@@ -311,7 +311,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 List<Point3d> loop = flip ? Enumerable.Reverse(source).ToList() : new List<Point3d>(source);
                 bottom.Add(Enumerable.Reverse(loop).ToList());
                 top.Add(loop.Select(p => p + d).ToList());
-                for (int i = 0; i < loop.Count; i++)
+                // The sides come last, from the loop's last edge back to its first.
+                for (int i = loop.Count - 1; i >= 0; i--)
                 {
                     Point3d a = loop[i], b = loop[(i + 1) % loop.Count];
                     faces.Add(new List<List<Point3d>> { new List<Point3d> { a, b, b + d, a + d } });
@@ -483,9 +484,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
         /// Done for a union of two bodies that meet face to face (one face of each on the other),
         /// or where a convex body holds all of this one beyond one of its faces: the faces that
         /// meet go, faces that then lie in one plane side by side are joined. Done for the
-        /// intersection with, and the difference from, a convex solid; a difference can leave
-        /// several pieces (see SeparateBody). The other solid is then used up. Anything else needs
-        /// a real modeller and leaves both as they are.
+        /// intersection with, and the difference from, a convex solid: one that runs through the
+        /// body leaves a hole, others can leave several pieces (see SeparateBody). The other solid
+        /// is then used up. Anything else needs a real modeller and leaves both as they are.
         /// </summary>
         public void BooleanOperation(BooleanOperationType operation, Solid3d solid)
         {
@@ -505,6 +506,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 // outside that face and inside the faces before it; what is inside all of them is
                 // the intersection.
                 if (!Convex(solid.faces)) return false;
+                if (operation == BooleanOperationType.BoolSubtract && Drill(solid)) return true;
                 var pieces = new List<List<List<List<Point3d>>>>();
                 List<List<List<Point3d>>> inside = faces;
                 foreach (List<List<Point3d>> face in solid.faces)
@@ -533,6 +535,42 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 if (UniteTouching(before, solid)) return true;
             }
             return false;
+        }
+
+        /// <summary>
+        /// A convex solid that runs through this body, in at one face and out at another without
+        /// touching any other, leaves a hole: each of the two faces gets the solid's outline as an
+        /// inner loop, and the solid's sides between them become the hole's walls.
+        /// </summary>
+        private bool Drill(Solid3d tool)
+        {
+            List<List<List<Point3d>>> common = faces;
+            foreach (List<List<Point3d>> face in tool.faces)
+                common = Clip(common, new Plane(face[0][0], Poly.Newell(face[0]).GetNormal()), -1);
+            if (common.Count == 0) return false;
+            var crossed = new List<int>();
+            var walls = new List<List<List<Point3d>>>();
+            foreach (List<List<Point3d>> part in common)
+            {
+                Point3d o = part[0][0];
+                Vector3d n = Poly.Newell(part[0]).GetNormal();
+                int own = faces.FindIndex(f => Poly.Newell(f[0]).GetNormal().DotProduct(n) > 1 - 1e-9 && Math.Abs((o - f[0][0]).DotProduct(n)) <= 1e-6);
+                bool onTool = tool.faces.Any(f => Poly.Newell(f[0]).GetNormal().DotProduct(n) > 1 - 1e-9 && Math.Abs((o - f[0][0]).DotProduct(n)) <= 1e-6);
+                if (onTool && own < 0) walls.Add(part.Select(l => Enumerable.Reverse(l).ToList()).ToList());
+                else if (own >= 0 && !onTool && part.Count == 1 && part[0].All(p => Poly.Contains(faces[own][0], n, p) && !faces[own].Skip(1).Any(h => Poly.Contains(h, n, p))) && !crossed.Contains(own))
+                    crossed.Add(own);
+                else return false;
+            }
+            if (crossed.Count != 2) return false;
+            foreach (int i in crossed)
+            {
+                Vector3d n = Poly.Newell(faces[i][0]).GetNormal();
+                List<Point3d> outline = common.First(part => Poly.Newell(part[0]).GetNormal().DotProduct(n) > 1 - 1e-9 && Math.Abs((part[0][0] - faces[i][0][0]).DotProduct(n)) <= 1e-6)[0];
+                faces[i] = faces[i].Concat(new[] { Enumerable.Reverse(outline).ToList() }).ToList();
+            }
+            faces = faces.Concat(walls).ToList();
+            tool.faces = new List<List<List<Point3d>>>();
+            return true;
         }
 
         /// <summary>The pieces as one body, pieces that meet face to face joined.</summary>
