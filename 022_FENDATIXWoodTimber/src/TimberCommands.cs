@@ -346,9 +346,8 @@ namespace FENDATIX.WoodTimber
 
                 i++;
 
-                // The second argument must open the point list. The loop below still starts at the
-                // index GetTimbers returned, not at this fixed slot.
-                if (click[1].TypeCode != (short)LispDataType.ListBegin)
+                // The argument after the timbers must open the point list.
+                if (click[i - 1].TypeCode != (short)LispDataType.ListBegin)
                     return null;
 
                 Polyline pln = new Polyline();
@@ -781,11 +780,8 @@ namespace FENDATIX.WoodTimber
                 }
                 else if(click.Length > 2)
                 {
-                    // With more ids the last one is the hole object applied to each timber. The
-                    // loop starts at 1 and stops before the second-to-last item, so index 0 and
-                    // the item just before the hole object are not drilled; with exactly three ids
-                    // no timber is drilled.
-                    for (int i = 1; i < click.Length - 2; i++)
+                    // With more ids the last one is the hole object applied to each timber.
+                    for (int i = 0; i < click.Length - 1; i++)
 	                {
 		                 Timber.GetTimber( (ObjectId)(click[i].Value)).CreateHole((ObjectId)(click[click.Length-1].Value));
 	                }

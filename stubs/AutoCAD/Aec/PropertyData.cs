@@ -73,7 +73,7 @@ namespace Autodesk.Aec.PropertyData.DatabaseServices
             if (nod.Contains(Key)) return (DBDictionary)nod.GetAt(Key).Object;
             if (!create) return null;
             var dict = new DBDictionary();
-            nod.SetAt(Key, dict);
+            db.Internally(() => nod.SetAt(Key, dict));
             return dict;
         }
 
@@ -94,7 +94,8 @@ namespace Autodesk.Aec.PropertyData.DatabaseServices
         public void AddNewRecord(string name, PropertySetDefinition definition)
         {
             definition.Name = name;
-            Dictionary(true).SetAt(name, definition);
+            DBDictionary d = Dictionary(true);
+            db.Internally(() => d.SetAt(name, definition));
         }
     }
 
@@ -157,11 +158,13 @@ namespace Autodesk.Aec.PropertyData.DatabaseServices
         {
             obj.CreateExtensionDictionary();
             var ext = (DBDictionary)obj.ExtensionDictionary.Object;
-            if (!ext.Contains(Key)) ext.SetAt(Key, new DBDictionary());
-            var sets = (DBDictionary)ext.GetAt(Key).Object;
             var definition = (PropertySetDefinition)propertySetDefinitionId.Object;
             var set = new PropertySet { PropertySetDefinition = propertySetDefinitionId };
-            sets.SetAt(definition.Name, set);
+            obj.Database.Internally(() =>
+            {
+                if (!ext.Contains(Key)) ext.SetAt(Key, new DBDictionary());
+                ((DBDictionary)ext.GetAt(Key).Object).SetAt(definition.Name, set);
+            });
             set.Fill();
         }
     }

@@ -228,6 +228,15 @@ namespace Autodesk.AutoCAD.DatabaseServices
         /// <summary>Set while the database changes itself, outside the plug-ins' transactions.</summary>
         internal bool Building { get; set; }
 
+        /// <summary>Runs a change the host makes on its own (not through an object the caller opened).</summary>
+        internal void Internally(Action change)
+        {
+            bool was = Building;
+            Building = true;
+            try { change(); }
+            finally { Building = was; }
+        }
+
         public ObjectId LayerTableId { get; }
         public ObjectId NamedObjectsDictionaryId { get; }
         public ObjectId GroupDictionaryId { get; }
