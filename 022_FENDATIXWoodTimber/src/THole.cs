@@ -28,7 +28,10 @@ namespace FENDATIX.WoodTimber
         {
             CSS,
             Top,
-            Side
+            Side,
+            // The names the BOM creator uses for the two views.
+            RefTop = Top,
+            RefSide = Side
         };
 
         public int hid;

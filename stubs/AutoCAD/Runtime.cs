@@ -66,3 +66,26 @@ namespace Autodesk.AutoCAD.Runtime
         public string GlobalName { get; }
     }
 }
+
+namespace Autodesk.AutoCAD.Runtime
+{
+    /// <summary>The progress bar of the host's status line: here its steps are counted and the text goes to standard output.</summary>
+    public class ProgressMeter : System.IDisposable
+    {
+        private int limit, done;
+
+        public void SetLimit(int max) { limit = max; }
+
+        public void Start(string displayString)
+        {
+            done = 0;
+            System.Console.Out.WriteLine(displayString);
+        }
+
+        public void MeterProgress() { done++; }
+
+        public void Stop() { System.Console.Out.WriteLine("Done " + done + " of " + limit + "."); }
+
+        public void Dispose() { }
+    }
+}

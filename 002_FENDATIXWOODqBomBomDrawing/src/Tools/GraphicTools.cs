@@ -3,7 +3,7 @@ using System.Drawing.Drawing2D;
 
 namespace FENDATIX.WOOD.qBom.BomDrawing.Tools
 {
-    public class GraphicTools
+    public static class GraphicTools
     {
         public enum AlignText
         {
@@ -18,7 +18,7 @@ namespace FENDATIX.WOOD.qBom.BomDrawing.Tools
             TopRight = 22
         }
 
-        public static void DrawAlignText(Graphics gr, Font f, string text, Point ip, double rotation, AlignText al = AlignText.Left, bool AllowBackward = false, bool fillback = false)
+        public static void DrawAlignText(this Graphics gr, Font f, string text, Point ip, double rotation, AlignText al = AlignText.Left, bool AllowBackward = false, bool fillback = false)
         {
             // This clears any earlier transform so the translate and rotate below do not build on
             // it. The size is also measured without rotation.

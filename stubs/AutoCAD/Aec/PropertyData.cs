@@ -25,6 +25,23 @@ namespace Autodesk.Aec.DatabaseServices
     {
         public string Note { get; set; } = "";
     }
+
+    /// <summary>An architectural mass element: a body placed at its start point, turned by its rotation.</summary>
+    public class MassElement : Entity
+    {
+        public Autodesk.AutoCAD.Geometry.Point3d StartPoint { get; set; }
+        public double Rotation { get; set; }
+
+        internal override string ClassName { get { return "AecDbMassElem"; } }
+
+        internal override IEnumerable<Autodesk.AutoCAD.Geometry.Point3d> ExtentPoints() { return new[] { StartPoint }; }
+
+        public override void TransformBy(Autodesk.AutoCAD.Geometry.Matrix3d transform)
+        {
+            AssertWriteEnabled();
+            StartPoint = StartPoint.TransformBy(transform);
+        }
+    }
 }
 
 namespace Autodesk.Aec.PropertyData.DatabaseServices

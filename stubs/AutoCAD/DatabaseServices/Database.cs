@@ -55,6 +55,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public Handle Handle { get { return new Handle(Number); } }
         public bool IsWriteEnabled { get { return Database != null && Database.TransactionManager.IsWritable(this); } }
 
+        public RXClass GetRXClass() { return new RXClass(ClassName); }
+
         /// <summary>The host's class name of the object, as ObjectId.ObjectClass gives it.</summary>
         internal virtual string ClassName { get { return "AcDb" + GetType().Name; } }
 

@@ -1001,7 +1001,7 @@ namespace FENDATIX.Wood.BOMDatasetCreator
                                     }
                                     ent.Dispose();
                                 }
-                                catch (Exception exc)
+                                catch (System.Exception exc)
                                 { }
 
                                 tr.Commit();
@@ -1072,7 +1072,7 @@ namespace FENDATIX.Wood.BOMDatasetCreator
                     // Add
                     ds.Panel.AddPanelRow(panelRow);
                 }
-                catch (Exception ex)
+                catch (System.Exception ex)
                 {
                     return false;
                 }
