@@ -115,11 +115,10 @@ namespace Autodesk.AutoCAD.Geometry
             }
         }
 
-        /// <summary>The angle between the two, from 0 to pi.</summary>
+        /// <summary>The angle between the two, from 0 to pi (0 when one of them has no length).</summary>
         public double GetAngleTo(Vector2d v)
         {
-            double d = (X * v.X + Y * v.Y) / (Length * v.Length);
-            return Math.Acos(Math.Max(-1, Math.Min(1, d)));
+            return Math.Atan2(Math.Abs(X * v.Y - Y * v.X), X * v.X + Y * v.Y);
         }
 
         public Vector2d GetNormal() { double l = Length; return new Vector2d(X / l, Y / l); }
@@ -180,11 +179,10 @@ namespace Autodesk.AutoCAD.Geometry
             return (Math.Abs(n.X) < 1.0 / 64 && Math.Abs(n.Y) < 1.0 / 64) ? YAxis.CrossProduct(n).GetNormal() : ZAxis.CrossProduct(n).GetNormal();
         }
 
-        /// <summary>The angle between the two, from 0 to pi.</summary>
+        /// <summary>The angle between the two, from 0 to pi (0 when one of them has no length).</summary>
         public double GetAngleTo(Vector3d v)
         {
-            double d = DotProduct(v) / (Length * v.Length);
-            return Math.Acos(Math.Max(-1, Math.Min(1, d)));
+            return Math.Atan2(CrossProduct(v).Length, DotProduct(v));
         }
 
         /// <summary>The angle from this to v, counter-clockwise about reference, from 0 to 2 pi.</summary>
