@@ -1,8 +1,10 @@
 // Stand-in for the report library (no registry here serves it): a report is loaded from its
 // template file, gets its data registered, and Show opens a window with the registered tables,
-// one tab each, titled by the template's report name.
+// one tab each with their rows (pictures shown as pictures), titled by the template's report
+// name.
 using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using System.Xml;
@@ -37,7 +39,15 @@ namespace FastReport
                 foreach (DataTable table in tables)
                 {
                     var page = new TabPage(table.TableName + " (" + table.Rows.Count + ")");
-                    page.Controls.Add(new DataGridView { Dock = DockStyle.Fill, DataSource = table, ReadOnly = true, AllowUserToAddRows = false });
+                    var grid = new DataGridView { Dock = DockStyle.Fill, DataSource = table, ReadOnly = true, AllowUserToAddRows = false, RowTemplate = { Height = 120 } };
+                    foreach (DataColumn column in table.Columns)
+                        if (column.DataType == typeof(byte[]))
+                            grid.Columns.Add(new DataGridViewImageColumn { DataPropertyName = column.ColumnName, HeaderText = column.ColumnName, Width = 400 });
+                    grid.CellFormatting += (s, e) =>
+                    {
+                        if (e.Value is byte[] bytes) e.Value = Image.FromStream(new MemoryStream(bytes));
+                    };
+                    page.Controls.Add(grid);
                     tabs.TabPages.Add(page);
                 }
                 form.Controls.Add(tabs);
@@ -45,4 +55,11 @@ namespace FastReport
             }
         }
     }
+}
+
+namespace FastReport.Data
+{
+    // The namespace of the library's data sources, which the viewer imports; nothing of it is
+    // called.
+    internal static class Namespace { }
 }

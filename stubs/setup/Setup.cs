@@ -1,6 +1,6 @@
 // Stand-in for the installer (none can be had here): writes the registry values that the
 // installer of the CAD host and of this suite would write, pointing at this checkout: the host's
-// version, profile and location (the acad stand-in), and GroupAppPath (install/).
+// version, profile and location (the acad stand-in), GroupAppPath and the qBOM report folder (install/).
 // Run once after the build: mono stubs/setup/bin/Debug/net48/setup.exe (the checkout is the one
 // it was built in, or the folder given as its argument).
 using System;
@@ -32,6 +32,8 @@ namespace SetupStandIn
                 key.SetValue("GroupAppPath", install);
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey("SOFTWARE\\WOW6432Node\\Evnoria Software B.V.\\TEKWOODS.3D BIM\\12.3"))
                 key.SetValue("GroupAppPath", install);
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey("SOFTWARE\\Wow6432Node\\Evnoria Software B.V.\\EVNORIA.3D BIM\\12.3\\qBOM"))
+                key.SetValue("Path", install);
             Console.WriteLine("CAD host: " + acad);
             Console.WriteLine("GroupAppPath: " + install);
             return 0;
