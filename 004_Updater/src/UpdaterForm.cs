@@ -31,8 +31,9 @@ namespace Updater
         {
             UserRegistry.Values.UserName = txtLogin.Text;
             UserRegistry.Values.Pass = txtPasswd.Text;            
-            // The server address is fixed here and replaces any stored value.
-            UserRegistry.Values.Server = "https://updater.example/Updater/Klient";
+            // The stored server address is kept; without one, the update server's address is taken.
+            if (string.IsNullOrEmpty(UserRegistry.Values.Server))
+                UserRegistry.Values.Server = "https://updater.example/Updater/Klient";
 
             XmlRequest.UserName = txtLogin.Text;
             XmlRequest.Password = txtPasswd.Text;

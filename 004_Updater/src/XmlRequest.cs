@@ -144,6 +144,7 @@ namespace Updater
                     StreamReader strReader = new StreamReader(wr.GetResponse().GetResponseStream());
 
                     _xmlText = strReader.ReadToEnd();
+                    strReader.Close();
                     if (server == UserRegistry.Values.LicenseServerAddress)
                         _xmlText = AES.DeCrypt(_xmlText);
 

@@ -271,7 +271,7 @@ namespace FENDATIX.Wood.NetWood
 			PropertiesParser.AddValue(list, "CheckLicence", (int)LispDataType.Text, check);
 			PropertiesParser.AddValue(list, "getCheckID", (int)LispDataType.Text, Authorize.CheckId);
 			PropertiesParser.AddValue(list, "ExpireDays", (int)LispDataType.Text, Authorize.ExpireDays);
-			PropertiesParser.AddValue(list, "Modules", (int)LispDataType.Text, Authorize.Modules.ToUpper());
+			PropertiesParser.AddValue(list, "Modules", (int)LispDataType.Text, Authorize.Modules?.ToUpper());
 			PropertiesParser.AddValue(list, "UserName", (int)LispDataType.Text, Authorize.UserName);
 			list.Add(new TypedValue((int)LispDataType.ListEnd));
 			return list;

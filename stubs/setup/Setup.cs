@@ -1,6 +1,7 @@
 // Stand-in for the installer (none can be had here): writes the registry values that the
 // installer of the CAD host and of this suite would write, pointing at this checkout: the host's
-// version, profile and location (the acad stand-in), GroupAppPath and the qBOM report folder (install/).
+// version, profile and location (the acad stand-in), GroupAppPath and the qBOM report folder (install/),
+// and the updater's server address (the licence server stand-in on this machine).
 // Run once after the build: mono stubs/setup/bin/Debug/net48/setup.exe (the checkout is the one
 // it was built in, or the folder given as its argument).
 using System;
@@ -34,8 +35,16 @@ namespace SetupStandIn
                 key.SetValue("GroupAppPath", install);
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey("SOFTWARE\\Wow6432Node\\Evnoria Software B.V.\\EVNORIA.3D BIM\\12.3\\qBOM"))
                 key.SetValue("Path", install);
+            // The updater's stored server address (updsett.xml) names the licence server stand-in.
+            string settingsFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "updsett.xml");
+            var settings = new Updater.UserSettings();
+            if (File.Exists(settingsFile)) settings.ReadXml(settingsFile);
+            if (settings.BasicSettings.Rows.Count == 0) settings.BasicSettings.AddBasicSettingsRow(settings.BasicSettings.NewBasicSettingsRow());
+            settings.BasicSettings[0].Server = "http://127.0.0.1:" + LicenceServerStandIn.Server.DefaultPort + "/Updater/Klient/";
+            settings.WriteXml(settingsFile);
             Console.WriteLine("CAD host: " + acad);
             Console.WriteLine("GroupAppPath: " + install);
+            Console.WriteLine("Updater server: " + settings.BasicSettings[0].Server);
             return 0;
         }
     }

@@ -9,8 +9,8 @@ namespace Updater.Activate
     using System.Text;
     using System.Threading;
     using System.Windows.Forms;
-    using Updater;
-    using Updater.Activate;
+    using global::Updater;
+    using global::Updater.Activate;
 
     public sealed class LicenceCheck : ILicenceCheck
     {
