@@ -143,14 +143,14 @@ namespace FENDATIX.FlexiRoof.RF_EF
         public void SetControls()
         {
             Dictionary<string, string> dic = new Dictionary<string, string>();
-            dic.Add("frame.width", frame.Width.ToString());
-            dic.Add("cell.width", cell.Width.ToString());
+            dic.Add("frame.width", frame.width.ToString());
+            dic.Add("cell.width", cell.width.ToString());
             dic.Add("views.top.y", views.top.y.ToString());
-            dic.Add("frame.height", frame.Height.ToString());
-            dic.Add("cell.height", cell.Height.ToString());
+            dic.Add("frame.height", frame.height.ToString());
+            dic.Add("cell.height", cell.height.ToString());
             dic.Add("views.top.x", views.top.x.ToString());
-            dic.Add("ListNumber.Position.X", ListNumber.X.ToString());
-            dic.Add("ListNumber.Position.Y", ListNumber.Y.ToString());
+            dic.Add("ListNumber.Position.X", ListNumber.Position.X.ToString());
+            dic.Add("ListNumber.Position.Y", ListNumber.Position.Y.ToString());
             dic.Add("views.bottom.y", views.bottom.y.ToString());
             dic.Add("_cell.use", cell.UseFrameSize.ToString());
             dic.Add("ListNumber.Use", ListNumber.Use.ToString());
@@ -256,10 +256,10 @@ namespace FENDATIX.FlexiRoof.RF_EF
             ucFrame1.SetControls(textString);
             Dictionary<string, string> dic = new Dictionary<string, string>();
             dic.Add("ListNumber.Use", ListNumber.Use.ToString());
-            dic.Add("cell.width", cell.Width.ToString());
-            dic.Add("frame.width", frame.Width.ToString());
-            dic.Add("frame.height", frame.Height.ToString());
-            dic.Add("cell.height", cell.Height.ToString());
+            dic.Add("cell.width", cell.width.ToString());
+            dic.Add("frame.width", frame.width.ToString());
+            dic.Add("frame.height", frame.height.ToString());
+            dic.Add("cell.height", cell.height.ToString());
             dic.Add("ListNumber.Position.X", ListNumber.Position.X.ToString());
             dic.Add("ListNumber.Position.Y", ListNumber.Position.Y.ToString());
             dic.Add("_cell.use", cell.UseFrameSize.ToString());

@@ -154,14 +154,14 @@ namespace FENDATIX.FlexiRoof.rf_fp_Batch
             // These keys must match the parameter names in rf_fp_batch.dvx. The handlers and
             // GetControl look them up by the same strings.
             Dictionary<string, string> dict = new Dictionary<string, string>();
-            dict.Add("frame.width", frame.Width.ToString());
-            dict.Add("cell.width", cell.Width.ToString());
+            dict.Add("frame.width", frame.width.ToString());
+            dict.Add("cell.width", cell.width.ToString());
             dict.Add("views.top.y", views.top.y.ToString());
-            dict.Add("frame.height", frame.Height.ToString());
-            dict.Add("cell.height", cell.Height.ToString());
+            dict.Add("frame.height", frame.height.ToString());
+            dict.Add("cell.height", cell.height.ToString());
             dict.Add("views.top.x", views.top.x.ToString());
-            dict.Add("ListNumber.Position.X", ListNumber.X.ToString());
-            dict.Add("ListNumber.Position.Y", ListNumber.Y.ToString());
+            dict.Add("ListNumber.Position.X", ListNumber.Position.X.ToString());
+            dict.Add("ListNumber.Position.Y", ListNumber.Position.Y.ToString());
             dict.Add("views.bottom.y", views.bottom.y.ToString());
             dict.Add("views.bottom.use", views.bottom.use.ToString());
             dict.Add("_cell.use", this.cell.UseFrameSize.ToString());
@@ -193,31 +193,31 @@ namespace FENDATIX.FlexiRoof.rf_fp_Batch
 
             // val is shared by all fields and is not reset between parses.
             double val = 0;
-            Globals.TryParseDouble((view.Properties["frame.width"].Value).ToString(), ref val);
+            Globals.TryParseDouble((view.Properties["frame.width"].Value).ToString(), out val);
             frame.width = val;
 
-            Globals.TryParseDouble((view.Properties["frame.height"].Value).ToString(), ref val);
+            Globals.TryParseDouble((view.Properties["frame.height"].Value).ToString(), out val);
             frame.height = val;
 
-            Globals.TryParseDouble((view.Properties["cell.width"].Value).ToString(), ref val);
+            Globals.TryParseDouble((view.Properties["cell.width"].Value).ToString(), out val);
             cell.width = val;
 
-            Globals.TryParseDouble((view.Properties["cell.height"].Value).ToString(), ref val);
+            Globals.TryParseDouble((view.Properties["cell.height"].Value).ToString(), out val);
             cell.height = val;
 
-            Globals.TryParseDouble((view.Properties["views.top.y"].Value).ToString(), ref val);
+            Globals.TryParseDouble((view.Properties["views.top.y"].Value).ToString(), out val);
             views.top.y = val;
 
-            Globals.TryParseDouble((view.Properties["views.top.x"].Value).ToString(), ref val);
+            Globals.TryParseDouble((view.Properties["views.top.x"].Value).ToString(), out val);
             views.top.x = val;
 
-            Globals.TryParseDouble((view.Properties["ListNumber.Position.X"].Value).ToString(), ref val);
+            Globals.TryParseDouble((view.Properties["ListNumber.Position.X"].Value).ToString(), out val);
             ListNumber.Position.X = val;
 
-            Globals.TryParseDouble((view.Properties["ListNumber.Position.Y"].Value).ToString(), ref val);
+            Globals.TryParseDouble((view.Properties["ListNumber.Position.Y"].Value).ToString(), out val);
             ListNumber.Position.Y = val;
 
-            Globals.TryParseDouble((view.Properties["views.bottom.y"].Value).ToString(), ref val);
+            Globals.TryParseDouble((view.Properties["views.bottom.y"].Value).ToString(), out val);
             views.bottom.y = val;
 
             // This is an unboxing cast, so it throws InvalidCastException unless the property

@@ -4,6 +4,7 @@ namespace FENDATIX.FlexiRoof.DvxControls.Entities.Dimensions
     {
         HORIZONTAL,
         VERTICAL,
-        SLANTED
+        SLANTED,
+        TOP
     }
 }

@@ -1,0 +1,4 @@
+// A namespace that files of this part import while nothing of it is called.
+namespace FENDATIX.FlexiRoof.RF_EF.Structure
+{
+}
