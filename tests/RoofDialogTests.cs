@@ -30,6 +30,12 @@ namespace FENDATIX.Tests
 
         static RoofDialogTests()
         {
+            Install();
+        }
+
+        /// <summary>The setup step for this checkout and the hub's defaults, as the plug-ins load them.</summary>
+        internal static void Install()
+        {
             SetupStandIn.Setup.Main(new[] { LoaderTestsRoot() });
             Assert.True(AppDefaults.SetDefaults());
         }
