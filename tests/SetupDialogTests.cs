@@ -27,7 +27,7 @@ namespace FENDATIX.Tests
             RoofDialogTests.Install();
         }
 
-        private static string Run(LispDialog dialog, string list, Action<LispDialog> step)
+        internal static string Run(LispDialog dialog, string list, Action<LispDialog> step, Action<LispDialog> fill = null)
         {
             var args = new ResultBuffer();
             foreach (string lisp in new[] { "\"edit\"", list })
@@ -43,11 +43,12 @@ namespace FENDATIX.Tests
             };
             dialog.SetMode(args.AsArray()[0].Value.ToString());
             dialog.SetDialog(args);
+            fill?.Invoke(dialog);
             dialog.ShowDialog();
             return Printer.Print(dialog.Result.AsArray());
         }
 
-        private static T Find<T>(Control form, string name) where T : Control { return (T)form.Controls.Find(name, true)[0]; }
+        internal static T Find<T>(Control form, string name) where T : Control { return (T)form.Controls.Find(name, true)[0]; }
 
         public static object[][] Timbers = { new object[] { new Func<LispDialog>(() => new FrmSetTimber()) }, new object[] { new Func<LispDialog>(() => new FrmEditTimber()) } };
         public static object[][] Plates = { new object[] { new Func<LispDialog>(() => new FrmSetPlate()) }, new object[] { new Func<LispDialog>(() => new FrmEditPlate()) } };

@@ -135,13 +135,14 @@ namespace FENDATIX.Wood.WH_WOOD_120.Components
         {
             get
             {
-                // This reads the visible box, not _art_nr. A value that was set only shows here
-                // after SetArt_Nr.
+                // This reads the visible box, which a value set here goes into at once and again
+                // at SetArt_Nr, once type_mat is set.
                 return type_mat == "timber" ? cboKArt.Text : cboKPlate.MaterialText;
             }
             set
             {
                 _art_nr = value;
+                SetArt_Nr();
             }
         }
 
