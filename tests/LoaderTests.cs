@@ -7,7 +7,7 @@ namespace FENDATIX.Tests
 {
     public class LoaderTests
     {
-        private static string Root()
+        internal static string Root()
         {
             string dir = Path.GetFullPath(System.AppDomain.CurrentDomain.BaseDirectory);
             while (!File.Exists(Path.Combine(dir, "FENDATIX.slnx"))) dir = Path.GetDirectoryName(dir);

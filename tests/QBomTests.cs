@@ -31,7 +31,7 @@ namespace FENDATIX.Tests
 
         private static Image Picture(byte[] bytes) { return Image.FromStream(new MemoryStream(bytes)); }
 
-        private static bool Differ(Bitmap a, Bitmap b)
+        internal static bool Differ(Bitmap a, Bitmap b)
         {
             for (int x = 0; x < a.Width; x++)
                 for (int y = 0; y < a.Height; y++)

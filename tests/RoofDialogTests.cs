@@ -36,23 +36,8 @@ namespace FENDATIX.Tests
         /// <summary>The setup step for this checkout and the hub's defaults, as the plug-ins load them.</summary>
         internal static void Install()
         {
-            SetupStandIn.Setup.Main(new[] { LoaderTestsRoot() });
+            SetupStandIn.Setup.Main(new[] { LoaderTests.Root() });
             Assert.True(AppDefaults.SetDefaults());
-        }
-
-        private static string LoaderTestsRoot()
-        {
-            string dir = Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(dir, "FENDATIX.slnx"))) dir = Path.GetDirectoryName(dir);
-            return dir;
-        }
-
-        private static ResultBuffer Args(string lisp)
-        {
-            int pos = 0;
-            var rb = new ResultBuffer();
-            foreach (TypedValue v in TimberTests.Host.Eval(Reader.Read(lisp, ref pos))) rb.Add(v);
-            return rb;
         }
 
         private static string Lisp(ResultBuffer rb) { return Printer.Print(rb.AsArray()); }
@@ -63,7 +48,7 @@ namespace FENDATIX.Tests
             var form = (Form)dialog;
             int shown = 0;
             form.VisibleChanged += (s, e) => { if (form.Visible) Step(form, steps[shown++]); };
-            dialog.SetDialog(Args(Input));
+            dialog.SetDialog(TimberTests.Args(Input));
             dialog.SetControls();
             dialog.ShowDialog();
             while (dialog.ExitCode == Globals.ExitCode.ReReadScreen)
@@ -177,7 +162,7 @@ namespace FENDATIX.Tests
                 Assert.Contains(view.Packages.SelectMany(p => p.TextEntities).OfType<DvDimLinear>(), d => d.Param.Name == "frame.width" && d.Param.GetValueInString() == "841");
                 Assert.False(listNumber.Visibility.Visible);
                 Bitmap after = Draw(view);
-                Assert.Contains(Enumerable.Range(0, 640 * 460), i => before.GetPixel(i % 640, i / 640) != after.GetPixel(i % 640, i / 640));
+                Assert.True(QBomTests.Differ(before, after));
             }
         }
 

@@ -29,12 +29,7 @@ namespace FENDATIX.Tests
 
         internal static string Run(LispDialog dialog, string list, Action<LispDialog> step, Action<LispDialog> fill = null)
         {
-            var args = new ResultBuffer();
-            foreach (string lisp in new[] { "\"edit\"", list })
-            {
-                int pos = 0;
-                foreach (TypedValue v in TimberTests.Host.Eval(Reader.Read(lisp, ref pos))) args.Add(v);
-            }
+            ResultBuffer args = TimberTests.Args("\"edit\"", list);
             dialog.Shown += (s, e) =>
             {
                 var timer = new Timer { Interval = 50 };

@@ -34,6 +34,18 @@ namespace FENDATIX.Tests
 
         internal static string Run(string line) { return Host.Run(line); }
 
+        /// <summary>The values of the Lisp expressions, one after the other, as the host hands them to a function.</summary>
+        internal static ResultBuffer Args(params string[] lisp)
+        {
+            var rb = new ResultBuffer();
+            foreach (string expression in lisp)
+            {
+                int pos = 0;
+                foreach (TypedValue v in TimberTests.Host.Eval(Reader.Read(expression, ref pos))) rb.Add(v);
+            }
+            return rb;
+        }
+
         private static object Parse(string text)
         {
             int pos = 0;
