@@ -35,7 +35,8 @@ namespace FENDATIX.Wood.Global
 		}
 
 		/// <summary>
-		/// Result stays null until OK or Cancel sets it.
+		/// Result stays null until OK or Cancel sets it; OK on an empty list (a test command's)
+		/// leaves it null.
 		/// </summary>
 		public ResultBuffer Result { get; private set; }
 
@@ -55,7 +56,8 @@ namespace FENDATIX.Wood.Global
 		public virtual void SetDialog(ResultBuffer args)
 		{
 			vals = args.AsArray();
-			PropertiesParser.Parse(Data, vals, false);
+			if (vals.Length > 0)
+				PropertiesParser.Parse(Data, vals, false);
 		}
 
 		/// <summary>
@@ -68,8 +70,11 @@ namespace FENDATIX.Wood.Global
 		private void btnOk_Click(object sender, EventArgs e)
 		{
 			GetControls();
-			PropertiesParser.Parse(Data, vals, true);
-			Result = PropertiesParser.GenerateResult(vals, "eOK");
+			if (vals.Length > 0)
+			{
+				PropertiesParser.Parse(Data, vals, true);
+				Result = PropertiesParser.GenerateResult(vals, "eOK");
+			}
 			Close();
 		}
 
