@@ -1,5 +1,6 @@
 // Stand-in for the CAD host's application and document API (the host cannot be had here):
-// one document manager with one open document and its database.
+// one document manager with one open document and its database, the Lisp symbols the acad
+// stand-in keeps, two system variables, and modal windows shown as they are.
 using System;
 using System.Collections.Generic;
 using Autodesk.AutoCAD.DatabaseServices;
@@ -25,6 +26,11 @@ namespace Autodesk.AutoCAD.ApplicationServices
         public string Name { get; internal set; } = "Drawing1.dwg";
 
         public DocumentLock LockDocument() { return new DocumentLock(); }
+
+        /// <summary>A Lisp symbol's value (a list as its typed values), as the acad stand-in keeps it; null for nil.</summary>
+        internal static Func<string, object> LispSymbol = name => null;
+
+        public object GetLispSymbol(string name) { return LispSymbol(name); }
     }
 
     public class DocumentCollection
@@ -56,6 +62,24 @@ namespace Autodesk.AutoCAD.ApplicationServices.Core
 {
     public static class Application
     {
+        private static readonly Dictionary<string, object> variables = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase) { { "BACKGROUNDPLOT", (short)2 }, { "CVPORT", (short)2 } };
+
         public static DocumentCollection DocumentManager { get; } = new DocumentCollection();
+
+        /// <summary>The system variables the plug-ins read: BACKGROUNDPLOT and CVPORT.</summary>
+        public static object GetSystemVariable(string name) { return variables[name]; }
+
+        public static void SetSystemVariable(string name, object value) { variables[name] = Convert.ToInt16(value); }
+
+        public static bool? ShowModalWindow(System.Windows.Window formToShow) { return formToShow.ShowDialog(); }
+    }
+}
+
+namespace Autodesk.AutoCAD.Internal
+{
+    public static class Utils
+    {
+        /// <summary>The host has no drawing window to give the focus to.</summary>
+        public static void SetFocusToDwgView() { }
     }
 }

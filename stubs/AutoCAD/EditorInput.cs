@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
@@ -92,8 +93,15 @@ namespace Autodesk.AutoCAD.EditorInput
         public SelectionSet Value { get; }
     }
 
+    public class SelectedObject
+    {
+        internal SelectedObject(ObjectId id) { ObjectId = id; }
+
+        public ObjectId ObjectId { get; }
+    }
+
     /// <summary>A set of selected entities.</summary>
-    public class SelectionSet : IEnumerable<ObjectId>
+    public class SelectionSet : IEnumerable<SelectedObject>
     {
         private readonly List<ObjectId> ids;
 
@@ -101,8 +109,54 @@ namespace Autodesk.AutoCAD.EditorInput
 
         public int Count { get { return ids.Count; } }
         public ObjectId[] GetObjectIds() { return ids.ToArray(); }
-        public IEnumerator<ObjectId> GetEnumerator() { return ids.GetEnumerator(); }
+        public IEnumerator<SelectedObject> GetEnumerator() { return ids.Select(id => new SelectedObject(id)).GetEnumerator(); }
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return GetEnumerator(); }
+    }
+
+    /// <summary>
+    /// A DXF filter: group 0 the entity type, 2 the block name (both may hold the wildcards * and
+    /// ?, and several patterns separated by commas), -4 the operators "&lt;and", "&lt;or" and
+    /// their ends "and&gt;", "or&gt;". A group of another code matches no entity.
+    /// </summary>
+    public class SelectionFilter
+    {
+        private readonly TypedValue[] values;
+
+        public SelectionFilter(TypedValue[] value) { values = value; }
+
+        public TypedValue[] GetFilter() { return values; }
+
+        internal bool Matches(Entity e)
+        {
+            int i = 0;
+            return Group(e, ref i, false);
+        }
+
+        private bool Group(Entity e, ref int i, bool or)
+        {
+            bool result = !or;
+            while (i < values.Length)
+            {
+                TypedValue v = values[i++];
+                bool test;
+                if (v.TypeCode == (int)DxfCode.Operator)
+                {
+                    string op = ((string)v.Value).ToLowerInvariant();
+                    if (op.EndsWith(">")) return result;
+                    test = Group(e, ref i, op == "<or");
+                }
+                else if (v.TypeCode == (int)DxfCode.Start) test = Like(e.GetRXClass().DxfName, (string)v.Value);
+                else if (v.TypeCode == (int)DxfCode.BlockName) test = e is BlockReference br && Like(br.Name, (string)v.Value);
+                else test = false;
+                result = or ? result || test : result && test;
+            }
+            return result;
+        }
+
+        private static bool Like(string text, string patterns)
+        {
+            return patterns.Split(',').Any(p => Regex.IsMatch(text, "^" + Regex.Escape(p).Replace("\\*", ".*").Replace("\\?", ".") + "$", RegexOptions.IgnoreCase));
+        }
     }
 
     public class Editor
@@ -218,6 +272,15 @@ namespace Autodesk.AutoCAD.EditorInput
             Console.Out.WriteLine(line);
             if (string.IsNullOrWhiteSpace(line)) return new PromptSelectionResult(line == null ? PromptStatus.Cancel : PromptStatus.Error, null);
             var ids = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(Entity).Where(id => !id.IsNull).ToList();
+            return new PromptSelectionResult(ids.Count == 0 ? PromptStatus.Error : PromptStatus.OK, ids.Count == 0 ? null : new SelectionSet(ids));
+        }
+
+        /// <summary>The entities typed, as GetSelection() takes them, that pass the filter.</summary>
+        public PromptSelectionResult GetSelection(SelectionFilter filter)
+        {
+            PromptSelectionResult all = GetSelection();
+            if (all.Status != PromptStatus.OK) return all;
+            var ids = all.Value.GetObjectIds().Where(id => id.Object is Entity e && filter.Matches(e)).ToList();
             return new PromptSelectionResult(ids.Count == 0 ? PromptStatus.Error : PromptStatus.OK, ids.Count == 0 ? null : new SelectionSet(ids));
         }
     }

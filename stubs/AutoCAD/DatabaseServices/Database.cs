@@ -257,6 +257,16 @@ namespace Autodesk.AutoCAD.DatabaseServices
             return obj.ObjectId;
         }
 
+        public bool TryGetObjectId(Handle handle, out ObjectId id)
+        {
+            DBObject obj = all.Find(o => o.Number == handle.Value);
+            id = obj == null ? ObjectId.Null : obj.ObjectId;
+            return obj != null;
+        }
+
+        /// <summary>The file the drawing was opened from: none, as the host opens new drawings only.</summary>
+        public string OriginalFileName { get { return ""; } }
+
         public ObjectId BlockTableId { get; }
         public ObjectId RegAppTableId { get; }
         public ObjectId CurrentSpaceId { get; internal set; }

@@ -184,6 +184,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         {
             transform = Matrix3d.Displacement(position - Point3d.Origin);
             BlockTableRecord = blockTableRecord;
+            AttributeCollection = new AttributeCollection(this);
         }
 
         private ObjectId blockTableRecord;
@@ -194,6 +195,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
             set { AssertWriteEnabled(); blockTableRecord = value; }
         }
         public string Name { get { return ((BlockTableRecord)BlockTableRecord.Object).Name; } }
+
+        public AttributeCollection AttributeCollection { get; }
 
         public Matrix3d BlockTransform
         {
@@ -275,5 +278,47 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 entitySet.Add(copy);
             }
         }
+    }
+
+    /// <summary>The attributes of a block reference, each in the drawing under the reference.</summary>
+    public class AttributeCollection : IEnumerable<ObjectId>
+    {
+        private readonly BlockReference owner;
+        private readonly List<ObjectId> ids = new List<ObjectId>();
+
+        internal AttributeCollection(BlockReference owner) { this.owner = owner; }
+
+        public int Count { get { return ids.Count; } }
+
+        public ObjectId AppendAttribute(AttributeReference attribute)
+        {
+            owner.AssertWriteEnabled();
+            ObjectId id = owner.Database.Register(attribute);
+            attribute.OwnerId = owner.ObjectId;
+            ids.Add(id);
+            return id;
+        }
+
+        public IEnumerator<ObjectId> GetEnumerator() { return ids.GetEnumerator(); }
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return GetEnumerator(); }
+    }
+
+    /// <summary>A block attribute's tag and text, at its position.</summary>
+    public class AttributeReference : Entity
+    {
+        private string textString = "";
+
+        public string Tag { get; set; } = "";
+        public Point3d Position { get; set; }
+
+        public string TextString
+        {
+            get { return textString; }
+            set { AssertWriteEnabled(); textString = value; }
+        }
+
+        internal override IEnumerable<Point3d> ExtentPoints() { yield return Position; }
+
+        public override void TransformBy(Matrix3d transform) { Position = Position.TransformBy(transform); }
     }
 }

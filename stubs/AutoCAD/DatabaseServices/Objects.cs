@@ -181,6 +181,6 @@ namespace Autodesk.AutoCAD.Runtime
         internal RXClass(string name) { Name = name; }
 
         public string Name { get; }
-        public string DxfName { get { return Name.StartsWith("AcDb") ? Name.Substring(4).ToUpperInvariant() : Name; } }
+        public string DxfName { get { return Name == "AcDbBlockReference" ? "INSERT" : Name.StartsWith("AcDb") ? Name.Substring(4).ToUpperInvariant() : Name; } }
     }
 }

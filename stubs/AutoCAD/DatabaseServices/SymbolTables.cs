@@ -140,8 +140,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
     }
 
-    public class Layout : DBObject
+    public class Layout : PlotSettings
     {
+        public Layout() : base(false) { }
+
+        internal Layout(bool modelType) : base(modelType) { }
+
         public string LayoutName { get; set; }
         public ObjectId BlockTableRecordId { get; internal set; }
     }
@@ -165,7 +169,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         private ObjectId AddLayout(string name, ObjectId btr)
         {
-            var layout = new Layout { LayoutName = name, BlockTableRecordId = btr };
+            var layout = new Layout(name == "Model") { LayoutName = name, BlockTableRecordId = btr };
             ObjectId id = db.Register(layout);
             ((BlockTableRecord)btr.Object).LayoutId = id;
             layouts.Add(layout);

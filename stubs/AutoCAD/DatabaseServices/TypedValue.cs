@@ -11,6 +11,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
 {
     public enum DxfCode
     {
+        Operator = -4,
+        Start = 0,
+        BlockName = 2,
         ExtendedDataAsciiString = 1000,
         ExtendedDataRegAppName = 1001,
         ExtendedDataControlString = 1002,

@@ -22,7 +22,10 @@ namespace FendaTix.AutoCAD.Tools
             WCS,
             UCS,
             DCS,
-            PSDCS
+            PSDCS,
+            // The batch plot's names: the world, and the view a plot window is given in.
+            World = WCS,
+            Block = DCS
         }
 
         [System.Runtime.InteropServices.DllImport("acad.exe", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl, EntryPoint = "acedTrans")]
