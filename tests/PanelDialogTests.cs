@@ -16,7 +16,7 @@ namespace FENDATIX.Tests
             return "(\"" + name + "\" (\"draw\" . 1) (\"rot\" . 0) (\"t_over\" . " + over + ".0) (\"mat_size_x\" . 1200.0) (\"mat_size_y\" . 3600.0))";
         }
 
-        private static string Panel(int over = 1)
+        internal static string Panel(int over = 1)
         {
             return "'((\"name\" . \"WAND 01\") (\"xctc\" . 2) (\"ends\" . \"Shapes\") (\"cfg_frm\" (\"im11\" . \"lhr12_3\") (\"im21\" . \"lsx22_5\") (\"im31\" . \"ldr12_2\") (\"im12\" . \"hsx_1\")"
                 + " (\"im32\" . \"dsx11_1\") (\"im13\" . \"rhr11_2\") (\"im23\" . \"rsx11_2\") (\"im33\" . \"rdr11_1\") (\"top_tip\" . 2) (\"ends\" . \"Shapes\"))"

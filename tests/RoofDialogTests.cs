@@ -25,7 +25,7 @@ namespace FENDATIX.Tests
     /// </summary>
     public class RoofDialogTests
     {
-        private const string Input = "'((\"frame\" (\"width\" . 420.0) (\"height\" . 297.0) (\"scale\" . 50.0)) (\"cell\" (\"width\" . 400.0) (\"height\" . 280.0) (\"UseFrameSize\" . 0))"
+        internal const string Input = "'((\"frame\" (\"width\" . 420.0) (\"height\" . 297.0) (\"scale\" . 50.0)) (\"cell\" (\"width\" . 400.0) (\"height\" . 280.0) (\"UseFrameSize\" . 0))"
             + " (\"ListNumber\" (\"Position\" (\"X\" . 10.0) (\"Y\" . 12.0)) (\"Use\" . 1)) (\"views\" (\"top\" (\"x\" . 5.0) (\"y\" . 6.0)) (\"bottom\" (\"y\" . 7.0) (\"use\" . 1))))";
 
         static RoofDialogTests()
@@ -71,7 +71,7 @@ namespace FENDATIX.Tests
             timer.Start();
         }
 
-        private static IEnumerable<Control> Descendants(Control control)
+        internal static IEnumerable<Control> Descendants(Control control)
         {
             foreach (Control child in control.Controls)
             {
@@ -81,7 +81,7 @@ namespace FENDATIX.Tests
         }
 
         /// <summary>Clicks the dimension of a parameter, types into its edit box and presses Enter.</summary>
-        private static DvEditBox Type(DvView view, string param, string text)
+        internal static DvEditBox Type(DvView view, string param, string text)
         {
             view.ClickablePackage.Entities.OfType<DvClickShapeArea>().First(a => a.Param != null && a.Param.Name == param).MouseClick(new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
             DvEditBox box = view.Controls.OfType<DvEditBox>().Single();

@@ -27,6 +27,7 @@ namespace FENDATIX.Tests
         {
             var host = new Host();
             host.Load(typeof(TimberCommands).Assembly);
+            host.Load(typeof(FENDATIX.Wood.NetWood.Commands).Assembly);
             host.Run("(T_Set \"GLOB\" \"H\" 200.0)");
             host.Run("(T_Set \"GLOB\" \"B\" 80.0)");
             return host;

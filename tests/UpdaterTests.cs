@@ -38,7 +38,7 @@ namespace FENDATIX.Tests
         public void Dispose() { server.Stop(); }
 
         /// <summary>Stores a user who has logged in before, so that no login dialog opens.</summary>
-        private void StoreUser()
+        internal void StoreUser()
         {
             UserRegistry.Values = new UserRegistry.RegistryValues { FirstRun = false, UserName = "jan", Pass = "secret", Server = url };
             UserRegistry.SaveValues();

@@ -297,6 +297,12 @@ namespace FENDATIX.Wood.NetWood
 			d.XLine1Point = (Point3d)tvs[1].Value;
 			d.XLine2Point = (Point3d)tvs[2].Value;
 			d.DimLinePoint = (Point3d)tvs[3].Value;
+			using (var tr = Globals.NewTrans())
+			{
+				((BlockTableRecord)tr.GetObject(Globals.Db.CurrentSpaceId, OpenMode.ForWrite)).AppendEntity(d);
+				tr.AddNewlyCreatedDBObject(d, true);
+				tr.Commit();
+			}
 			return null;
 		}
 

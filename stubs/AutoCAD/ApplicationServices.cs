@@ -1,6 +1,6 @@
 // Stand-in for the CAD host's application and document API (the host cannot be had here):
 // one document manager with one open document and its database, the Lisp symbols the acad
-// stand-in keeps, two system variables, and modal windows shown as they are.
+// stand-in keeps, two system variables, modal windows shown as they are, and modeless ones.
 using System;
 using System.Collections.Generic;
 using Autodesk.AutoCAD.DatabaseServices;
@@ -26,6 +26,8 @@ namespace Autodesk.AutoCAD.ApplicationServices
         public string Name { get; internal set; } = "Drawing1.dwg";
 
         public DocumentLock LockDocument() { return new DocumentLock(); }
+
+        public GraphicsSystem.Manager GraphicsManager { get; } = new GraphicsSystem.Manager();
 
         /// <summary>A Lisp symbol's value (a list as its typed values), as the acad stand-in keeps it; null for nil.</summary>
         internal static Func<string, object> LispSymbol = name => null;
@@ -55,6 +57,9 @@ namespace Autodesk.AutoCAD.ApplicationServices
     public static class Application
     {
         public static DocumentCollection DocumentManager { get { return Core.Application.DocumentManager; } }
+
+        /// <summary>The window stays open beside the command line; the editor's prompts keep it answering while they wait.</summary>
+        public static void ShowModelessDialog(System.Windows.Forms.Form formToShow) { formToShow.Show(); }
     }
 }
 

@@ -163,8 +163,14 @@ namespace Autodesk.AutoCAD.EditorInput
     {
         private ViewTableRecord view = new ViewTableRecord();
 
-        /// <summary>Reads the next input line; null at the end of input.</summary>
-        internal static Func<string> ReadInput = () => Console.In.ReadLine();
+        /// <summary>Reads the next input line, null at the end of input; open windows keep answering while it waits.</summary>
+        internal static Func<string> ReadInput = () =>
+        {
+            if (System.Windows.Forms.Application.OpenForms.Count == 0) return Console.In.ReadLine();
+            var line = System.Threading.Tasks.Task.Run(() => Console.In.ReadLine());
+            while (!line.Wait(20)) System.Windows.Forms.Application.DoEvents();
+            return line.Result;
+        };
 
         /// <summary>Turns an input word (a kept name, an entity handle) into its value, or null.</summary>
         internal static Func<string, object> Evaluate = word => null;

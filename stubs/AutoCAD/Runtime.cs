@@ -47,6 +47,15 @@ namespace Autodesk.AutoCAD.Runtime
 
 namespace Autodesk.AutoCAD.Runtime
 {
+    /// <summary>Names the class of an assembly's commands; the acad stand-in finds them in every public class.</summary>
+    [System.AttributeUsage(System.AttributeTargets.Assembly, AllowMultiple = true)]
+    public class CommandClassAttribute : System.Attribute
+    {
+        public CommandClassAttribute(System.Type type) { Type = type; }
+
+        public System.Type Type { get; }
+    }
+
     /// <summary>Marks a method as a command; the acad stand-in runs it when its name is typed.</summary>
     [System.AttributeUsage(System.AttributeTargets.Method, AllowMultiple = true)]
     public class CommandMethodAttribute : System.Attribute

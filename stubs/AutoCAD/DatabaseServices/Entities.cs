@@ -321,4 +321,26 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public override void TransformBy(Matrix3d transform) { Position = Position.TransformBy(transform); }
     }
+
+    /// <summary>A linear dimension between two points, measured along its rotation, its line through the dimension line point.</summary>
+    public class RotatedDimension : Entity
+    {
+        private double rotation;
+        private Point3d xLine1Point, xLine2Point, dimLinePoint;
+
+        public double Rotation { get { return rotation; } set { AssertWriteEnabled(); rotation = value; } }
+        public Point3d XLine1Point { get { return xLine1Point; } set { AssertWriteEnabled(); xLine1Point = value; } }
+        public Point3d XLine2Point { get { return xLine2Point; } set { AssertWriteEnabled(); xLine2Point = value; } }
+        public Point3d DimLinePoint { get { return dimLinePoint; } set { AssertWriteEnabled(); dimLinePoint = value; } }
+
+        internal override IEnumerable<Point3d> ExtentPoints() { return new[] { xLine1Point, xLine2Point, dimLinePoint }; }
+
+        public override void TransformBy(Matrix3d transform)
+        {
+            AssertWriteEnabled();
+            xLine1Point = xLine1Point.TransformBy(transform);
+            xLine2Point = xLine2Point.TransformBy(transform);
+            dimLinePoint = dimLinePoint.TransformBy(transform);
+        }
+    }
 }

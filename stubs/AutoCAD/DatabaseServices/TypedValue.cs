@@ -113,6 +113,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         internal static object Coerce(int code, object value)
         {
             if (code == (int)LispDataType.T_atom) return true;
+            if (code == (int)LispDataType.Text && value == null) return "";
             Type t = ValueTypeOf(code);
             if (value == null || t == null || t.IsInstanceOfType(value)) return value;
             if (t == typeof(short) && value is IConvertible) return unchecked((short)Convert.ToInt64(value));
