@@ -141,14 +141,16 @@ namespace FENDATIX.Tests
             Assert.EndsWith("\"eOK\")", result);
         }
 
-        [Fact]
-        public void ShowRFEFTakesTheDistanceMeasuredAtThePromptBackIntoTheDialog()
+        [Theory]
+        [InlineData("ShowRFEF")]
+        [InlineData("ShowRFFP_B")]
+        public void ABatchDialogTakesTheDistanceMeasuredAtThePromptBackIntoIt(string function)
         {
             TextReader saved = Console.In;
             Console.SetIn(new StringReader("123.5\n"));
             try
             {
-                string result = Run("(ShowRFEF " + RoofDialogTests.Input + ")",
+                string result = Run("(" + function + " " + RoofDialogTests.Input + ")",
                     form => ((Button)RoofDialogTests.Type(RoofDialogTests.Descendants(form).OfType<DvView>().First(), "frame.height", "").Controls.Find("button1", true)[0]).PerformClick(),
                     form =>
                     {

@@ -28,6 +28,7 @@ namespace FENDATIX.Tests
             var host = new Host();
             host.Load(typeof(TimberCommands).Assembly);
             host.Load(typeof(FENDATIX.Wood.NetWood.Commands).Assembly);
+            host.Load(typeof(FENDATIX.FlexiRoof.NetFlexiRoof.FlexiCommands).Assembly);
             host.Run("(T_Set \"GLOB\" \"H\" 200.0)");
             host.Run("(T_Set \"GLOB\" \"B\" 80.0)");
             return host;

@@ -38,11 +38,15 @@ namespace FENDATIX.FlexiRoof.rf_fp_Batch
         private void btnOk_Click(object sender, EventArgs e)
         {
             ExitCode = Globals.ExitCode.OK;
-            // Copy the preview's values into the controls before parsing, or the result carries
-            // the values loaded in SetDialog.
-            this.GetControl();
-            PropertiesParser.Parse(this, vals, true);
-            Result = PropertiesParser.GenerateResult(vals, "eOK");
+            // Shown without SetDialog (TestRfFpBatch), it has no list and no drawing to read.
+            if (vals != null)
+            {
+                // Copy the preview's values into the controls before parsing, or the result carries
+                // the values loaded in SetDialog.
+                this.GetControl();
+                PropertiesParser.Parse(this, vals, true);
+                Result = PropertiesParser.GenerateResult(vals, "eOK");
+            }
             this.Close();
         }
 

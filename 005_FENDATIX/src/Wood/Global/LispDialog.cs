@@ -75,6 +75,7 @@ namespace FENDATIX.Wood.Global
 				PropertiesParser.Parse(Data, vals, true);
 				Result = PropertiesParser.GenerateResult(vals, "eOK");
 			}
+			DialogResult = DialogResult.OK;
 			Close();
 		}
 
@@ -85,6 +86,7 @@ namespace FENDATIX.Wood.Global
 			Result.Add(new TypedValue((int)LispDataType.Nil));
 			Result.Add(new TypedValue((int)LispDataType.Text, "eCancel"));
 			Result.Add(new TypedValue((int)LispDataType.ListEnd));
+			DialogResult = DialogResult.Cancel;
 			Close();
 		}
 	}

@@ -12,11 +12,14 @@ namespace FENDATIX.Wood.Global
 	/// A dialog opened from Lisp of which nothing but its call is known: it shows the named pairs
 	/// ("name" . value) of the list handed over, a pair inside a named list under "list.name",
 	/// lets their texts and numbers be edited, and returns the list with them and "eOK", or
-	/// (nil "eCancel"). A value that does not read as its kind stays in edit.
+	/// (nil "eCancel"). A value that does not read as its kind stays in edit. A subclass whose
+	/// list names the members of a data object (Data) shows that object in a property grid
+	/// instead, filled from the list and written back into it. It never asks the host to measure.
 	/// </summary>
-	public class PropertyListDialog : LispDialog
+	public class PropertyListDialog : LispDialog, IDialog
 	{
 		private readonly DataGridView grid = new DataGridView { Name = "grid", Width = 520, Height = 320, AllowUserToAddRows = false, AllowUserToDeleteRows = false, RowHeadersVisible = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill };
+		protected readonly PropertyGrid PropertyGrid = new PropertyGrid { Name = "propertyGrid", Width = 520, Height = 420, ToolbarVisible = false };
 
 		public PropertyListDialog()
 		{
@@ -24,7 +27,7 @@ namespace FENDATIX.Wood.Global
 			grid.Columns.Add(new DataGridViewTextBoxColumn { Name = "name", HeaderText = "Name", ReadOnly = true });
 			grid.Columns.Add(new DataGridViewTextBoxColumn { Name = "value", HeaderText = "Value" });
 			grid.CellValidating += grid_CellValidating;
-			Body.Controls.Add(grid);
+			Body.Controls.Add(Data == null ? (Control)grid : PropertyGrid);
 		}
 
 		/// <summary>
@@ -35,9 +38,30 @@ namespace FENDATIX.Wood.Global
 			get { return null; }
 		}
 
+		public void SetControls()
+		{
+			PropertyGrid.SelectedObject = Data;
+		}
+
+		public Globals.ExitCode ExitCode
+		{
+			get { return DialogResult == DialogResult.OK ? Globals.ExitCode.eOk : Globals.ExitCode.eCancel; }
+		}
+
+		public string MeasureType
+		{
+			get { return null; }
+		}
+
+		public void SetValue(float value)
+		{
+		}
+
 		public override void SetDialog(ResultBuffer args)
 		{
 			base.SetDialog(args);
+			if (Data != null)
+				return;
 			var names = new List<string>();
 			for (int i = 0; i < vals.Length; i++)
 			{
