@@ -31,10 +31,9 @@ namespace FENDATIX.FlexiRoof.rf_gs
             setup.isolation_foil.bottom_foil = bottom_foil;
             setup.common_data = new CommonData { scalebox = scalebox, prefixbox = prefixbox, xoffsetbox = xoffsetbox, yoffsetbox = yoffsetbox };
             var boxes = new TableLayoutPanel { ColumnCount = 4, AutoSize = true };
-            foreach (Control control in new Control[] { new Label { Text = "Top foil" }, top_foil, new Label { Text = "Bottom foil" }, bottom_foil,
-                new Label { Text = "Scale" }, scalebox, new Label { Text = "Name prefix" }, prefixbox,
-                new Label { Text = "Label X offset" }, xoffsetbox, new Label { Text = "Label Y offset" }, yoffsetbox })
-                boxes.Controls.Add(control);
+            AddRow(boxes, "Top foil", top_foil, "Bottom foil", bottom_foil);
+            AddRow(boxes, "Scale", scalebox, "Name prefix", prefixbox);
+            AddRow(boxes, "Label X offset", xoffsetbox, "Label Y offset", yoffsetbox);
             Body.Controls.Add(boxes);
         }
 

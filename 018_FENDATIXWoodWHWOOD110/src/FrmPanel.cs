@@ -125,12 +125,6 @@ namespace FENDATIX.Wood.WH_WOOD_110
             public new string ends { get { return tim.ends; } set { tim.ends = value; } }
         }
 
-        private static void AddRow(TableLayoutPanel table, params object[] cells)
-        {
-            foreach (object cell in cells)
-                table.Controls.Add(cell as Control ?? new Label { Text = (string)cell, AutoSize = true, Anchor = AnchorStyles.Left });
-        }
-
         /// <summary>
         /// Entering a box of the row marks its side in the frame drawing.
         /// </summary>
@@ -205,7 +199,7 @@ namespace FENDATIX.Wood.WH_WOOD_110
         /// double left, code 3; a side such as "lsx22_5" repeats its own double, and "hsx_2" is a
         /// double top. The drawings read the numbers.
         /// </summary>
-        public static void ReadIm(ICfgFrm f)
+        private static void ReadIm(ICfgFrm f)
         {
             f.DoubIm21Left = Digit(f.im21, 3, f.DoubIm21Left + 1) - 1;
             f.DoubIm23Right = Digit(f.im23, 3, f.DoubIm23Right + 1) - 1;
@@ -221,7 +215,7 @@ namespace FENDATIX.Wood.WH_WOOD_110
             f.TopTip = f.top_tip;
         }
 
-        public static void WriteIm(ICfgFrm f)
+        private static void WriteIm(ICfgFrm f)
         {
             f.im11 = "lhr" + (f.DoubIm12Top + 1) + (f.DoubIm21Left + 1) + "_" + f.LHRIm11;
             f.im13 = "rhr" + (f.DoubIm12Top + 1) + (f.DoubIm23Right + 1) + "_" + f.RHRIm13;

@@ -52,14 +52,6 @@ namespace FENDATIX.Wood.WH_WOOD_120
             cboLSection.SetControl();
         }
 
-        private static void AddRow(TableLayoutPanel table, string label1, Control control1, string label2, Control control2)
-        {
-            table.Controls.Add(new Label { Text = label1, AutoSize = true, Anchor = AnchorStyles.Left });
-            table.Controls.Add(control1);
-            table.Controls.Add(new Label { Text = label2, AutoSize = true, Anchor = AnchorStyles.Left });
-            table.Controls.Add(control2);
-        }
-
         /// <summary>
         /// Shows the members that SetDialog or the caller set: the edge pieces in their order
         /// (lists, article numbers, drawing), and the lintel preview.

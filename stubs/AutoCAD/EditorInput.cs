@@ -277,7 +277,12 @@ namespace Autodesk.AutoCAD.EditorInput
             string line = ReadInput();
             Console.Out.WriteLine(line);
             if (string.IsNullOrWhiteSpace(line)) return new PromptSelectionResult(line == null ? PromptStatus.Cancel : PromptStatus.Error, null);
-            var ids = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(Entity).Where(id => !id.IsNull).ToList();
+            return Selected(line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(Entity).Where(id => !id.IsNull).ToList());
+        }
+
+        /// <summary>The selection of the ids; none is an error.</summary>
+        private static PromptSelectionResult Selected(List<ObjectId> ids)
+        {
             return new PromptSelectionResult(ids.Count == 0 ? PromptStatus.Error : PromptStatus.OK, ids.Count == 0 ? null : new SelectionSet(ids));
         }
 
@@ -286,8 +291,7 @@ namespace Autodesk.AutoCAD.EditorInput
         {
             PromptSelectionResult all = GetSelection();
             if (all.Status != PromptStatus.OK) return all;
-            var ids = all.Value.GetObjectIds().Where(id => id.Object is Entity e && filter.Matches(e)).ToList();
-            return new PromptSelectionResult(ids.Count == 0 ? PromptStatus.Error : PromptStatus.OK, ids.Count == 0 ? null : new SelectionSet(ids));
+            return Selected(all.Value.GetObjectIds().Where(id => id.Object is Entity e && filter.Matches(e)).ToList());
         }
     }
 }

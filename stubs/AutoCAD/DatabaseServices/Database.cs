@@ -252,9 +252,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
         /// <summary>The object with the handle; throws when the drawing has none.</summary>
         public ObjectId GetObjectId(bool createIfNotFound, Handle handle, int identifier)
         {
-            DBObject obj = all.Find(o => o.Number == handle.Value);
-            if (obj == null) throw new Runtime.Exception(ErrorStatus.KeyNotFound);
-            return obj.ObjectId;
+            if (!TryGetObjectId(handle, out ObjectId id)) throw new Runtime.Exception(ErrorStatus.KeyNotFound);
+            return id;
         }
 
         public bool TryGetObjectId(Handle handle, out ObjectId id)

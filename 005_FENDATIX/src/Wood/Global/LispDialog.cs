@@ -35,6 +35,15 @@ namespace FENDATIX.Wood.Global
 		}
 
 		/// <summary>
+		/// Adds cells to a table in their order: a text as its label, a control as it is.
+		/// </summary>
+		protected static void AddRow(TableLayoutPanel table, params object[] cells)
+		{
+			foreach (object cell in cells)
+				table.Controls.Add(cell as Control ?? new Label { Text = (string)cell, AutoSize = true, Anchor = AnchorStyles.Left });
+		}
+
+		/// <summary>
 		/// Result stays null until OK or Cancel sets it; OK on an empty list (a test command's)
 		/// leaves it null.
 		/// </summary>
