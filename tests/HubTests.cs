@@ -24,6 +24,12 @@ namespace FENDATIX.Tests
         /// <summary>Runs a line in the host; each time a window shows, the next step gets it.</summary>
         internal static string Run(string line, params Action<Form>[] steps)
         {
+            return Run(() => TimberTests.Run(line), steps);
+        }
+
+        /// <summary>Makes the call; each time a window shows, the next step gets it.</summary>
+        internal static string Run(Func<string> call, params Action<Form>[] steps)
+        {
             int next = 0;
             var hooked = new HashSet<Form>();
             Action<Form> step = form =>
@@ -44,7 +50,7 @@ namespace FENDATIX.Tests
                 }
             };
             timer.Start();
-            try { return TimberTests.Run(line); }
+            try { return call(); }
             finally { timer.Dispose(); }
         }
 

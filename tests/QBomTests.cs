@@ -1,8 +1,10 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using FENDATIX.WOOD.BOMInterfaces.bom.dataset;
 using FENDATIX.WOOD.BOMInterfaces.bom.items;
 using FENDATIX.WOOD.qBOM;
@@ -17,7 +19,9 @@ namespace FENDATIX.Tests
         private static string Run(string line) { return TimberTests.Run(line); }
 
         /// <summary>Reads the BOM file of the given subentities as Program does and normalises it as Form1 does.</summary>
-        private static BomDataSet Normalised(string subentities)
+        private static BomDataSet Normalised(string subentities) { return NormalisedBom(subentities).GetData(); }
+
+        private static qBom NormalisedBom(string subentities)
         {
             string path = BomTests.BomFile(subentities);
             var ds = new BomDataSet();
@@ -26,7 +30,7 @@ namespace FENDATIX.Tests
             var bom = new qBom();
             bom.SetData(ds);
             bom.NormaliseData();
-            return ds;
+            return bom;
         }
 
         private static Image Picture(byte[] bytes) { return Image.FromStream(new MemoryStream(bytes)); }
@@ -73,6 +77,51 @@ namespace FENDATIX.Tests
             BomDataSet.PlateIndexRow plate = Assert.Single(ds.PlateIndex);
             Assert.Equal(new Size(717, 377), Picture(plate.Image).Size);
             Assert.Equal(1, Assert.Single(ds.Plate).RefIDx);
+        }
+
+        [Fact]
+        public void TheReportShowsAPlainPlateGroupWithAnEmptyPictureAndADrilledOneWithItsPicture()
+        {
+            Run("(T_Set \"GLOB\" \"OBJ_TYP\" \"PLATE3D\")");
+            Run("(T_Set \"GLOB\" \"LAY\" \"F1\")");
+            Run("(T_Set \"GLOB\" \"H\" 600.0)");
+            Run("(T_Set \"GLOB\" \"B\" 18.0)");
+            try
+            {
+                Run("(setq rp1 (T_Make nil '((0 2000 0) 0) '((2400 2000 0) 0) '(0.5 0.5)))");
+                Run("(setq rp2 (T_Make nil '((0 3000 0) 0) '((2400 3000 0) 0) '(0.5 0.5)))");
+            }
+            finally
+            {
+                Run("(T_Set \"GLOB\" \"OBJ_TYP\" \"TIMBER3D\")");
+                Run("(T_Set \"GLOB\" \"H\" 200.0)");
+                Run("(T_Set \"GLOB\" \"B\" 80.0)");
+            }
+            Run("(T_CreateHole rp2 (entmake '((0 . \"LWPOLYLINE\") (70 . 1) (10 500 2900) (10 600 2900) (10 600 3000) (10 500 3000))))");
+            qBom bom = NormalisedBom("rp1 rp2");
+            Directory.SetCurrentDirectory(Path.Combine(LoaderTests.Root(), "install"));
+
+            Exception painted = null;
+            object[] pictures = null;
+            HubTests.Run(() => { bom.MakeReport(); return ""; }, form =>
+            {
+                try
+                {
+                    var tabs = form.Controls.OfType<TabControl>().Single();
+                    tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(p => p.Text.StartsWith("PlateIndex"));
+                    var grid = tabs.SelectedTab.Controls.OfType<DataGridView>().Single();
+                    grid.DrawToBitmap(new Bitmap(grid.Width, grid.Height), new Rectangle(0, 0, grid.Width, grid.Height));
+                    pictures = grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells.OfType<DataGridViewImageCell>().First().FormattedValue).ToArray();
+                }
+                catch (Exception e) { painted = e; }
+                form.Close();
+            });
+
+            Assert.Null(painted);
+            Assert.Equal(2, pictures.Length);
+            Bitmap[] shown = pictures.Cast<Bitmap>().OrderBy(p => p.Width).ToArray();
+            Assert.False(Differ(shown[0], new Bitmap(shown[0].Width, shown[0].Height)));
+            Assert.Equal(new Size(717, 377), shown[1].Size);
         }
 
         [Fact]

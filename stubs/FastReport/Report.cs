@@ -1,7 +1,8 @@
 // Stand-in for the report library (no registry here serves it): a report is loaded from its
 // template file, gets its data registered, and Show opens a window with the registered tables,
-// one tab each with their rows (pictures shown as pictures), titled by the template's report
-// name.
+// one tab each with their rows (pictures shown as pictures, an empty cell where there is none),
+// titled by the template's report name.
+using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
@@ -46,6 +47,7 @@ namespace FastReport
                     grid.CellFormatting += (s, e) =>
                     {
                         if (e.Value is byte[] bytes) e.Value = Image.FromStream(new MemoryStream(bytes));
+                        else if (e.Value is DBNull && grid.Columns[e.ColumnIndex] is DataGridViewImageColumn) e.Value = new Bitmap(1, 1);
                     };
                     page.Controls.Add(grid);
                     tabs.TabPages.Add(page);
