@@ -134,8 +134,8 @@ namespace FENDATIX.WoodTimber
         /// </summary>
         public void Extend(Polyline pl)
         {
-            var point1 = WCSPointToUCS(pl.GetPoint3dAt(0));
-            var point2 = WCSPointToUCS(pl.GetPoint3dAt(1));
+            var point1 = pl.GetPoint3dAt(0);
+            var point2 = pl.GetPoint3dAt(1);
             var plane = new Plane(point1, point1.GetVectorTo(point2), point1.GetVectorTo(new Point3d(point1.X, point1.Y, 10)));
             ExtendToUCSPlane((Plane)ConvertToUCS(plane));
             plane.Dispose();

@@ -1970,7 +1970,7 @@ namespace FENDATIX.WoodTimber
 
                     int i = 1;
                     // The first argument is one id or a list of ids. Index i is left on the
-                    // closing list end or on the single id.
+                    // item after the single id or after the list's closing end.
                     if (click[0].TypeCode == (short)LispDataType.ListBegin && click[1].TypeCode == (short)LispDataType.ObjectId)
                     {
                         while (click[i].TypeCode != (short)LispDataType.ListEnd)
@@ -1978,6 +1978,7 @@ namespace FENDATIX.WoodTimber
                             ids.Add((ObjectId)click[i].Value);
                             i++;
                         }
+                        i++;
                     }
                     else if (click[0].TypeCode == (short)LispDataType.ObjectId)
                     {
