@@ -40,10 +40,12 @@ namespace FENDATIX.WoodTimber
             if (H > B)
             {
                 // With H greater than B the two outlines change roles, so each view is read with
-                // the same section orientation.
+                // the same section orientation; a hole's top and side views change with them.
                 Tools.WPoint2dCollection t = topshp;
                 topshp = sideshp;
                 sideshp = t;
+                foreach (THole h in thl)
+                    if (h.side != THole.THoleRefSide.CSS) h.side = h.side == THole.THoleRefSide.Top ? THole.THoleRefSide.Side : THole.THoleRefSide.Top;
             }
 
             //Needed mirroring functions for complies with AutoCAD WCS, when some shape is rotated n PI/2
