@@ -485,8 +485,10 @@ namespace Autodesk.AutoCAD.DatabaseServices
         /// or where a convex body holds all of this one beyond one of its faces: the faces that
         /// meet go, faces that then lie in one plane side by side are joined. Done for the
         /// intersection with, and the difference from, a convex solid: one that runs through the
-        /// body leaves a hole, others can leave several pieces (see SeparateBody). The other solid
-        /// is then used up. Anything else needs a real modeller and leaves both as they are.
+        /// body leaves a hole, others leave pieces, one body where they meet face to face over
+        /// all or part of a face (see JoinPieces), several otherwise (see SeparateBody). The
+        /// other solid is then used up. Anything else needs a real modeller and leaves both as
+        /// they are.
         /// </summary>
         public void BooleanOperation(BooleanOperationType operation, Solid3d solid)
         {
@@ -573,25 +575,34 @@ namespace Autodesk.AutoCAD.DatabaseServices
             return true;
         }
 
-        /// <summary>The pieces as one body, pieces that meet face to face joined.</summary>
+        /// <summary>The pieces as one body, pieces that meet face to face over all or part of a face joined.</summary>
         private static List<List<List<Point3d>>> JoinPieces(List<List<List<List<Point3d>>>> pieces)
         {
             bool joined = true;
             while (joined)
             {
                 joined = false;
-                for (int a = 0; a < pieces.Count && !joined; a++)
-                    for (int b = a + 1; b < pieces.Count && !joined; b++)
-                        for (int i = 0; i < pieces[a].Count && !joined; i++)
-                            for (int j = 0; j < pieces[b].Count && !joined; j++)
-                                if (SameFaceOpposite(pieces[a][i], pieces[b][j]))
+                for (int a = 0; !joined && a < pieces.Count; a++)
+                    for (int b = a + 1; !joined && b < pieces.Count; b++)
+                        for (int i = 0; !joined && i < pieces[a].Count; i++)
+                            for (int j = 0; !joined && j < pieces[b].Count; j++)
+                                if (ShareArea(pieces[a][i], pieces[b][j]))
                                 {
-                                    pieces[a] = JoinCoplanar(pieces[a].Where((f, k) => k != i).Concat(pieces[b].Where((f, k) => k != j)).ToList());
+                                    pieces[a] = JoinCoplanar(pieces[a].Concat(pieces[b]).ToList());
                                     pieces.RemoveAt(b);
                                     joined = true;
                                 }
             }
             return pieces.SelectMany(p => p).ToList();
+        }
+
+        /// <summary>Whether two faces of one plane, turned against each other, share part of their area.</summary>
+        private static bool ShareArea(List<List<Point3d>> a, List<List<Point3d>> b)
+        {
+            Vector3d n = Poly.Newell(a[0]).GetNormal();
+            if (n.DotProduct(Poly.Newell(b[0]).GetNormal()) > -1 + 1e-9 || b.Any(l => l.Any(p => Math.Abs((p - a[0][0]).DotProduct(n)) > 1e-6))) return false;
+            Func<List<List<Point3d>>, double> area = f => Poly.Area(f[0]) - f.Skip(1).Sum(l => Poly.Area(l));
+            return area(a) + area(b) - JoinInPlane(new List<List<List<Point3d>>> { a, b }, n).Sum(area) > 1e-6;
         }
 
         /// <summary>The faces in groups that hang together by shared corners.</summary>
@@ -665,35 +676,111 @@ namespace Autodesk.AutoCAD.DatabaseServices
             return a[0].All(p => b[0].Any(q => q.DistanceTo(p) <= 1e-6));
         }
 
-        /// <summary>Joins faces of one plane and one side that share an edge.</summary>
+        /// <summary>
+        /// Joins the faces of each plane: the part that faces of the two sides share goes, and
+        /// faces of one side that touch along an edge or part of one are one face. The joined
+        /// faces of a plane stand where its first face stood.
+        /// </summary>
         private static List<List<List<Point3d>>> JoinCoplanar(List<List<List<Point3d>>> body)
         {
-            bool joined = true;
-            while (joined)
+            var result = new List<List<List<Point3d>>>();
+            var done = new HashSet<List<List<Point3d>>>();
+            foreach (List<List<Point3d>> face in body)
             {
-                joined = false;
-                for (int i = 0; i < body.Count && !joined; i++)
-                    for (int j = i + 1; j < body.Count && !joined; j++)
-                    {
-                        if (body[i].Count != 1 || body[j].Count != 1) continue;
-                        List<Point3d> a = body[i][0], b = body[j][0];
-                        Vector3d n = Poly.Newell(a).GetNormal();
-                        if (n.DotProduct(Poly.Newell(b).GetNormal()) < 1 - 1e-9 || b.Any(p => Math.Abs((p - a[0]).DotProduct(n)) > 1e-6)) continue;
-                        for (int x = 0; x < a.Count && !joined; x++)
-                        {
-                            Point3d p = a[x], q = a[(x + 1) % a.Count];
-                            int y = b.FindIndex(r => r.DistanceTo(q) <= 1e-6);
-                            if (y < 0 || b[(y + 1) % b.Count].DistanceTo(p) > 1e-6) continue;
-                            var loop = new List<Point3d>();
-                            for (int k = 0; k < a.Count; k++) loop.Add(a[(x + 1 + k) % a.Count]);
-                            for (int k = 2; k < b.Count; k++) loop.Add(b[(y + k) % b.Count]);
-                            body[i] = new List<List<Point3d>> { Poly.Simplify(loop) };
-                            body.RemoveAt(j);
-                            joined = true;
-                        }
-                    }
+                if (done.Contains(face)) continue;
+                Vector3d n = Poly.Newell(face[0]).GetNormal();
+                List<List<List<Point3d>>> plane = body.Where(f => !done.Contains(f) && Math.Abs(Math.Abs(Poly.Newell(f[0]).GetNormal().DotProduct(n)) - 1) <= 1e-9
+                    && f.All(l => l.All(p => Math.Abs((p - face[0][0]).DotProduct(n)) <= 1e-6))).ToList();
+                done.UnionWith(plane);
+                result.AddRange(plane.Count == 1 ? plane : JoinInPlane(plane, n));
             }
-            return body;
+            return result;
+        }
+
+        /// <summary>
+        /// The faces of one plane joined. Seen along n, a face of that side counts one over its
+        /// area and a face of the other side minus one; the edges, cut where they meet, that have
+        /// more than nothing on one side and not on the other bound the faces of n's side, those
+        /// with less than nothing on one side bound the faces of the other.
+        /// </summary>
+        private static List<List<List<Point3d>>> JoinInPlane(List<List<List<Point3d>>> faces, Vector3d n)
+        {
+            List<Point3d[]> edges = faces.SelectMany(f => f.SelectMany(l => l.Select((p, i) => new[] { p, l[(i + 1) % l.Count] }))).ToList();
+            var cut = new List<Point3d[]>();
+            foreach (Point3d[] e in edges)
+            {
+                Vector3d d = e[1] - e[0];
+                var points = new List<Point3d> { e[0], e[1] };
+                foreach (Point3d[] other in edges)
+                {
+                    foreach (Point3d p in other)
+                    {
+                        double along = (p - e[0]).DotProduct(d) / d.DotProduct(d);
+                        if (along > 0 && along < 1 && (e[0] + d.MultiplyBy(along)).DistanceTo(p) <= 1e-6) points.Add(p);
+                    }
+                    Vector3d g = other[1] - other[0];
+                    double den = d.CrossProduct(g).DotProduct(n);
+                    if (Math.Abs(den) < 1e-9) continue;
+                    double t = (other[0] - e[0]).CrossProduct(g).DotProduct(n) / den, u = (other[0] - e[0]).CrossProduct(d).DotProduct(n) / den;
+                    if (t > 0 && t < 1 && u > 0 && u < 1) points.Add(e[0] + d.MultiplyBy(t));
+                }
+                points = points.OrderBy(p => (p - e[0]).DotProduct(d)).ToList();
+                for (int i = 0; i + 1 < points.Count; i++)
+                    if (points[i].DistanceTo(points[i + 1]) > 1e-6 && !cut.Any(c => (c[0].DistanceTo(points[i]) <= 1e-6 && c[1].DistanceTo(points[i + 1]) <= 1e-6) || (c[1].DistanceTo(points[i]) <= 1e-6 && c[0].DistanceTo(points[i + 1]) <= 1e-6)))
+                        cut.Add(new[] { points[i], points[i + 1] });
+            }
+            Func<Point3d, int> count = p => faces.Sum(f =>
+            {
+                Vector3d fn = Poly.Newell(f[0]);
+                return Poly.Contains(f[0], fn, p) && !f.Skip(1).Any(h => Poly.Contains(h, fn, p)) ? Math.Sign(fn.DotProduct(n)) : 0;
+            });
+            var front = new List<Point3d[]>();
+            var back = new List<Point3d[]>();
+            foreach (Point3d[] c in cut)
+            {
+                Point3d m = c[0] + (c[1] - c[0]).MultiplyBy(0.5);
+                Vector3d side = n.CrossProduct(c[1] - c[0]).GetNormal().MultiplyBy(1e-4);
+                int left = count(m + side), right = count(m - side);
+                if (left > 0 && right <= 0) front.Add(c); else if (right > 0 && left <= 0) front.Add(new[] { c[1], c[0] });
+                if (right < 0 && left >= 0) back.Add(c); else if (left < 0 && right >= 0) back.Add(new[] { c[1], c[0] });
+            }
+            return Faces(front, n).Concat(Faces(back, -n)).ToList();
+        }
+
+        /// <summary>
+        /// The faces bounded by edges that have the face on their left seen along n: the loops,
+        /// turning as far left as they can where several edges go on, counter-clockwise ones the
+        /// outlines, the others the holes of the smallest outline around them.
+        /// </summary>
+        private static List<List<List<Point3d>>> Faces(List<Point3d[]> edges, Vector3d n)
+        {
+            var loops = new List<List<Point3d>>();
+            while (edges.Count > 0)
+            {
+                var loop = new List<Point3d> { edges[0][0] };
+                Point3d[] last = edges[0];
+                edges.RemoveAt(0);
+                while (last[1].DistanceTo(loop[0]) > 1e-6)
+                {
+                    Vector3d din = last[1] - last[0];
+                    Point3d[] next = edges.Where(e => e[0].DistanceTo(last[1]) <= 1e-6)
+                        .OrderByDescending(e => Math.Atan2(din.CrossProduct(e[1] - e[0]).DotProduct(n), din.DotProduct(e[1] - e[0]))).FirstOrDefault();
+                    if (next == null) break;
+                    loop.Add(next[0]);
+                    edges.Remove(next);
+                    last = next;
+                }
+                if (last[1].DistanceTo(loop[0]) <= 1e-6 && loop.Count >= 3) loops.Add(Poly.Simplify(loop));
+            }
+            List<List<Point3d>> outlines = loops.Where(l => Poly.Newell(l).DotProduct(n) > 0).OrderBy(l => Poly.Area(l)).ToList();
+            List<List<List<Point3d>>> result = outlines.Select(l => new List<List<Point3d>> { l }).ToList();
+            foreach (List<Point3d> hole in loops.Except(outlines))
+            {
+                Point3d inFace = hole[0] + (hole[1] - hole[0]).MultiplyBy(0.5) + n.CrossProduct(hole[1] - hole[0]).GetNormal().MultiplyBy(1e-4);
+                int i = outlines.FindIndex(l => Poly.Contains(l, n, inFace));
+                if (i >= 0) result[i].Add(hole);
+            }
+            return result;
         }
     }
 
