@@ -46,6 +46,20 @@ namespace FENDATIX.Tests
         }
 
         [Fact]
+        public void APlatePickedFromTheListComesBackAsPicked()
+        {
+            string picked = null;
+            string result = Run(new FrmPanel(), Panel().Replace("(\"F1\" (\"draw\" . 1)", "(\"F1\" (\"mater\" . \"\") (\"draw\" . 1)"), form =>
+            {
+                var plate = Find<ComboBox>(form, "cboPlate");
+                plate.SelectedItem = picked = plate.Items.Cast<string>().Last(entry => entry != plate.Text);
+                Find<Button>(form, "btnOk").PerformClick();
+            }, form => ((FrmPanel)form).FillDialog());
+
+            Assert.Contains("(\"F1\" (\"mater\" . \"" + picked + "\")", result);
+        }
+
+        [Fact]
         public void TheFrameIsDrawnFromTheImStringsAndTheFrameChosenComesBackInThem()
         {
             var panel = new FrmPanel();

@@ -19,7 +19,7 @@ namespace FENDATIX.Tests
     public class SetupDialogTests
     {
         internal const string Timber = "'((\"material\" . \"C24\") (\"code\" . \"K1\") (\"B\" . 80) (\"H\" . 200) (\"flat\" . \"SIDE\") (\"proc\" . 0.0) (\"B_main\" . 80) (\"H_main\" . 200) (\"material_main\" . \"GL24h\") (\"code_main\" . \"K2\"))";
-        internal const string Plate = "'((\"material_main\" . \"OSB 18\") (\"code_main\" . \"1\") (\"layer_main\" . \"F1\") (\"material\" . \"OSB 18\") (\"code\" . \"kantstuk\") (\"depth\" . 171) (\"flat\" . \"TOP\") (\"layer\" . \"F1\") (\"nodim\" . 0) (\"proc\" . 1))";
+        internal const string Plate = "'((\"material_main\" . \"18 mm OSB                            1250x2500\") (\"code_main\" . \"1\") (\"layer_main\" . \"F1\") (\"material\" . \"18 mm OSB                            1250x2500\") (\"code\" . \"kantstuk\") (\"depth\" . 171) (\"flat\" . \"TOP\") (\"layer\" . \"F1\") (\"nodim\" . 0) (\"proc\" . 1))";
         internal const string Delivery = "'((\"name\" \"R1\" \"W1\" \"W2\") (\"type\" \"roof\" \"wall\" \"wall\") (\"sheet_number\" \"1\" \"2\" \"3\") (\"date\" \"2026-12-01\" \"2026-12-01\" \"2026-12-02\") (\"status\" \"new\" \"new\" \"sent\") (\"copies_asdrawn\" 1 2 1) (\"copies_mirrored\" 0 0 1))";
 
         static SetupDialogTests()
@@ -77,7 +77,7 @@ namespace FENDATIX.Tests
                 Find<Button>(form, "btnOk").PerformClick();
             });
 
-            Assert.Equal("(((\"material_main\" . \"OSB 18\") (\"code_main\" . \"1\") (\"layer_main\" . \"F1\") (\"material\" . \"12 mm Fermacell                      1200x3600\") (\"code\" . \"kantstuk\") (\"depth\" . 171) (\"flat\" . \"TOP\") (\"layer\" . \"B1\") (\"nodim\" . 0) (\"proc\" . 1)) \"eOK\")", result);
+            Assert.Equal("(((\"material_main\" . \"18 mm OSB                            1250x2500\") (\"code_main\" . \"1\") (\"layer_main\" . \"F1\") (\"material\" . \"12 mm Fermacell                      1200x3600\") (\"code\" . \"kantstuk\") (\"depth\" . 171) (\"flat\" . \"TOP\") (\"layer\" . \"B1\") (\"nodim\" . 0) (\"proc\" . 1)) \"eOK\")", result);
             Assert.Equal("(nil \"eCancel\")", Run(create(), Plate, form => Find<Button>(form, "btnCancel").PerformClick()));
         }
 

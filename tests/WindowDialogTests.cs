@@ -14,7 +14,7 @@ namespace FENDATIX.Tests
         private const string Plate = "12 mm Fermacell                      1200x3600";
         internal const string Window = "'((\"material\" . \"C24\") (\"code\" . \"K1\") (\"B\" . 140) (\"H\" . 38) (\"L_BotYes\" . 1) (\"L_KYes\" . 0) (\"L_TopYes\" . 0) (\"L_VerCntL\" . 1) (\"L_VerCntR\" . 1) (\"L_TopCnt\" . 20) (\"L_BottomCnt\" . 2)"
             + " (\"lmaterial\" . \"C24\") (\"lcode\" . \"K1\") (\"Bl\" . 140) (\"Hl\" . 38) (\"lint_num\" . 2) (\"cfg_det\" (\"desc_L\" . \"a\") (\"desc_R\" . \"b\") (\"desc_B\" . \"c\") (\"desc_T\" . \"d\")) (\"sirka\" . 600.0) (\"vyska\" . 900.0) (\"side_l\" . 1) (\"side_r\" . 1) (\"front_lw_over\" . 5.0)"
-            + " (\"kantstukken\" (\"lt_corn\" . \"h_goes_thru\") (\"l_side\" (\"draw\" . 1) (\"type_mat\" . \"plate\") (\"code\" . \"K1\") (\"art_nr\" . \"OSB 18\") (\"B\" . 100.0) (\"H\" . 12.0))"
+            + " (\"kantstukken\" (\"lt_corn\" . \"h_goes_thru\") (\"l_side\" (\"draw\" . 1) (\"type_mat\" . \"plate\") (\"code\" . \"K1\") (\"art_nr\" . \"18 mm OSB                            1250x2500\") (\"B\" . 100.0) (\"H\" . 12.0))"
             + " (\"r_side\" (\"draw\" . 1) (\"type_mat\" . \"plate\") (\"code\" . \"K2\") (\"art_nr\" . \"" + Plate + "\") (\"B\" . 100.0) (\"H\" . 12.0)) (\"t_side\" (\"draw\" . 0) (\"type_mat\" . \"timber\") (\"art_nr\" . \"GL24h\"))))";
 
         [Fact]
@@ -44,7 +44,7 @@ namespace FENDATIX.Tests
             string result = Run(window, Window, form =>
             {
                 Assert.Equal(1, window.L_TopCnt);
-                Assert.Equal("OSB 18", window.kantstukken.l_side.art_nr);
+                Assert.Equal("18 mm OSB                            1250x2500", window.kantstukken.l_side.art_nr);
                 Find<Button>(form, "btnCancel").PerformClick();
             });
 

@@ -1,6 +1,6 @@
 // Stand-in for the CAD host's plotting services (the host cannot be had here): no real
-// plotting; the plot engine writes each page it is asked to plot (its window, rotation, device,
-// sheet and style table) to the command line, and the progress dialog shows nothing.
+// plotting; the plot engine writes each page it is asked to plot (its plot type, window, device,
+// sheet, rotation and where it goes) to the command line, and the progress dialog shows nothing.
 using System;
 using Autodesk.AutoCAD.DatabaseServices;
 
