@@ -58,7 +58,7 @@ namespace Autodesk.AutoCAD.BoundaryRepresentation
             }
         }
 
-        public double GetArea() { return Poly.Area(loops[0]) - loops.Skip(1).Sum(l => Poly.Area(l)); }
+        public double GetArea() { return Poly.Area(loops); }
     }
 
     public class BrepFaceEnumerator : IEnumerator<Face>
@@ -127,7 +127,7 @@ namespace Autodesk.AutoCAD.BoundaryRepresentation
             {
                 var face = new Face(f);
                 Vector3d n = face.Normal;
-                if (Math.Abs((point - f[0][0]).DotProduct(n)) <= 1e-6 && InFace(f, n, point))
+                if (Math.Abs((point - f[0][0]).DotProduct(n)) <= 1e-6 && Poly.InFace(f, n, point))
                 {
                     containment = PointContainment.OnBoundary;
                     return face;
@@ -141,15 +141,10 @@ namespace Autodesk.AutoCAD.BoundaryRepresentation
                 double den = ray.DotProduct(n);
                 if (Math.Abs(den) < 1e-12) continue;
                 double t = (f[0][0] - point).DotProduct(n) / den;
-                if (t > 0 && InFace(f, n, point + ray.MultiplyBy(t))) crossings++;
+                if (t > 0 && Poly.InFace(f, n, point + ray.MultiplyBy(t))) crossings++;
             }
             containment = crossings % 2 == 1 ? PointContainment.Inside : PointContainment.Outside;
             return new Vertex(point);
-        }
-
-        private static bool InFace(List<List<Point3d>> face, Vector3d n, Point3d p)
-        {
-            return Poly.Contains(face[0], n, p) && !face.Skip(1).Any(h => Poly.Contains(h, n, p));
         }
 
         public void Dispose() { }

@@ -44,10 +44,11 @@ namespace FastReport
                     foreach (DataColumn column in table.Columns)
                         if (column.DataType == typeof(byte[]))
                             grid.Columns.Add(new DataGridViewImageColumn { DataPropertyName = column.ColumnName, HeaderText = column.ColumnName, Width = 400 });
+                    var none = new Bitmap(1, 1);
                     grid.CellFormatting += (s, e) =>
                     {
                         if (e.Value is byte[] bytes) e.Value = Image.FromStream(new MemoryStream(bytes));
-                        else if (e.Value is DBNull && grid.Columns[e.ColumnIndex] is DataGridViewImageColumn) e.Value = new Bitmap(1, 1);
+                        else if (e.Value is DBNull && grid.Columns[e.ColumnIndex] is DataGridViewImageColumn) e.Value = none;
                     };
                     page.Controls.Add(grid);
                     tabs.TabPages.Add(page);

@@ -41,6 +41,15 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public static double Area(IList<Point3d> loop) { return Newell(loop).Length / 2; }
 
+        /// <summary>The area of a face: its outline's less its holes'.</summary>
+        public static double Area(List<List<Point3d>> face) { return Area(face[0]) - face.Skip(1).Sum(l => Area(l)); }
+
+        /// <summary>Whether a point of the face's plane lies inside its outline and outside its holes.</summary>
+        public static bool InFace(List<List<Point3d>> face, Vector3d normal, Point3d p)
+        {
+            return Contains(face[0], normal, p) && !face.Skip(1).Any(h => Contains(h, normal, p));
+        }
+
         /// <summary>Joins segments that meet end to end into closed loops.</summary>
         public static List<List<Point3d>> Chain(List<Point3d[]> segments)
         {
@@ -115,7 +124,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public double Area
         {
-            get { return loops.Count == 0 ? 0 : Poly.Area(loops[0]) - loops.Skip(1).Sum(l => Poly.Area(l)); }
+            get { return loops.Count == 0 ? 0 : Poly.Area(loops); }
         }
 
         public bool IsNull { get { return loops.Count == 0; } }
@@ -559,7 +568,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 int own = faces.FindIndex(f => Poly.Newell(f[0]).GetNormal().DotProduct(n) > 1 - 1e-9 && Math.Abs((o - f[0][0]).DotProduct(n)) <= 1e-6);
                 bool onTool = tool.faces.Any(f => Poly.Newell(f[0]).GetNormal().DotProduct(n) > 1 - 1e-9 && Math.Abs((o - f[0][0]).DotProduct(n)) <= 1e-6);
                 if (onTool && own < 0) walls.Add(part.Select(l => Enumerable.Reverse(l).ToList()).ToList());
-                else if (own >= 0 && !onTool && part.Count == 1 && part[0].All(p => Poly.Contains(faces[own][0], n, p) && !faces[own].Skip(1).Any(h => Poly.Contains(h, n, p))) && !crossed.Contains(own))
+                else if (own >= 0 && !onTool && part.Count == 1 && part[0].All(p => Poly.InFace(faces[own], n, p)) && !crossed.Contains(own))
                     crossed.Add(own);
                 else return false;
             }
@@ -601,8 +610,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         {
             Vector3d n = Poly.Newell(a[0]).GetNormal();
             if (n.DotProduct(Poly.Newell(b[0]).GetNormal()) > -1 + 1e-9 || b.Any(l => l.Any(p => Math.Abs((p - a[0][0]).DotProduct(n)) > 1e-6))) return false;
-            Func<List<List<Point3d>>, double> area = f => Poly.Area(f[0]) - f.Skip(1).Sum(l => Poly.Area(l));
-            return area(a) + area(b) - JoinInPlane(new List<List<List<Point3d>>> { a, b }, n).Sum(area) > 1e-6;
+            return Poly.Area(a) + Poly.Area(b) - JoinInPlane(new List<List<List<Point3d>>> { a, b }, n).Sum(f => Poly.Area(f)) > 1e-6;
         }
 
         /// <summary>The faces in groups that hang together by shared corners.</summary>
@@ -729,11 +737,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
                     if (points[i].DistanceTo(points[i + 1]) > 1e-6 && !cut.Any(c => (c[0].DistanceTo(points[i]) <= 1e-6 && c[1].DistanceTo(points[i + 1]) <= 1e-6) || (c[1].DistanceTo(points[i]) <= 1e-6 && c[0].DistanceTo(points[i + 1]) <= 1e-6)))
                         cut.Add(new[] { points[i], points[i + 1] });
             }
-            Func<Point3d, int> count = p => faces.Sum(f =>
-            {
-                Vector3d fn = Poly.Newell(f[0]);
-                return Poly.Contains(f[0], fn, p) && !f.Skip(1).Any(h => Poly.Contains(h, fn, p)) ? Math.Sign(fn.DotProduct(n)) : 0;
-            });
+            Vector3d[] normals = faces.Select(f => Poly.Newell(f[0])).ToArray();
+            Func<Point3d, int> count = p => faces.Select((f, k) => Poly.InFace(f, normals[k], p) ? Math.Sign(normals[k].DotProduct(n)) : 0).Sum();
             var front = new List<Point3d[]>();
             var back = new List<Point3d[]>();
             foreach (Point3d[] c in cut)
