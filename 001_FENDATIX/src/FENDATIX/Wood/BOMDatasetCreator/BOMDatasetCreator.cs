@@ -79,7 +79,8 @@ namespace FENDATIX.Wood.BOMDatasetCreator
             projectRow.Building = projekt.GetStrValue("BUILDING");
             ds.Project.AddProjectRow(projectRow);
 
-            short isSeparDeliv = 0;//value of the last group, used for every panel
+            short isSeparDeliv = 0;//value of the last group, used when a panel's group is not listed
+            Hashtable groupSeparDeliv = new Hashtable();
             // Groups
             for (i = 0; i < skupiny.Count; i++)
             {
@@ -90,6 +91,7 @@ namespace FENDATIX.Wood.BOMDatasetCreator
                 groupsRow.Note2 = skupina.GetStrValue("note2");
                 groupsRow.IsSeparDeliv = skupina.GetIntValue("separ_deliv");
                 isSeparDeliv = skupina.GetIntValue("separ_deliv");
+                groupSeparDeliv[skupina.GetStrValue("name") ?? ""] = isSeparDeliv;
                 ds.Groups.AddGroupsRow(groupsRow);
             }
 
@@ -114,9 +116,10 @@ namespace FENDATIX.Wood.BOMDatasetCreator
                     panelRow.BuildObject = panelek.GetStrValue("build_object");
                     panelRow.BuildLayer = panelek.GetStrValue("build_layer");
                     panelRow.Ovvors = panelek.GetStrValue("ovvors");
-                    // Every panel takes the separate-delivery flag of the last group, not of its
-                    // own group_name. With no groups it stays 0.
-                    panelRow.IsSeparDeliv = isSeparDeliv;
+                    // Every panel takes the separate-delivery flag of its own group_name. If that
+                    // group is not listed it takes the last group's flag. With no groups it stays 0.
+                    object groupFlag = groupSeparDeliv[panelek.GetStrValue("group_name") ?? ""];
+                    panelRow.IsSeparDeliv = groupFlag != null ? (short)groupFlag : isSeparDeliv;
                     panelRow.IsolationMaterial = panelek.GetStrValue("ISOLATION_MATERIAL");
                     panelRow.IsolationThickness = panelek.GetRealValue("ISOLATION_THICKNESS");
                     panelRow.FoilVaporOpen = panelek.GetStrValue("FOLIE_VO");
