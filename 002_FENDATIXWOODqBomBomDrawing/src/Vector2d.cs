@@ -28,13 +28,11 @@ namespace FENDATIX.WOOD.qBOM.BomDrawing
         {
             // Acos yields 0 to pi, so the sign must be found separately. A zero-length vector
             // divides by zero and gives NaN.
-            var ang = Math.Acos((X * v2.X + Y * v2.Y) / (Lenght * v2.Lenght));
+            var ang = Math.Acos(Math.Max(-1.0, Math.Min(1.0, (X * v2.X + Y * v2.Y) / (Lenght * v2.Lenght))));
 
-            Vector2d testVector2D = new Vector2d(Lenght, ang);
-
-            // The sign is positive only when this vector, rebuilt from its length and the unsigned
-            // angle, matches itself within tolerance.
-            if (IsSameAs(testVector2D))
+            // The sign is positive when this vector lies counterclockwise from v2, so against the
+            // x axis this is the vector's own direction angle.
+            if (v2.X * Y - v2.Y * X >= 0)
                 return ang;
 
             return -ang;
