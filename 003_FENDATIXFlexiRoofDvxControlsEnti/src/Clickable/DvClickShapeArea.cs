@@ -252,7 +252,8 @@ namespace FENDATIX.FlexiRoof.DvxControls.Entities.Clickable
                 }
                 // This assignment also runs when ValueSet has already switched the package; the
                 // setter repeats the Showed flags and SelectedChanged fires again.
-                this.SelectedPackage = this.References[this.Param.Value].Package;
+                if (this.References.ContainsKey(this.Param.Value))
+                    this.SelectedPackage = this.References[this.Param.Value].Package;
             }
         }
 
