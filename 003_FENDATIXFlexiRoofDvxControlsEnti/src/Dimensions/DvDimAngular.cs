@@ -128,18 +128,16 @@ namespace FENDATIX.FlexiRoof.DvxControls.Entities.Dimensions {
 
             if (xml["param-name"] != null) {
                 String pname = xml["param-name"].Attributes["value"].Value;
-                // An unknown parameter name leaves Param unset, and PrepareTextLocation then
-                // dereferences Param.
+                // An unknown parameter name leaves Param unset, and no click area is then built.
                 if (props.ContainsKey(pname))
                     Param = props[pname];
             }
 
-            if (!this.Locked) {
+            if (!this.Locked && Param != null) {
                 CreateEditButton(dvview, xml, props, package);
+                // Depends on EditButton and Param already being set.
+                PrepareTextLocation();
             }
-            // Runs even when Locked skipped CreateEditButton, and then depends on EditButton
-            // already being set.
-            PrepareTextLocation();
 
             pg = new Pen(Color.Gray);
             pg.Width = LineWeight;
