@@ -81,7 +81,7 @@ namespace FENDATIX.FlexiRoof.DvxControls.Entities.Dimensions  {
             if (Param != null) {
                 // Text and Param are indexed together, so Text needs at least as many entries as
                 // Param has.
-                for (int k = 0; k < Text.Length; k++) {
+                for (int k = 0; k < Param.Length; k++) {
                     string s = Text[k];
                     if (!String.IsNullOrEmpty(s)) {
                         // An empty or null template shows the bare value; otherwise "%s" is
