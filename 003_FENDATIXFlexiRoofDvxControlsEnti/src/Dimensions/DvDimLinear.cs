@@ -94,9 +94,17 @@ namespace FENDATIX.FlexiRoof.DvxControls.Entities.Dimensions
 					// an offset of (-40,-16) when mirrored and (0,-16) otherwise.
 					graphics.Transform = new Matrix(view.MirrorY ? (-1) : 1, 0f, 0f, -1f, 0f, 0f);
 					graphics.TranslateTransform(view.MirrorY ? (-sizeF.Width) : 0f, 0f - sizeF.Height);
-					graphics.DrawString(Param.GetValueInString(), font, new SolidBrush(Color.FromArgb(0, 255, 0)), 0f, 0f);
+					using (SolidBrush textBrush = new SolidBrush(Color.FromArgb(0, 255, 0)))
+					{
+						graphics.DrawString(Param.GetValueInString(), font, textBrush, 0f, 0f);
+					}
+					graphics.Dispose();
 					g.TranslateTransform(TextPosition.X, TextPosition.Y);
-					float num3 = EditButton.Rotation;
+					float num3 = (EditButton != null) ? EditButton.Rotation : (float)(DvPoint.AngleBetween(StartPoint, EndPoint) * 180f / Math.PI);
+					if (EditButton == null && num3 > 90f)
+					{
+						num3 -= 180f;
+					}
 					// Angles past 180° are turned back by 180° so the text is not drawn upside
 					// down, e.g. 250° becomes 70°.
 					if (num3 > 180f)
@@ -105,6 +113,7 @@ namespace FENDATIX.FlexiRoof.DvxControls.Entities.Dimensions
 					}
 					g.RotateTransform(num3);
 					g.DrawImage(bitmap, 0, 0);
+					bitmap.Dispose();
 					// The rotation and translation are undone in reverse order so g is left as it
 					// was for whatever draws next.
 					g.RotateTransform(0f - num3);
@@ -134,8 +143,13 @@ namespace FENDATIX.FlexiRoof.DvxControls.Entities.Dimensions
 					{
 						graphics.TranslateTransform(0f, 0f - sizeF.Height);
 					}
-					graphics.DrawString(Param.GetValueInString(), font, new SolidBrush(Color.FromArgb(0, 255, 0)), 0f, 0f);
+					using (SolidBrush textBrush = new SolidBrush(Color.FromArgb(0, 255, 0)))
+					{
+						graphics.DrawString(Param.GetValueInString(), font, textBrush, 0f, 0f);
+					}
+					graphics.Dispose();
 					g.DrawImage(bitmap, TextPosition);
+					bitmap.Dispose();
 				}
 			}
 			PointF pointF;
@@ -185,8 +199,13 @@ namespace FENDATIX.FlexiRoof.DvxControls.Entities.Dimensions
 					graphics.Clear(Color.Transparent);
 					graphics.Transform = new Matrix(view.MirrorY ? (-1) : 1, 0f, 0f, -1f, 0f, 0f);
 					graphics.TranslateTransform(view.MirrorY ? (-sizeF.Width) : 0f, 0f - sizeF.Height);
-					graphics.DrawString(Param.GetValueInString(), font, new SolidBrush(Color.FromArgb(0, 255, 0)), 0f, 0f);
+					using (SolidBrush textBrush = new SolidBrush(Color.FromArgb(0, 255, 0)))
+					{
+						graphics.DrawString(Param.GetValueInString(), font, textBrush, 0f, 0f);
+					}
+					graphics.Dispose();
 					g.DrawImage(bitmap, TextPosition);
+					bitmap.Dispose();
 				}
 			}
 			PointF pointF;
