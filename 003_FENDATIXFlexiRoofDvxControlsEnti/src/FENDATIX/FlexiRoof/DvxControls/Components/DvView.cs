@@ -28,6 +28,7 @@ namespace FENDATIX.FlexiRoof.DvxControls.Components {
         private Matrix transmatrix;
         protected DvClickShapeArea MouseOvered;
         private float baseoffx, baseoffy;
+        private float loadbasex, loadbasey;
         private bool mdown;
         private Point pointbase;
         private bool allowweel;
@@ -121,6 +122,8 @@ namespace FENDATIX.FlexiRoof.DvxControls.Components {
                 // properties
                 Properties = new DvPropertiesList(detail["params"], cfg);
                 Base = new DvPoint(detail["base"]);
+                loadbasex = Base.X;
+                loadbasey = Base.Y;
                 // Each setting is read from the "value" attribute of a child element and falls
                 // back to the default shown when the element is missing.
                 AutoFit = detail["auto-fit"] != null ? (detail["auto-fit"].Attributes["value"].Value == "true" ? true : false) : true;
@@ -498,8 +501,8 @@ namespace FENDATIX.FlexiRoof.DvxControls.Components {
 
         /// <summary>
         /// Uses the smaller of the two ratios so the drawing fits both ways without distortion.
-        /// Example: 800x600 control, 400x200 drawing gives min(2,3) = 2. Base is rescaled in place,
-        /// so each refit multiplies it again. A zero width or height gives infinity.
+        /// Example: 800x600 control, 400x200 drawing gives min(2,3) = 2. Base is set from the loaded
+        /// base times the scale, so each refit starts from the loaded position. A zero width or height gives infinity.
         /// </summary>
         private void CountScale(float w, float h) {
             xscale = this.Width / w;
@@ -508,8 +511,8 @@ namespace FENDATIX.FlexiRoof.DvxControls.Components {
                 yscale = xscale;
             else
                 xscale = yscale;
-            Base.X = (int)(Base.X * xscale);
-            Base.Y = (int)(Base.Y * yscale);
+            Base.X = (int)(loadbasex * xscale);
+            Base.Y = (int)(loadbasey * yscale);
         }
         private void PrepareMatrix() {
             // Flips Y so drawing Y points up, and also flips X when mirrored. It then moves the
