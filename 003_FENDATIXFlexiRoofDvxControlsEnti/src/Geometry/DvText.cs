@@ -248,15 +248,18 @@ namespace FENDATIX.FlexiRoof.DvxControls.Entities.Geometry
             // An empty measured size would make the Bitmap constructor throw.
             if (textSize.Height != 0 && textSize.Width != 0)
             {
-                Bitmap bitmap = new Bitmap((int)textSize.Width, (int)textSize.Height);
-                Graphics graph = Graphics.FromImage(bitmap);
-                graph.Clear(Color.Transparent);
-                // Flips Y, and X as well when the view is mirrored, so text reads upright on a
-                // Y-up drawing; the translate moves the flipped glyphs back inside the bitmap.
-                graph.Transform = new Matrix(this.view.MirrorY ? -1:1, 0, 0, -1, 0, 0);
-                graph.TranslateTransform(this.view.MirrorY ? -textSize.Width : 0, -textSize.Height);
-                graph.DrawString(textToDraw, this.TextFont, new SolidBrush(this.TextColor), 0, 0);
-                g.DrawImage(bitmap, 0, 0);
+                using (Bitmap bitmap = new Bitmap((int)textSize.Width, (int)textSize.Height))
+                using (Graphics graph = Graphics.FromImage(bitmap))
+                using (SolidBrush brush = new SolidBrush(this.TextColor))
+                {
+                    graph.Clear(Color.Transparent);
+                    // Flips Y, and X as well when the view is mirrored, so text reads upright on a
+                    // Y-up drawing; the translate moves the flipped glyphs back inside the bitmap.
+                    graph.Transform = new Matrix(this.view.MirrorY ? -1:1, 0, 0, -1, 0, 0);
+                    graph.TranslateTransform(this.view.MirrorY ? -textSize.Width : 0, -textSize.Height);
+                    graph.DrawString(textToDraw, this.TextFont, brush, 0, 0);
+                    g.DrawImage(bitmap, 0, 0);
+                }
             }
         }
     }
