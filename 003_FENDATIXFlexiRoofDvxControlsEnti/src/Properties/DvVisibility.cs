@@ -73,7 +73,8 @@ namespace FENDATIX.FlexiRoof.DvxControls.Entities.Properties
                     try
                     {
                         DvVisibilityCondition viscond = new DvVisibilityCondition(item, props);
-                        conds.Add(viscond);
+                        if (viscond.Param != null)
+                            conds.Add(viscond);
                     }
                     catch { }
                 }
@@ -111,8 +112,8 @@ namespace FENDATIX.FlexiRoof.DvxControls.Entities.Properties
                     case "!=": Operator = DvOperator.NoEqual; break;
                     default: Operator = DvOperator.Equal; break;
                 }
-                // If param-name is unknown, Param stays null, and MakeCondition later throws a
-                // NullReferenceException.
+                // If param-name is unknown, Param stays null, and DvVisibility leaves the condition
+                // out.
                 if (props.ContainsKey(xml.Attributes["param-name"].Value))
                 {
                     Param = props[xml.Attributes["param-name"].Value];
