@@ -217,7 +217,7 @@ namespace Updater
 
                 _productName = module.Attributes["productname"].Value;
 
-                if (module.Attributes["main"].Value != null)
+                if (module.Attributes["main"] != null)
                 {
                     // Only the exact lowercase text "true" sets Main; "True" or "1" leave it
                     // false.
