@@ -122,8 +122,8 @@ namespace FENDATIX.Wood.Global
                     viewHeight *= 2;
 
                     // The window ratio is kept by enlarging whichever side is too small. The
-                    // computed height is never assigned to the view, so only the centre is
-                    // changed.
+                    // computed height and width are assigned to the view along with the
+                    // centre.
                     if (viewWidth > (viewHeight * winRatio))
                         viewHeight = viewWidth / winRatio;
 
@@ -132,6 +132,8 @@ namespace FENDATIX.Wood.Global
                                         (maxPoint.Y + minPoint.Y) / 2.0);
 
                     view.CenterPoint = newCentre;
+                    view.Height = viewHeight;
+                    view.Width = viewHeight * winRatio;
                     ed.SetCurrentView(view);
                 }
                 tr.Commit();
