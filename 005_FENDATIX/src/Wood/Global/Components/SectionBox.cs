@@ -70,6 +70,8 @@ namespace FENDATIX.Wood.Global.Components
         {
             if (this.FF == true)
                 return;
+            if (UseVaries && base.Text == "[Varies]")
+                return;
             // The placeholder resets both sizes to 0 without rewriting the text.
             if (this.Text == "[Default]")
             {
