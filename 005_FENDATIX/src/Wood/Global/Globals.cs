@@ -255,7 +255,7 @@ namespace FENDATIX.Wood.Global
           {
             // A list whose fourth item is a DottedPair is taken as a dotted pair, with one name
             // and one value.
-            if (values[i + 3].TypeCode != (short)LispDataType.DottedPair)
+            if (i + 3 >= values.Count || values[i + 3].TypeCode != (short)LispDataType.DottedPair)
             {
               int index = i;
               // Counts open lists; a DottedPair closes one level like ListEnd, so nested pairs
