@@ -43,7 +43,7 @@ namespace FENDATIX.Wood.Global.Tools
                 // writes on different days lock different objects.
                 lock (logFileName)
                 {
-                    string fileName = "c:\\" + logFileName;
+                    string fileName = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), logFileName);
                     StreamWriter sw = new StreamWriter(fileName, true);
                     sw.WriteLine(line);
                     // Each entry is followed by a blank line.
@@ -63,7 +63,7 @@ namespace FENDATIX.Wood.Global.Tools
             var date = DateTime.Now.ToString("yyyy-MM-dd");
             lock (logFileName)
             {
-                // A name such as 2024-05-01-logfile.log, in the root of drive C.
+                // A name such as 2024-05-01-logfile.log, in the user's local application data folder.
                 logFileName = date + "-logfile.log";
             }
         }
