@@ -26,7 +26,7 @@ namespace FENDATIX.Wood.Global
                 // Nil carries no useful value, so it is mapped straight to false instead of
                 // reading Value.
                 case (Int16) LispDataType.Nil: return false;
-                case (Int16) LispDataType.T_atom: return (bool)(value.Value);
+                case (Int16) LispDataType.T_atom: return true;
                 default: throw new Exception("Cannot parse value");
             }
         }
@@ -61,7 +61,7 @@ namespace FENDATIX.Wood.Global
             switch (value.TypeCode)
             {
                 case (Int16)LispDataType.Nil: return false;
-                case (Int16)LispDataType.T_atom: return (bool)(value.Value);
+                case (Int16)LispDataType.T_atom: return true;
             }
             throw new Exception("Value isn't boolean");
         }
