@@ -85,7 +85,7 @@ namespace FENDATIX.Wood.MultiPlot
 
         private void SaveChanges()
         {
-            for (int i = 0; i < Atts.Count; i++)
+            for (int i = 0; i < Atts.Count && i < 32; i++)
             {
                 TextBox txt = (TextBox)this.FindName("txtAtt" + i.ToString("D2"));
                 CheckBox del = (CheckBox)this.FindName("chkAtt" + i.ToString("D2"));
