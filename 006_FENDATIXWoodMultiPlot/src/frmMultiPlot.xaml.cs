@@ -458,6 +458,7 @@ namespace FENDATIX.Wood.MultiPlot
 
             string pdf_file_path = "";
             bool cancel = false;
+            string plot_error = null;
             bool print_preview_file = false;
 
 
@@ -490,6 +491,7 @@ namespace FENDATIX.Wood.MultiPlot
                 // All chosen frames go under the single key "plot". Frames come from the list in
                 // the order given, unless simple_sort is set, in which case they are reordered by
                 // SortByBALDNR.
+                PlotCol.Clear();
                 foreach (AttributeList mfr in fr_colection)
                     PlotCol.Add("plot", mfr.OID);
 
@@ -701,8 +703,9 @@ namespace FENDATIX.Wood.MultiPlot
                                     psv.Dispose();
                                     ps.Dispose();
                                 }
-                                catch (System.Exception)
+                                catch (System.Exception ex)
                                 {
+                                    if (plot_error == null) plot_error = ex.Message;
                                 }
                                 ppd.SheetProgressPos = 100;
                                 ppd.OnEndSheet();
@@ -721,7 +724,7 @@ namespace FENDATIX.Wood.MultiPlot
                             }
                             catch (System.Exception)
                             {
-                                MessageBox.Show("Plot failed. The output file is used by other project.");
+                                if (plot_error == null) plot_error = "The output file is used by other project.";
                             }
                         ppd.OnEndPlot();
                         pe.EndPlot(null);
@@ -733,6 +736,7 @@ namespace FENDATIX.Wood.MultiPlot
                 tr.Dispose();
             }
             if (cancel) MessageBox.Show("Plot canceled.", "MultiPlot", MessageBoxButton.OK, MessageBoxImage.Warning);
+            else if (plot_error != null) MessageBox.Show("Plot failed.\n" + plot_error, "MultiPlot", MessageBoxButton.OK, MessageBoxImage.Error);
             else
             {
                 // The PDF is opened only when it was written to a file the user picked and that
