@@ -265,7 +265,7 @@ namespace FENDATIX.Wood.MultiPlot
             SortedDictionary<int, string> SD = new SortedDictionary<int, string>();
             ObservableCollection<AttributeList> newlvitems = new ObservableCollection<AttributeList>();
             // find column to sort
-            int indx = 0;
+            int indx = attnameslist.IndexOf(sortBy);
             foreach (AttributeList item in dataView)
             {
                 for (int i = 0; i < ((AttributeList)item).Count; i++)
@@ -285,7 +285,7 @@ namespace FENDATIX.Wood.MultiPlot
             {
                 // Keys are view positions. lvitems[kvp.Key] below relies on the default view
                 // having no sort or filter, so view position j is list index j.
-                SD.Add(j, ((AttributeList)item).AttributeValue[indx]);
+                SD.Add(j, indx < 0 ? ((AttributeList)item).BlockName : ((AttributeList)item).AttributeValue[indx]);
                 j++;
             }
 
