@@ -40,6 +40,7 @@ namespace SimpleBom
         {
             Dataset.PlateIndex.Clear();
             Dataset.TimberIndex.Clear();
+            NormalisePlates();
             NormaliseTimbers();
         }
 
@@ -105,16 +106,16 @@ namespace SimpleBom
                         holes.Add(new PlateHole(hole.PlateID, hole.HoleN, hole.X, hole.Y, hole.Radius, hole.HoleOrder));
                     }
                     bplate.Holes = holes;
-                    // A rectangle without holes gets no image; every other plate gets a PNG of its
-                    // drawing.
-                    if (bplate.IsRect == 1 && bplate.Holes.Count == 0)
-                    {
-                        Dataset.PlateIndex.AddPlateIndexRow(id, null);
-                    }
-                    else
-                    {
-                        Dataset.PlateIndex.AddPlateIndexRow(id, ImageConverter.imageToByteArray(bpd.GetPlateImage(bplate)));
-                    }
+                }
+                // A rectangle without holes gets no image; every other plate gets a PNG of its
+                // drawing.
+                if (bplate.IsRect == 1 && bplate.Holes.Count == 0)
+                {
+                    Dataset.PlateIndex.AddPlateIndexRow(id, null);
+                }
+                else
+                {
+                    Dataset.PlateIndex.AddPlateIndexRow(id, ImageConverter.imageToByteArray(bpd.GetPlateImage(bplate)));
                 }
                 id++;
             }
@@ -190,6 +191,7 @@ namespace SimpleBom
                     }
                 }
                 var tcsimage = bcd.GetTimberCSImage(timber);
+                id++;
             }
             d.Timber.AcceptChanges();
             d.TimberIndex.AcceptChanges();
