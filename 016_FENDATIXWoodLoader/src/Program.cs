@@ -64,10 +64,10 @@ namespace FENDATIX.Wood.Loader
 
                 try
                 {
-                    string curVer = Registry.CurrentUser.OpenSubKey("Software\\Autodesk\\AutoCAD\\" + ACADVer).GetValue("CurVer").ToString();
-                    // The profile is looked up under CurVer even when a special key was picked
-                    // above, so the trusted path can go to a different product's profile than the
-                    // one launched.
+                    string curVer = CorrectACADKey ?? Registry.CurrentUser.OpenSubKey("Software\\Autodesk\\AutoCAD\\" + ACADVer).GetValue("CurVer").ToString();
+                    // The profile is looked up under the special key when one was picked above,
+                    // otherwise under CurVer, so the trusted path goes to the profile of the
+                    // product that is launched.
                     RegistryKey key = Registry.CurrentUser.OpenSubKey("Software\\Autodesk\\AutoCAD\\" + ACADVer + "\\").OpenSubKey(curVer).OpenSubKey("Profiles");
                     // The default value of Profiles names the active profile.
                     string activeProfile = key.GetValue(null).ToString();
@@ -107,10 +107,10 @@ namespace FENDATIX.Wood.Loader
                 foreach (string arg in args)
                 {
                     // Arguments is never empty at this point, so every passed argument gets a
-                    // leading space and no quoting.
+                    // leading space; an argument containing spaces is quoted.
                     if (!startinfo.Arguments.Equals(""))
                         startinfo.Arguments += " ";
-                    startinfo.Arguments += arg;
+                    startinfo.Arguments += arg.Contains(" ") ? "\"" + arg + "\"" : arg;
                 }
                 // The launched program inherits this loader's working directory, not the CAD
                 // folder.
