@@ -30,6 +30,7 @@ namespace FENDATIX.Wood.WH_WOOD_110.Components
             F2.draw = 1;
 
             this.SizeChanged += UcPlates1_SizeChanged;
+            UcPlates1_SizeChanged(this, EventArgs.Empty);
         }
         void UcPlates1_SizeChanged(object sender, EventArgs e)
         {
