@@ -27,13 +27,14 @@ namespace FENDATIX.Wood.WH_WOOD_110.Components
             this.F1.draw = 1;
             this.F2.draw = 1;
             this.SizeChanged += new EventHandler(UcPlates2_SizeChanged);
+            UcPlates2_SizeChanged(this, EventArgs.Empty);
         }
 
         private void UcPlates2_SizeChanged(object sender, EventArgs e)
         {
             // The reference size is 559 x 311, so the designer size 569 x 319 gives about 1.018
-            // and 1.026. Both stay zero until SizeChanged first fires, and the whole drawing is
-            // scaled by them.
+            // and 1.026. Both are set at construction and again whenever SizeChanged fires, and
+            // the whole drawing is scaled by them.
             scaleX = this.Width / 559f;
             scaleY = this.Height / 311f;
         }
