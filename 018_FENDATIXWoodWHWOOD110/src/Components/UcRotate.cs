@@ -31,23 +31,22 @@ namespace FENDATIX.Wood.WH_WOOD_110.Components
 
         private void DrawRotate(Graphics g)
         {
-            Pen pen = new Pen(Color.Black);
-            SolidBrush green = new SolidBrush(Color.White);
-            Font f1 = new Font("MS Sans Serif", 80);
-
+            using (Pen pen = new Pen(Color.Black))
+            using (SolidBrush green = new SolidBrush(Color.White))
+            using (Font f1 = new Font("MS Sans Serif", 80))
             if (!Rotate)
             {
                 g.FillRectangle(green, 180, 0, 240, 600);
                 g.DrawRectangle(pen, 180, 0, 240, 600);
-                g.DrawString("X", f1, new SolidBrush(System.Drawing.Color.Black), 270, 420);
-                g.DrawString("Y", f1, new SolidBrush(System.Drawing.Color.Black), 480, 220);
+                g.DrawString("X", f1, Brushes.Black, 270, 420);
+                g.DrawString("Y", f1, Brushes.Black, 480, 220);
             }
             else
             {
                 g.FillRectangle(green, 180, 180, 500, 240);
                 g.DrawRectangle(pen, 180, 180, 500, 240);
-                g.DrawString("Y", f1, new SolidBrush(System.Drawing.Color.Black), 270, 420);
-                g.DrawString("X", f1, new SolidBrush(System.Drawing.Color.Black), 480, 220);
+                g.DrawString("Y", f1, Brushes.Black, 270, 420);
+                g.DrawString("X", f1, Brushes.Black, 480, 220);
             }            
         } 
     }
