@@ -591,11 +591,11 @@ namespace FENDATIX.WoodTimber.BrepModel
                     foreach (BrepSurface plane2 in SideSurfaces)
                     {
                         // An end or top surface is dropped, and the loop moves straight on to the
-                        // next edge of fPlane.
+                        // next neighbour.
                         if (plane2.IsEndSurface || plane2.IsTopSurface)
                         {
                             RemoveSideSurfaces.Add(plane2);
-                            break;
+                            continue;
                         }
                         foreach (LineSegment3d edge2 in ((BrepPlane)plane2).Edges)
                         {
@@ -666,9 +666,9 @@ namespace FENDATIX.WoodTimber.BrepModel
                                         }
                                     }
                                 }
-                                // inSurface is never null here, so this assignment always replaces
-                                // the one made in the loop above.
-                                if (inSurface != null)
+                                // When the loop above found no opposite face, the open-lap roles
+                                // are used.
+                                if (Hplane == null)
                                 {
                                     Hplane = inSurface;
                                     Cplane = fPlane;
