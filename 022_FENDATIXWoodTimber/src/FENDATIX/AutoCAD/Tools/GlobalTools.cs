@@ -134,14 +134,19 @@ namespace FendaTix.AutoCAD.Tools
         }
 
         /// <summary>
-        /// The status is not checked, so a cancel or None reply returns whatever Value the result
-        /// holds.
+        /// A cancel, a None reply under allowNone, or any non-OK status ends in an exception.
         /// </summary>
         public static double GetDoubleFromCmd(string text, bool allowNone)
         {
             PromptDoubleOptions val = new PromptDoubleOptions(text);
             val.AllowNone = allowNone;
-            return Ed.GetDouble(val).Value;
+            PromptDoubleResult result = Ed.GetDouble(val);
+            if (result.Status == PromptStatus.OK)
+            {
+                return result.Value;
+            }
+
+            throw new Exception("Error or user canceled action.");
         }
 
         /// <summary>
