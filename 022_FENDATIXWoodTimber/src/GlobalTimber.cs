@@ -18,10 +18,15 @@ namespace FENDATIX.WoodTimber
         public const string globalTimberAppName = "WOODTIMBER";
 
         /// <summary>
-        /// Per-name values already read or written this session; once a name is here, later gets
+        /// Per-drawing, per-name values already written this session; once a name is here, later gets
         /// skip the drawing, so they do not see changes made to the dictionary by other code.
         /// </summary>
         private static Dictionary<string, object> PropertyCache = new Dictionary<string, object>();
+
+        private static string CacheKey(string name)
+        {
+            return FendaTix.AutoCAD.Tools.GlobalTools.Db.UnmanagedObject.ToString() + "|" + name;
+        }
 
         public int Ext_len { get; set; }
 
@@ -133,8 +138,8 @@ namespace FENDATIX.WoodTimber
                 CreateXData(obj, lay, b, h, art, code);
                 // Caches the value that was set, so the next get returns it without reading the
                 // drawing.
-                if(PropertyCache.ContainsKey(name)) { PropertyCache[name] = value; }
-                else { PropertyCache.Add(name, value); }
+                if(PropertyCache.ContainsKey(CacheKey(name))) { PropertyCache[CacheKey(name)] = value; }
+                else { PropertyCache.Add(CacheKey(name), value); }
             }
         }
 
@@ -188,8 +193,8 @@ namespace FENDATIX.WoodTimber
         /// </summary>
         private static object GetValue(string name)
         {
-            if (PropertyCache.ContainsKey(name))
-                return PropertyCache[name];
+            if (PropertyCache.ContainsKey(CacheKey(name)))
+                return PropertyCache[CacheKey(name)];
 
             XData.XDataReader reader = null;
             using (Transaction trans = FendaTix.AutoCAD.Tools.GlobalTools.NewTrans())

@@ -201,6 +201,10 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public class Database : IDisposable
     {
         private long next = 1;
+        private static long databases;
+
+        /// <summary>Where the host hands its native database: a number of this database's own.</summary>
+        public IntPtr UnmanagedObject { get; } = new IntPtr(System.Threading.Interlocked.Increment(ref databases));
 
         public Database() : this(true, false) { }
 
