@@ -201,7 +201,7 @@ namespace FENDATIX.WoodTimber
                 {
                     this.code = 8;
                     this.a = v1.Y;
-                    this.c = v2.X;
+                    this.c = -v2.X;
                     this.alfa = v1.Angle;
                 }
                 // code -8, pravac | pravac | override | bigger
