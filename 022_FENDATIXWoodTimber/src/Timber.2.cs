@@ -296,6 +296,10 @@ namespace FENDATIX.WoodTimber
                 {
                     StretchWithoutBrep(moveVectorUCS, pointOnPlane, breakMethod, cutTopPlane, tempZ, outOfEdge);
                 }
+                else
+                {
+                    brep = true;
+                }
 
                 if (brep)
                 {
