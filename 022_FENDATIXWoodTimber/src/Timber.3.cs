@@ -572,6 +572,7 @@ namespace FENDATIX.WoodTimber
                     // Получаем данные о бруске
                     var bref = (BlockReference)tr.GetObject(TimberId, OpenMode.ForWrite);
                     var btr = (BlockTableRecord)tr.GetObject(bref.BlockTableRecord, OpenMode.ForRead);
+                    btr = CloneBTR(btr, tr, bref);
                     bref.BlockTableRecord = btr.ObjectId;
                     Solid3d timber = null;
                     foreach (var eId in btr)
