@@ -180,10 +180,14 @@ namespace FENDATIX.WoodTimber
             {
                 BlockReference br = (BlockReference)tr.GetObject(this.TimberId, OpenMode.ForWrite);
                 BlockTableRecord btr = (BlockTableRecord)tr.GetObject(br.BlockTableRecord, OpenMode.ForWrite);
+                bool ownDefinition = btr.GetBlockReferenceIds(true, true).Count == 1;
                 br.Erase();
-                // The definition is erased together with the reference. This assumes no other
+                // The definition is erased together with the reference only when no other
                 // reference uses it.
-                btr.Erase();
+                if (ownDefinition)
+                {
+                    btr.Erase();
+                }
                 tr.Commit();
                 tr.Dispose();
             }
@@ -202,25 +206,26 @@ namespace FENDATIX.WoodTimber
         /// <summary>
         /// Splits every solid into its separate bodies and makes each one a new timber that copies
         /// this piece's transform, properties and groups. The original piece is then deleted and
-        /// the new ids are returned. Any error is swallowed, so the result may be partial or empty
-        /// while the original is still deleted.
+        /// the new ids are returned. Any error is swallowed; the pieces already made are erased,
+        /// the original is kept and an empty array is returned.
         /// </summary>
         public Autodesk.AutoCAD.DatabaseServices.ObjectId[] Explode()
         {
             List<ObjectId> r = new List<ObjectId>();
             Stack<IDisposable> ss = new Stack<IDisposable>();
+            bool failed = false;
             using (Transaction tr = FendaTix.AutoCAD.Tools.GlobalTools.NewTrans())
             {
+                ObjectId oldLayerId = FendaTix.AutoCAD.Tools.GlobalTools.Db.Clayer;
+                Color oldColor = FendaTix.AutoCAD.Tools.GlobalTools.Db.Cecolor;
                 try
                 {
                     BlockReference br = (BlockReference)tr.GetObject(this.TimberId, OpenMode.ForWrite);
                     BlockTableRecord btr = (BlockTableRecord)tr.GetObject(br.BlockTableRecord, OpenMode.ForWrite);
                     LayerTable layerTable = (LayerTable)tr.GetObject(FendaTix.AutoCAD.Tools.GlobalTools.Db.LayerTableId, OpenMode.ForRead);
-                    ObjectId oldLayerId = FendaTix.AutoCAD.Tools.GlobalTools.Db.Clayer;
-                    Color oldColor = FendaTix.AutoCAD.Tools.GlobalTools.Db.Cecolor;
                     // The current layer and color are set to the piece's own while the new blocks
-                    // are made, so the new pieces pick them up. They are restored afterwards, but
-                    // only on the success path.
+                    // are made, so the new pieces pick them up. They are restored afterwards on
+                    // every path.
                     FendaTix.AutoCAD.Tools.GlobalTools.Db.Clayer = layerTable[br.Layer];
                     FendaTix.AutoCAD.Tools.GlobalTools.Db.Cecolor = br.Color;
                     List<Solid3d> SolidList = new List<Solid3d>();
@@ -268,15 +273,35 @@ namespace FENDATIX.WoodTimber
                     FendaTix.AutoCAD.Tools.GlobalTools.Db.Clayer = oldLayerId;
                     FendaTix.AutoCAD.Tools.GlobalTools.Db.Cecolor = oldColor;
                 }
-                catch (Exception) { }
+                catch (Exception)
+                {
+                    failed = true;
+                    foreach (ObjectId id in r)
+                    {
+                        try
+                        {
+                            if (!id.IsNull && !id.IsErased)
+                            {
+                                tr.GetObject(id, OpenMode.ForWrite).Erase();
+                            }
+                        }
+                        catch (Exception) { }
+                    }
+                }
                 finally
                 {
+                    FendaTix.AutoCAD.Tools.GlobalTools.Db.Clayer = oldLayerId;
+                    FendaTix.AutoCAD.Tools.GlobalTools.Db.Cecolor = oldColor;
                     tr.Commit();
                     tr.Dispose();
                 }
             }
             // The cloned and original solids are disposed only after the commit.
             FendaTix.AutoCAD.Tools.GlobalTools.DisposeDBObjects(ss);
+            if (failed)
+            {
+                return new ObjectId[0];
+            }
             this.Delete();
             return r.ToArray();
         }
