@@ -72,12 +72,8 @@ public partial class Timber
                                 if (!boundBlock.Direction3.Z.IsSameValue(0))//Not side is fail
                                 {
                                     var s = (ExternalBoundedSurface)face.Surface;
-                                    // This is captured before the contour loop, so every contour
-                                    // of the first accepted face is handled as "first". Each one
-                                    // replaces the previous profile rather than being subtracted
-                                    // from it.
-                                    bool isFirst = profile == null;
-
+                                    // Only the first region becomes the outline, and every later
+                                    // contour is subtracted from it.
                                     var contours = s.GetContours();
                                     List<Point3d> wpoints = new List<Point3d>();
                                     foreach (var conturItem in contours)
@@ -146,7 +142,7 @@ public partial class Timber
                                                     var dbr = Region.CreateFromCurves(dbc);
                                                     disposables.Push(dbr);
 
-                                                    if (isFirst)//First
+                                                    if (profile == null)//First
                                                     {
                                                         profile?.Dispose();
 
@@ -275,7 +271,6 @@ public partial class Timber
                                 if (!boundBlock.Direction3.Z.IsSameValue(0))//Not side is fail
                                 {
                                     var s = (ExternalBoundedSurface)face.Surface;
-                                    bool isFirst = profile == null;
                                     var contours = s.GetContours();
                                     foreach (var conturItem in contours)
                                     {
@@ -319,9 +314,9 @@ public partial class Timber
                                                             points.Add(p, Math.PI / 2);
                                                             p = new Point2d(arc.Center.Z, arc.Center.Y + arc.Radius);
                                                             points.Add(p, Math.PI / 2);
-                                                            // The same collection is also added again below if
-                                                            // it is not colinear, so one loop can appear twice
-                                                            // in holedWpoints.
+                                                            // The add below skips this collection when it is
+                                                            // already listed, so each loop appears once in
+                                                            // holedWpoints.
                                                             holedWpoints.Add(points);
                                                         }
                                                     }
@@ -340,7 +335,10 @@ public partial class Timber
 
                                             // Every non-degenerate loop becomes a hole candidate.
                                             // Loops touching the outline are filtered out later.
-                                            holedWpoints.Add(points);
+                                            if (!holedWpoints.Contains(points))
+                                            {
+                                                holedWpoints.Add(points);
+                                            }
 
                                             var pline = new Polyline();
                                             disposables.Push(pline);
@@ -369,7 +367,7 @@ public partial class Timber
                                                 }
                                                 catch { }
 
-                                                if (isFirst)//First
+                                                if (profile == null)//First
                                                 {
                                                     if (profile != null)
                                                     {
