@@ -248,7 +248,8 @@ namespace FENDATIX.WoodTimber
                                             // Points lying on a straight line between their
                                             // neighbours are dropped before the polyline is built.
                                             wp2dcBorders.IgnoreLinePoints();
-                                            retHoleShapes_Top.Add(wp2dcBorders);
+                                            if (!retHoleShapes_Top.Contains(wp2dcBorders))
+                                                retHoleShapes_Top.Add(wp2dcBorders);
                                             Polyline poly = new Polyline();
                                             Ds.Push(poly);
                                             foreach (Point2d p2d in wp2dcBorders)
@@ -280,7 +281,7 @@ namespace FENDATIX.WoodTimber
                                                 }
                                                 if (initRgn1)
                                                 {
-                                                    if (rgn1 != null)
+                                                    if (rgn1 != null && objs != null && objs.Count > 0)
                                                     {
                                                         rgn1.Dispose();
                                                     }
@@ -592,7 +593,7 @@ namespace FENDATIX.WoodTimber
                                                     rgn2 = (Region)objs[0];
 
                                                 }
-                                                else
+                                                else if (objs != null)
                                                 {
                                                     Region rgn = (Region)objs[0];
                                                     Ds.Push(rgn);
