@@ -312,7 +312,7 @@ namespace FENDATIX.WoodTimber
 			Point3d setupPt = this.P1;
 			Vector3d ptvect = setupPt.GetVectorTo(wcspoint);
 			// Rotate about the Z axis
-			npt = (ptvect.RotateBy(-this.Direction.GetAngleTo(Vector3d.XAxis), Vector3d.ZAxis));
+			npt = (ptvect.RotateBy(-Vector3d.XAxis.GetAngleTo(this.Direction, Vector3d.ZAxis), Vector3d.ZAxis));
 			return new Point3d(npt.X, npt.Y, npt.Z);
 		}
 
