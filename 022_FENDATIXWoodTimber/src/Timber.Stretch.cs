@@ -17,6 +17,7 @@ namespace FENDATIX.WoodTimber
         {
             using (Transaction transactionMTP = GlobalTools.NewTrans())
             {
+                bool failedMTP = false;
                 try
                 {
                     BlockTable blockTableMTP = (BlockTable)transactionMTP.GetObject(GlobalTools.Db.BlockTableId, OpenMode.ForWrite);
@@ -126,8 +127,16 @@ namespace FENDATIX.WoodTimber
                 }
                 catch (Exception)
                 {
+                    failedMTP = true;
+                    throw;
                 }
-                finally { transactionMTP.Commit(); }
+                finally
+                {
+                    if (!failedMTP)
+                    {
+                        transactionMTP.Commit();
+                    }
+                }
             }
         }
         #endregion
