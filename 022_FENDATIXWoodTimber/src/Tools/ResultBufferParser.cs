@@ -30,9 +30,15 @@ namespace FENDATIX.WoodTimber.Tools
                             stack.Peek().Add(null);
                             break;
                         }
+                    case (int)LispDataType.T_atom:
+                        {
+                            stack.Peek().Add(true);
+                            break;
+                        }
                     case (int)LispDataType.Double:
                     case (int)LispDataType.Point2d:
                     case (int)LispDataType.Int16:
+                    case (int)LispDataType.Int32:
                     case (int)LispDataType.Text:
                     case (int)LispDataType.Point3d:
                         {
