@@ -177,12 +177,11 @@ namespace FENDATIX.WoodTimber.Tools
             LinearEntity2d line;
             bool Result = false;
 
-            // Starts at 1 and at the last index tests only the closing edge, so the edge between
-            // the last two points is never tested.
-            for (int i = 1; i < this.Count; i++)
+            // Starts at 1 and one past the last index tests the closing edge.
+            for (int i = 1; i <= this.Count; i++)
             {
-                if (i == this.Count - 1)
-                    line = new Line2d(this[i], this[0]);
+                if (i == this.Count)
+                    line = new Line2d(this[i - 1], this[0]);
                 else
                     line = new Line2d(this[i - 1], this[i]);
 
@@ -235,33 +234,28 @@ namespace FENDATIX.WoodTimber.Tools
         }
 
         /// <summary>
-        /// Determines the orientation of the polygon from the signs of the cross products at its vertices.
+        /// Determines the orientation of the polygon from its signed area.
         /// </summary>
         public bool IsClockwise()
         {
-            // Sums the sign of the cross product at each vertex; more left turns means
-            // counterclockwise, and a zero total throws.
-            int i, j, k, count = 0;
+            // Sums the cross products of consecutive vertices (twice the signed area); a positive
+            // total means counterclockwise, and a zero total throws.
+            int i, j;
+            Double area = 0;
             if (Count < 3)
                 throw new System.Exception("WPoint2dCollection.IsClockwise: Less than 3 points.");
             for (i = 0; i < Count; i++)
             {
                 j = (i + 1) % Count;
-                k = (i + 2) % Count;
                 Double z;
                 Point2d p2 = this[j];
-                Point2d p1 = this[k];
                 Point2d p0 = this[i];
-                z = (p2.X - p0.X) * (p1.Y - p2.Y);
-                z -= (p2.Y - p0.Y) * (p1.X - p2.X);
-                if (z < 0)
-                    count--;
-                else if (z > 0)
-                    count++;
+                z = p0.X * p2.Y - p2.X * p0.Y;
+                area += z;
             }
-            if (count > 0)
+            if (area > 0)
                 return false;
-            else if (count < 0)
+            else if (area < 0)
                 return true;
             else
                 throw new System.Exception("WPoint2dCollection.IsClockwise: Colinear points collection.");
@@ -413,10 +407,10 @@ namespace FENDATIX.WoodTimber.Tools
                             break;
                         // After a removal the next point shifts into i and p1 stays, so a whole
                         // run of aligned points collapses.
-                        if ((i + 2) > Count - 1)
+                        if ((i + 1) > Count - 1)
                             p2 = this[0];
                         else
-                            p2 = this[i + 2];
+                            p2 = this[i + 1];
                     }
                     else
                     {
@@ -515,7 +509,7 @@ namespace FENDATIX.WoodTimber.Tools
 
             // The left and bottom runs wrap past the end, so their points from index 0 are added
             // after the rest.
-            for (int i = 0; i <= eX; i++)
+            for (int i = 0; i <= eX && eX < maxIndexX; i++)
                 leftSide.Add((Point2d)this[i]);
 
             for (int i = 0; i <= minIndexY; i++)
