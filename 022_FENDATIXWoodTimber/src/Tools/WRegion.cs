@@ -52,6 +52,7 @@ namespace FENDATIX.WoodTimber.Tools
         public static WPoint2dCollection GetWPoints(Region region)
         {
             WPoint2dCollection p2d = new WPoint2dCollection();
+            List<Point2d[]> pending = new List<Point2d[]>();
             DBObjectCollection entitySet = new DBObjectCollection();
             region.Explode(entitySet);
             foreach (DBObject ent in entitySet)
@@ -68,24 +69,25 @@ namespace FENDATIX.WoodTimber.Tools
                         p2d.Add(p1);
                         p2d.Add(p2);
                     }
-                    else
+                    else if (!Attach(p2d, p1, p2))
                     {
-                        // A segment that joins both ends closes the loop and adds nothing.
-                        if (p1 == p2d[0] && p2 == p2d[p2d.Count - 1]) { }
-                        else
-                        if (p2 == p2d[0] && p1 == p2d[p2d.Count - 1]) { }
-                        else
-                        if (p2d[0] == p1)
-                            p2d.Insert(0, p2);
-                        else
-                        if (p2d[0] == p2)
-                            p2d.Insert(0, p1);
-                        else
-                        if (p2d[p2d.Count - 1] == p1)
-                            p2d.Add(p2);
-                        else
-                        if (p2d[p2d.Count - 1] == p2)
-                            p2d.Add(p1);
+                        // A segment that meets neither end yet is tried again once the chain
+                        // has grown.
+                        pending.Add(new Point2d[] { p1, p2 });
+                    }
+                }
+            }
+            bool attached = true;
+            while (attached && pending.Count > 0)
+            {
+                attached = false;
+                for (int i = 0; i < pending.Count; i++)
+                {
+                    if (Attach(p2d, pending[i][0], pending[i][1]))
+                    {
+                        pending.RemoveAt(i);
+                        attached = true;
+                        break;
                     }
                 }
             }
@@ -97,6 +99,21 @@ namespace FENDATIX.WoodTimber.Tools
                 e.Dispose();
             entitySet.Dispose();
             return p2d;
+        }
+
+        /// <summary>
+        /// Adds the segment's other point at the end of the chain that it shares; a segment that
+        /// joins both ends closes the loop and adds nothing. False when it meets neither end.
+        /// </summary>
+        private static bool Attach(WPoint2dCollection p2d, Point2d p1, Point2d p2)
+        {
+            if ((p1 == p2d[0] && p2 == p2d[p2d.Count - 1]) || (p2 == p2d[0] && p1 == p2d[p2d.Count - 1])) { }
+            else if (p2d[0] == p1) p2d.Insert(0, p2);
+            else if (p2d[0] == p2) p2d.Insert(0, p1);
+            else if (p2d[p2d.Count - 1] == p1) p2d.Add(p2);
+            else if (p2d[p2d.Count - 1] == p2) p2d.Add(p1);
+            else return false;
+            return true;
         }
 
         public static Point2d[] GetPoints(Region region)
