@@ -99,9 +99,13 @@ namespace FENDATIX.FlexiRoof.DvxControls.Entities.Dimensions {
                     gtext.Transform = new Matrix(view.MirrorY ? -1 : 1, 0, 0, -1, 0, 0);
                     gtext.TranslateTransform(view.MirrorY ? -ssize.Width : 0, -ssize.Height);
 
-                    gtext.DrawString(value, font, new SolidBrush(Color.FromArgb(0, 255, 0)), 0, 0);
+                    using (SolidBrush textBrush = new SolidBrush(Color.FromArgb(0, 255, 0))) {
+                        gtext.DrawString(value, font, textBrush, 0, 0);
+                    }
+                    gtext.Dispose();
 
                     g.DrawImage(bmp, TextPoint.Point);
+                    bmp.Dispose();
                 }
             }
 

@@ -97,7 +97,10 @@ namespace FENDATIX.FlexiRoof.DvxControls.Entities.Dimensions  {
                     gtext.Clear(Color.Transparent);
                     gtext.Transform = new Matrix(view.MirrorY ? -1 : 1, 0, 0, -1, 0, 0);
                     gtext.TranslateTransform(view.MirrorY ? -ssize.Width : 0, -ssize.Height);
-                    gtext.DrawString(s, font, new SolidBrush(Color.FromArgb(0, 255, 0)), 0, 0);
+                    using (SolidBrush textBrush = new SolidBrush(Color.FromArgb(0, 255, 0))) {
+                        gtext.DrawString(s, font, textBrush, 0, 0);
+                    }
+                    gtext.Dispose();
 
                     if (fl) {
                         // Row k sits k text heights lower in Y, so a label with height 18 at k = 2
@@ -114,6 +117,7 @@ namespace FENDATIX.FlexiRoof.DvxControls.Entities.Dimensions  {
                         g.DrawLine(p, new Point((int)EndPoint.X, y), new Point((int)(EndPoint.X + ssize.Width), y));
                         g.DrawLine(p, this.EndPoint.Point, new Point((int)EndPoint.X, y));
                     }
+                    bmp.Dispose();
                 }
             }
         }
