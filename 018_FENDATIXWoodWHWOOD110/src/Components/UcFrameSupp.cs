@@ -23,6 +23,7 @@ namespace FENDATIX.Wood.WH_WOOD_110.Components
             PenWidth = 20;
             CfgFrm = new EmpthyCfgFrm();
             this.SizeChanged += new EventHandler(UcFrameSupp_SizeChanged);
+            UcFrameSupp_SizeChanged(this, EventArgs.Empty);
         }
 
         private void UcFrameSupp_SizeChanged(object sender, EventArgs e)

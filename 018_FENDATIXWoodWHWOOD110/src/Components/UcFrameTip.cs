@@ -24,6 +24,7 @@ namespace FENDATIX.Wood.WH_WOOD_110.Components
             PenWidth = 20;
             CfgFrm = new EmpthyCfgFrm();
             this.SizeChanged += new EventHandler(UcFrameTip_SizeChanged);
+            UcFrameTip_SizeChanged(this, EventArgs.Empty);
         }
 
         private void UcFrameTip_SizeChanged(object sender, EventArgs e)

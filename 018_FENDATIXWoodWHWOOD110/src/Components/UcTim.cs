@@ -19,6 +19,7 @@ namespace FENDATIX.Wood.WH_WOOD_110.Components
             // Painting reads F1.rot and its sizes, so F1 needs a value before the first paint.
             F1 = new Plate();
             this.SizeChanged += new System.EventHandler(UcTim_SizeChanged);
+            UcTim_SizeChanged(this, System.EventArgs.Empty);
         }
         private void UcTim_SizeChanged(object sender, System.EventArgs e)
         {
