@@ -258,10 +258,10 @@ namespace FENDATIX.Tests
         [Fact]
         public void IbomStartsTheProgramWithTheFileAndSwitchAndGivesTheErrorOtherwise()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "ibom-" + Guid.NewGuid().ToString("N"));
+            string dir = Path.Combine(Path.GetTempPath(), "ibom " + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             string script = Path.Combine(dir, "viewer.sh"), output = Path.Combine(dir, "args.txt");
-            File.WriteAllText(script, "echo \"$0 $@\" > " + output + "\n");
+            File.WriteAllText(script, "echo \"$0 $@\" > \"" + output + "\"\n");
 
             Assert.Equal("nil", Run("(Ibom \"sh\" \"" + script + "\" \"T\")"));
             for (int i = 0; i < 100 && !File.Exists(output); i++) System.Threading.Thread.Sleep(50);

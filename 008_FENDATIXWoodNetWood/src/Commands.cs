@@ -82,11 +82,11 @@ namespace FENDATIX.Wood.NetWood
 			try
 			{
 				// Arguments are: executable, file, optional switch. An empty switch adds nothing;
-				// "a.xml" with "T" gives the command line "a.xml /T".
+				// "a.xml" with "T" gives the command line "a.xml /T". A file with spaces is quoted.
 				var procId = args.AsArray()[0].Value.ToString();
 				var file = args.AsArray()[1].Value.ToString();
 				var turboIbom = args.AsArray()[2].Value.ToString();
-				var arguments = file + (turboIbom != "" ? " /" + turboIbom : "");
+				var arguments = (file.Contains(" ") ? "\"" + file + "\"" : file) + (turboIbom != "" ? " /" + turboIbom : "");
 				var tProcess = new ProcessStartInfo(procId) { Arguments = arguments };
 				Process.Start(tProcess);
 			}
