@@ -445,7 +445,7 @@ namespace FENDATIX.WoodTimber.Tools
 
             for (int i = 0; i < this.Count; i++)
             {
-                Point2d p = (Point2d)this[i];
+                Point2d p = this[i];
                 if ((startRS == -1) && CompareTools.IsSameValue(p.X, maxX))
                 {
                     startRS = i;
@@ -470,33 +470,33 @@ namespace FENDATIX.WoodTimber.Tools
             }
             // A second pass picks up bound indices that come earlier in the list than the point
             // found first, wrapping around the outline.
-            int aaa, minIndexY = -1;
-            for (aaa = 0; aaa < this.Count; aaa++)
+            int minIndexY = -1;
+            for (int i = 0; i < this.Count; i++)
             {
-                Point2d p = (Point2d)this[aaa];
+                Point2d p = this[i];
                 if ((maxIndexX != -1) && (eX == -1) && CompareTools.IsSameValue(p.X, minX))
-                    eX = aaa;
+                    eX = i;
 
                 if ((sX != -1) && (minIndexY == -1) && CompareTools.IsSameValue(p.Y, minY))
-                    minIndexY = aaa;
+                    minIndexY = i;
             }
 
             // A start point on the top edge makes the bottom run begin at index 0.
-            if (CompareTools.IsSameValue(((Point2d)this[0]).Y, maxY))
+            if (CompareTools.IsSameValue(this[0].Y, maxY))
             {
                 sX = 0;
-                for (int bbb = 0; bbb < this.Count; bbb++)
+                for (int i = 0; i < this.Count; i++)
                 {
 
-                    Point2d p = (Point2d)this[bbb];
+                    Point2d p = this[i];
                     if ((minIndexY == -1) && CompareTools.IsSameValue(p.Y, minY))
-                        minIndexY = bbb;
+                        minIndexY = i;
                 }
             }
 
             for (int i = 0; i < this.Count; i++)
             {
-                Point2d p = (Point2d)this[i];
+                Point2d p = this[i];
                 if (i >= minIndexX && i <= startRS)
                     rightSide.Add(p);
                 if (i >= sY && i <= lS)
@@ -510,10 +510,10 @@ namespace FENDATIX.WoodTimber.Tools
             // The left and bottom runs wrap past the end, so their points from index 0 are added
             // after the rest.
             for (int i = 0; i <= eX && eX < maxIndexX; i++)
-                leftSide.Add((Point2d)this[i]);
+                leftSide.Add(this[i]);
 
             for (int i = 0; i <= minIndexY; i++)
-                bottomSide.Add((Point2d)this[i]);
+                bottomSide.Add(this[i]);
         }
 
         /// <summary>
