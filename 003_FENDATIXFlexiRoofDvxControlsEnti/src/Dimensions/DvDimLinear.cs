@@ -60,20 +60,19 @@ namespace FENDATIX.FlexiRoof.DvxControls.Entities.Dimensions
 			else
 			{
 				g.DrawLine(p, p3, p4);
-				float num = DvPoint.AngleBetween(p3, p4);
-				float num2 = 0f;
+				float angle = DvPoint.AngleBetween(p3, p4);
 				// Short arrow stubs are 15 units along the p3→p4 angle. The sign is +15 only when
 				// p4 is left of p3 and not level with it; otherwise it is -15.
-				num2 = ((!(p4.X - p3.X < 0f) || !(p4.Y - p3.Y < 0f)) && (!(p4.X - p3.X < 0f) || !(p4.Y - p3.Y > 0f))) ? (-15f) : 15f;
-				PointF p5 = DvPoint.Polar(p3, num, num2);
+				float stubLength = ((!(p4.X - p3.X < 0f) || !(p4.Y - p3.Y < 0f)) && (!(p4.X - p3.X < 0f) || !(p4.Y - p3.Y > 0f))) ? (-15f) : 15f;
+				PointF p5 = DvPoint.Polar(p3, angle, stubLength);
 				p.CustomStartCap = adjustableArrowCap;
 				g.DrawLine(p, p3, p5);
 				p.StartCap = startCap;
 				g.DrawLine(p, p3, p5);
-				num = DvPoint.AngleBetween(p4, p3);
+				angle = DvPoint.AngleBetween(p4, p3);
 				// Same rule for the stub at p4, measured from p4 toward p3.
-				num2 = ((!(p3.X - p4.X < 0f) || !(p3.Y - p4.Y < 0f)) && (!(p3.X - p4.X < 0f) || !(p3.Y - p4.Y > 0f))) ? (-15f) : 15f;
-				p5 = DvPoint.Polar(p4, num, num2);
+				stubLength = ((!(p3.X - p4.X < 0f) || !(p3.Y - p4.Y < 0f)) && (!(p3.X - p4.X < 0f) || !(p3.Y - p4.Y > 0f))) ? (-15f) : 15f;
+				p5 = DvPoint.Polar(p4, angle, stubLength);
 				p.CustomStartCap = adjustableArrowCap;
 				g.DrawLine(p, p4, p5);
 				p.StartCap = startCap;
@@ -100,23 +99,23 @@ namespace FENDATIX.FlexiRoof.DvxControls.Entities.Dimensions
 					}
 					graphics.Dispose();
 					g.TranslateTransform(TextPosition.X, TextPosition.Y);
-					float num3 = (EditButton != null) ? EditButton.Rotation : (float)(DvPoint.AngleBetween(StartPoint, EndPoint) * 180f / Math.PI);
-					if (EditButton == null && num3 > 90f)
+					float rotation = (EditButton != null) ? EditButton.Rotation : (float)(DvPoint.AngleBetween(StartPoint, EndPoint) * 180f / Math.PI);
+					if (EditButton == null && rotation > 90f)
 					{
-						num3 -= 180f;
+						rotation -= 180f;
 					}
 					// Angles past 180° are turned back by 180° so the text is not drawn upside
 					// down, e.g. 250° becomes 70°.
-					if (num3 > 180f)
+					if (rotation > 180f)
 					{
-						num3 -= 180f;
+						rotation -= 180f;
 					}
-					g.RotateTransform(num3);
+					g.RotateTransform(rotation);
 					g.DrawImage(bitmap, 0, 0);
 					bitmap.Dispose();
 					// The rotation and translation are undone in reverse order so g is left as it
 					// was for whatever draws next.
-					g.RotateTransform(0f - num3);
+					g.RotateTransform(0f - rotation);
 					g.TranslateTransform(0f - TextPosition.X, 0f - TextPosition.Y);
 				}
 			}
@@ -443,29 +442,29 @@ namespace FENDATIX.FlexiRoof.DvxControls.Entities.Dimensions
 			{
 				if (Math.Abs(StartPoint.DistanceToPoint(EndPoint)) - sizeF.Width > -10f)
 				{
-					float num = DvPoint.AngleBetween(p3, p4);
+					float angle = DvPoint.AngleBetween(p3, p4);
 					float dist = 0f;
 					// Treated as vertical when within 1e-5 radians of ±π/2. Only the downward case
-					// (num < 0) sets a position; the upward case keeps the previous TextPosition.
-					if (Math.Abs(Math.Abs(num) - Math.PI / 2.0) < 1E-05)
+					// (angle < 0) sets a position; the upward case keeps the previous TextPosition.
+					if (Math.Abs(Math.Abs(angle) - Math.PI / 2.0) < 1E-05)
 					{
-						if (num < 0f)
+						if (angle < 0f)
 						{
 							dist = StartPoint.DistanceToPoint(EndPoint) / 2f - sizeF.Width / 2f;
-							TextPosition = DvPoint.Polar(p3, 0f - num, 0f - dist);
+							TextPosition = DvPoint.Polar(p3, 0f - angle, 0f - dist);
 						}
 					}
-					else if (num < 0f)
+					else if (angle < 0f)
 					{
 						// A negative angle uses a negative distance, so the text is still centered
 						// on the segment measured back from p3.
 						dist = (0f - StartPoint.DistanceToPoint(EndPoint)) / 2f - sizeF.Width / 2f;
-						TextPosition = DvPoint.Polar(p3, num, dist);
+						TextPosition = DvPoint.Polar(p3, angle, dist);
 					}
 					else
 					{
 						dist = StartPoint.DistanceToPoint(EndPoint) / 2f - sizeF.Width / 2f;
-						TextPosition = DvPoint.Polar(p3, num, dist);
+						TextPosition = DvPoint.Polar(p3, angle, dist);
 					}
 				}
 				else
