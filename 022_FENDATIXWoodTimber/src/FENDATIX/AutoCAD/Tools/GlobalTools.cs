@@ -156,26 +156,25 @@ namespace FendaTix.AutoCAD.Tools
         /// </summary>
         public static Point3d MoveInsertPoint(Point3d insPoint, double width, double angle)
         {
-            double num = 0.0;
-            num = ((angle < Math.PI / 2.0) ? angle : ((angle < Math.PI) ? (Math.PI - angle) : ((!(angle < 4.71238898038469)) ? (Math.PI * 2.0 - angle) : (angle - Math.PI))));
-            double num2 = Math.Sin(num) * width;
-            double num3 = Math.Cos(num) * width;
+            double foldedAngle = ((angle < Math.PI / 2.0) ? angle : ((angle < Math.PI) ? (Math.PI - angle) : ((!(angle < 4.71238898038469)) ? (Math.PI * 2.0 - angle) : (angle - Math.PI))));
+            double dy = Math.Sin(foldedAngle) * width;
+            double dx = Math.Cos(foldedAngle) * width;
             if (angle < Math.PI / 2.0)
             {
-                return new Point3d(insPoint.X - num3, insPoint.Y - num2, 0.0);
+                return new Point3d(insPoint.X - dx, insPoint.Y - dy, 0.0);
             }
 
             if (angle < Math.PI)
             {
-                return new Point3d(insPoint.X + num3, insPoint.Y - num2, 0.0);
+                return new Point3d(insPoint.X + dx, insPoint.Y - dy, 0.0);
             }
 
             if (angle < 4.71238898038469)
             {
-                return new Point3d(insPoint.X + num3, insPoint.Y + num2, 0.0);
+                return new Point3d(insPoint.X + dx, insPoint.Y + dy, 0.0);
             }
 
-            return new Point3d(insPoint.X - num3, insPoint.Y + num2, 0.0);
+            return new Point3d(insPoint.X - dx, insPoint.Y + dy, 0.0);
         }
 
         public static ObjectId GetObjectID(Handle h)
@@ -214,22 +213,22 @@ namespace FendaTix.AutoCAD.Tools
         }
 
         /// <summary>
-        /// 5003 is the result-buffer code for an integer value here; the enum order WCS=0, UCS=1,
+        /// Each system is passed as a Lisp short (code 5003); the enum order WCS=0, UCS=1,
         /// DCS=2, PSDCS=3 is the coordinate-system code passed in, so the enum order must not
         /// change. The return value is ignored, so on failure the result is the origin.
         /// </summary>
         public static Point3d Trans3DPoint(Point3d pt, UCSTypes from, UCSTypes to)
         {
-            double[] array = new double[3];
-            using (ResultBuffer from2 = new ResultBuffer(new TypedValue(5003, (int)from)))
+            double[] result = new double[3];
+            using (ResultBuffer fromBuffer = new ResultBuffer(new TypedValue((int)Autodesk.AutoCAD.Runtime.LispDataType.Int16, (int)from)))
             {
-                using (ResultBuffer to2 = new ResultBuffer(new TypedValue(5003, (int)to)))
+                using (ResultBuffer toBuffer = new ResultBuffer(new TypedValue((int)Autodesk.AutoCAD.Runtime.LispDataType.Int16, (int)to)))
                 {
-                    acedTrans(pt.ToArray(), from2.UnmanagedObject, to2.UnmanagedObject, 0, array);
+                    acedTrans(pt.ToArray(), fromBuffer.UnmanagedObject, toBuffer.UnmanagedObject, 0, result);
                 }
             }
 
-            return new Point3d(array[0], array[1], array[2]);
+            return new Point3d(result[0], result[1], result[2]);
         }
 
         /// <summary>
@@ -238,16 +237,16 @@ namespace FendaTix.AutoCAD.Tools
         public static Point2d Trans2DPoint(Point2d pt, UCSTypes from, UCSTypes to)
         {
             double[] point = new double[3] { pt.X, pt.Y, 0.0 };
-            double[] array = new double[3];
-            using (ResultBuffer from2 = new ResultBuffer(new TypedValue(5003, (int)from)))
+            double[] result = new double[3];
+            using (ResultBuffer fromBuffer = new ResultBuffer(new TypedValue((int)Autodesk.AutoCAD.Runtime.LispDataType.Int16, (int)from)))
             {
-                using (ResultBuffer to2 = new ResultBuffer(new TypedValue(5003, (int)to)))
+                using (ResultBuffer toBuffer = new ResultBuffer(new TypedValue((int)Autodesk.AutoCAD.Runtime.LispDataType.Int16, (int)to)))
                 {
-                    acedTrans(point, from2.UnmanagedObject, to2.UnmanagedObject, 0, array);
+                    acedTrans(point, fromBuffer.UnmanagedObject, toBuffer.UnmanagedObject, 0, result);
                 }
             }
 
-            return new Point2d(array[0], array[1]);
+            return new Point2d(result[0], result[1]);
         }
 
         /// <summary>
