@@ -451,7 +451,7 @@ namespace FENDATIX.WoodTimber
         /// </summary>
         private static bool ContaisNULLSolids(ObjectId timberID)
         {
-            bool flag = false;
+            bool hasNullSolid = false;
             using (Transaction tr = GlobalTools.NewTrans())
             {
                 try
@@ -471,13 +471,13 @@ namespace FENDATIX.WoodTimber
                         {
                             Solid3d sol = (Solid3d)ent;
                             if (sol.IsNull)
-                                flag = true;
+                                hasNullSolid = true;
                         }
                     }
                 }
                 catch { }
             }
-            return flag;
+            return hasNullSolid;
         }
     }
 }

@@ -199,7 +199,7 @@ namespace FENDATIX.Wood.Global.CommonData
 
 		public static string[] GetDtaRows(string file)
 		{
-			string[] array;
+			string[] rows;
 			try
 			{
 				List<string> strs = new List<string>();
@@ -227,16 +227,15 @@ namespace FENDATIX.Wood.Global.CommonData
 						}
 					}
 				}
-				array = strs.ToArray();
+				rows = strs.ToArray();
 			}
-			catch (Exception exception1)
+			catch (Exception exception)
 			{
-				Exception exception = exception1;
 				MessageBox.Show(exception.StackTrace, exception.Message, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				// Any failure shows the stack trace and returns null.
-				array = null;
+				rows = null;
 			}
-			return array;
+			return rows;
 		}
 
 		public static void FillJedDta(string file, ComboBox cbo)
