@@ -39,7 +39,7 @@ namespace FENDATIX.Tests
             string root = Root();
             Mono(Path.Combine(root, "stubs", "setup", "bin", "Debug", "net48", "setup.exe"), "\"" + root + "\"", "");
 
-            string output = Mono(Path.Combine(root, "016_FENDATIXWoodLoader", "bin", "Debug", "net48", "Loader.exe"), "/b none",
+            string output = Mono(Path.Combine(root, "FENDATIX.Wood.Loader", "bin", "Debug", "net48", "Loader.exe"), "/b none",
                 "(setq b1 (T_Make nil '((0 0 0) 0) '((1500 0 0) 0) '(0.5 0.5)))\n(T_Get b1 \"LENGTH\")\n");
 
             Assert.Contains("Command: (T_Get b1 \"LENGTH\")\n1500.0", output);
