@@ -163,6 +163,12 @@ namespace FENDATIX.Tests
                 Assert.False(listNumber.Visibility.Visible);
                 Bitmap after = Draw(view);
                 Assert.True(QBomTests.Differ(before, after));
+
+                view.Size = new Size(1280, 920);
+                Bitmap fitted = Draw(view);
+                view.Width = 1281;
+                view.Width = 1280;
+                Assert.False(QBomTests.Differ(fitted, Draw(view)));
             }
         }
 
