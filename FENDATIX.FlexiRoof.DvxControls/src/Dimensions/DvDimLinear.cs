@@ -99,11 +99,7 @@ namespace FENDATIX.FlexiRoof.DvxControls.Entities.Dimensions
 					}
 					graphics.Dispose();
 					g.TranslateTransform(TextPosition.X, TextPosition.Y);
-					float rotation = (EditButton != null) ? EditButton.Rotation : (float)(DvPoint.AngleBetween(StartPoint, EndPoint) * 180f / Math.PI);
-					if (EditButton == null && rotation > 90f)
-					{
-						rotation -= 180f;
-					}
+					float rotation = (EditButton != null) ? EditButton.Rotation : TextRotation();
 					// Angles past 180° are turned back by 180° so the text is not drawn upside
 					// down, e.g. 250° becomes 70°.
 					if (rotation > 180f)
@@ -119,6 +115,20 @@ namespace FENDATIX.FlexiRoof.DvxControls.Entities.Dimensions
 					g.TranslateTransform(0f - TextPosition.X, 0f - TextPosition.Y);
 				}
 			}
+		}
+
+		/// <summary>
+		/// The slanted text's angle in degrees, from StartPoint to EndPoint, folded to keep the text
+		/// readable, e.g. 120° becomes -60°. Draw later folds values above 180° the same way.
+		/// </summary>
+		private float TextRotation()
+		{
+			float rotation = (float)(DvPoint.AngleBetween(StartPoint, EndPoint) * 180f / Math.PI);
+			if (rotation > 90f)
+			{
+				rotation -= 180f;
+			}
+			return rotation;
 		}
 
 		private void DrawVertical(Graphics g)
@@ -477,14 +487,7 @@ namespace FENDATIX.FlexiRoof.DvxControls.Entities.Dimensions
 					EditButton.Polyline.AddPoint(new DvPoint(sizeF.Width, 0f));
 					EditButton.Polyline.AddPoint(new DvPoint(sizeF.Width, sizeF.Height));
 					EditButton.Polyline.AddPoint(new DvPoint(0f, sizeF.Height));
-					// Radians are converted to degrees and folded to keep the text readable, e.g.
-					// 120° becomes -60°. Draw later folds values above 180° the same way.
-					float rotation = (float)(DvPoint.AngleBetween(StartPoint, EndPoint) * 180f / Math.PI);
-					if (rotation > 90f)
-					{
-						rotation -= 180f;
-					}
-					EditButton.Rotation = rotation;
+					EditButton.Rotation = TextRotation();
 				}
 				break;
 			}
