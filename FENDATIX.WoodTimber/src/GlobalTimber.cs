@@ -138,8 +138,7 @@ namespace FENDATIX.WoodTimber
                 CreateXData(obj, lay, b, h, art, code);
                 // Caches the value that was set, so the next get returns it without reading the
                 // drawing.
-                if(PropertyCache.ContainsKey(CacheKey(name))) { PropertyCache[CacheKey(name)] = value; }
-                else { PropertyCache.Add(CacheKey(name), value); }
+                PropertyCache[CacheKey(name)] = value;
             }
         }
 
@@ -193,8 +192,8 @@ namespace FENDATIX.WoodTimber
         /// </summary>
         private static object GetValue(string name)
         {
-            if (PropertyCache.ContainsKey(CacheKey(name)))
-                return PropertyCache[CacheKey(name)];
+            if (PropertyCache.TryGetValue(CacheKey(name), out object cached))
+                return cached;
 
             XData.XDataReader reader = null;
             using (Transaction trans = FendaTix.AutoCAD.Tools.GlobalTools.NewTrans())
