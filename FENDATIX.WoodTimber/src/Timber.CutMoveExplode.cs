@@ -269,9 +269,6 @@ namespace FENDATIX.WoodTimber
                         newsolid.Dispose();
                         solid.Dispose();
                     }
-
-                    FendaTix.AutoCAD.Tools.GlobalTools.Db.Clayer = oldLayerId;
-                    FendaTix.AutoCAD.Tools.GlobalTools.Db.Cecolor = oldColor;
                 }
                 catch (Exception)
                 {
