@@ -247,11 +247,7 @@ namespace FENDATIX.WoodTimber.Tools
             for (i = 0; i < Count; i++)
             {
                 j = (i + 1) % Count;
-                Double z;
-                Point2d p2 = this[j];
-                Point2d p0 = this[i];
-                z = p0.X * p2.Y - p2.X * p0.Y;
-                area += z;
+                area += this[i].X * this[j].Y - this[j].X * this[i].Y;
             }
             if (area > 0)
                 return false;
