@@ -170,6 +170,19 @@ namespace FENDATIX.Tests
                 view.Width = 1280;
                 Assert.False(QBomTests.Differ(fitted, Draw(view)));
             }
+
+            // A shape without its outline cannot draw; the entities after it are drawn where they
+            // would be without it.
+            Func<string, Bitmap> drawn = bad =>
+            {
+                var xml = new XmlDocument();
+                xml.LoadXml("<detail><base x=\"10\" y=\"10\" /><width value=\"300\" /><height value=\"200\" /><static-objects><package-names><item value=\"p\" /></package-names></static-objects><packages><package name=\"p\" layer=\"1\">"
+                    + bad + "<entity type=\"line\"><start-point x=\"0\" y=\"0\" /><end-point x=\"200\" y=\"100\" /></entity><entity type=\"text\"><text value=\"A\" /><base-point x=\"50\" y=\"20\" /></entity></package></packages></detail>");
+                var view = new DvView { Width = 300, Height = 200 };
+                view.LoadXml(xml, new Dictionary<string, string>());
+                return Draw(view);
+            };
+            Assert.False(QBomTests.Differ(drawn(""), drawn("<entity type=\"shape\"><base-point x=\"100\" y=\"50\" /></entity>")));
         }
 
         [Fact]

@@ -94,6 +94,12 @@ namespace FENDATIX.Tests
             Assert.Contains("(\"SHP_LST\" (0.0 100.0 0.0) (0.0 -100.0 0.0) (2000.0 -100.0 0.0) (2000.0 100.0 0.0))", Run("(T_Get gt \"ALL_SHP\")"));
             Assert.StartsWith("((\"TOP\" (\"LEFT\" (\"CODE\" . 1)", Run("(T_Get gt \"END_CODE\")"));
             Assert.Equal("nil", Run("(T_Get gt \"NO_SUCH_KEY\")"));
+            Assert.Equal("((\"H\" . 200.0) (\"B\" . 80.0))", Run("(T_Get gt nil \"B\" \"H\")"));
+
+            Solid3d box = BomTests.Box(0, 0, 1500, 80, 200);
+            box.TransformBy(Matrix3d.Displacement(new Vector3d(0, 0, 1000)));
+            BomTests.Keep("gs", BomTests.WithSet(box, "TEKWOODS 3D BIM - Timber", "Code", "S1"));
+            Assert.Equal("200.0", Run("(T_Get gs \"B\")"));
         }
 
         [Fact]
@@ -144,6 +150,16 @@ namespace FENDATIX.Tests
             Assert.Equal("T", Run("(T_Set st \"ART_NR\" \"C30\")"));
             Assert.Equal("C30", new Timber(id).Art_nr);
             Assert.Equal("\"C30\"", Run("(T_Get st \"ART_NR\")"));
+
+            Run("(setq sr (T_Make nil '((0 500 0) 0) '((3000 500 0) 0) '(0.5 0.5) 0.5))");
+            Func<double> baseRotation = () =>
+            {
+                using (Transaction tr = FendaTix.AutoCAD.Tools.GlobalTools.NewTrans())
+                    return new XDataReader(((Entity)tr.GetObject((ObjectId)Host.Eval(new Reader.Symbol("sr"))[0].Value, OpenMode.ForRead)).XData, Timber.timberAppName).Data.GetRealValue("BASEROTANGLE");
+            };
+            double made = baseRotation();
+            Run("(T_Set sr \"CODE\" \"K2\")");
+            Assert.Equal(made, baseRotation());
         }
 
         [Fact]
@@ -170,6 +186,7 @@ namespace FENDATIX.Tests
         public void CreatePlaneAndOffsetPlaneGivePointAndNormal()
         {
             Assert.Equal("((0.0 0.0 0.0) (0.0 -1.0 0.0))", Run("(T_CreatePlane '(0 0 0) '(1000 0 0) 0.0)"));
+            Assert.Equal("((0.0 0.0 1000.0) (0.0 -1.0 0.0))", Run("(T_CreatePlane '(0 0 1000) '(1000 0 1000) 0.0)"));
             Assert.Equal("((0.0 0.0 -50.0) (0.0 0.0 -1.0))", Run("(T_OffsetPlane '((0 0 0) (0 0 1)) '(0 0 -5) 50.0)"));
             Assert.Equal("((0.0 0.0 50.0) (0.0 0.0 1.0))", Run("(T_OffsetPlane '((0 0 0) (0 0 1)) '(0 0 5) 50.0)"));
         }

@@ -89,14 +89,19 @@ namespace FENDATIX.FlexiRoof.DvxControls.Entities
                         if (ent.ParentEntity != null && !ent.ParentEntity.Visibility.Visible) continue;
                         if (!ent.Visibility.Visible) continue;
 
-                        // The transform is undone in reverse order afterwards, so each entity
-                        // starts from the same coordinate frame. If Draw throws, the undo steps
-                        // are skipped and the Graphics keeps the offset.
+                        // The transform is undone in reverse order afterwards, even if Draw
+                        // throws, so each entity starts from the same coordinate frame.
                         g.TranslateTransform(ent.BasePoint.X, ent.BasePoint.Y);
                         g.RotateTransform(ent.Rotation);
-                        ent.Draw(g, ShowDims, ShowClickAreas);
-                        g.RotateTransform(-ent.Rotation);
-                        g.TranslateTransform(-ent.BasePoint.X, -ent.BasePoint.Y);
+                        try
+                        {
+                            ent.Draw(g, ShowDims, ShowClickAreas);
+                        }
+                        finally
+                        {
+                            g.RotateTransform(-ent.Rotation);
+                            g.TranslateTransform(-ent.BasePoint.X, -ent.BasePoint.Y);
+                        }
                     }
                     catch { }
                 }
@@ -126,9 +131,15 @@ namespace FENDATIX.FlexiRoof.DvxControls.Entities
 
                         g.TranslateTransform(ent.BasePoint.X, ent.BasePoint.Y);
                         g.RotateTransform(ent.Rotation);
-                        ent.Draw(g, ShowDims, ShowClickAreas);
-                        g.RotateTransform(-ent.Rotation);
-                        g.TranslateTransform(-ent.BasePoint.X, -ent.BasePoint.Y);
+                        try
+                        {
+                            ent.Draw(g, ShowDims, ShowClickAreas);
+                        }
+                        finally
+                        {
+                            g.RotateTransform(-ent.Rotation);
+                            g.TranslateTransform(-ent.BasePoint.X, -ent.BasePoint.Y);
+                        }
                     }
                     catch { }
                 }

@@ -565,9 +565,8 @@ namespace FENDATIX.WoodTimber
                     xData.Data.AddPairValue("OBJ_TYP", ObjTyp);
                     xData.Data.AddPairValue("CODE", Code);
                     xData.Data.AddPairValue("ART_NR", Art_nr);
-                    // BASEROTANGLE is overwritten with the reference's current rotation. After a
-                    // save it also includes any later rotation.
-                    xData.Data.AddPairValue("BASEROTANGLE", timber.Rotation);
+                    // BASEROTANGLE keeps the base rotation that Make stored before rotating.
+                    xData.Data.AddPairValue("BASEROTANGLE", BaseRotang);
 
                     timber.XData = xData.Result();
                 }

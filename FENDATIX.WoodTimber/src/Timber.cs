@@ -136,7 +136,7 @@ namespace FENDATIX.WoodTimber
                 {
                     // Entities other than block references and 3D solids are loaded with no data
                     // and no error.
-                    Entity ent = tr.GetObject(TimberId, OpenMode.ForWrite) as Entity;
+                    Entity ent = tr.GetObject(TimberId, OpenMode.ForRead) as Entity;
                     if (ent.GetType().Name == "BlockReference")
                     {
                         LoadTimberDataTimber(tr, objects);
@@ -162,7 +162,7 @@ namespace FENDATIX.WoodTimber
         }
         private void LoadTimberDataTimber(Transaction tr, Stack<IDisposable> objects)
         {
-            BlockReference brf = tr.GetObject(TimberId, OpenMode.ForWrite) as BlockReference;
+            BlockReference brf = tr.GetObject(TimberId, OpenMode.ForRead) as BlockReference;
 
             GroupIds.Clear();
             // Groups hold themselves as persistent reactors on their members, so reactor ids that
@@ -231,8 +231,8 @@ namespace FENDATIX.WoodTimber
             // Pushes a null reference; the real solid is pushed again after the search below, and
             // only that one is disposed with the transaction objects.
             objects.Push(solid);
-            // Null solids are erased before any solid is chosen, which is why the entity and its
-            // block record are opened for write and why loading can change the drawing.
+            // Null solids are erased before any solid is chosen, which is why the block record is
+            // opened for write and why loading can change the drawing.
             foreach (ObjectId id in btr)
             {
                 Entity ent = tr.GetObject(id, OpenMode.ForRead) as Entity;
@@ -349,7 +349,7 @@ namespace FENDATIX.WoodTimber
         }
         private void LoadSolidTimberData(Transaction tr, Stack<IDisposable> objects)
         {
-            Solid3d brf = tr.GetObject(TimberId, OpenMode.ForWrite) as Solid3d;
+            Solid3d brf = tr.GetObject(TimberId, OpenMode.ForRead) as Solid3d;
 
             // Every property set on the solid must belong to the timber definition; any other
             // attached set makes loading fail.
@@ -405,10 +405,10 @@ namespace FENDATIX.WoodTimber
             }
             Hnd = brf.Handle.ToString();
             objects.Push(brf);
-            // For plain solids Length is the world X extent and B the Z maximum, so orientation is
+            // For plain solids Length is the world X extent and B the Z extent, so orientation is
             // assumed axis aligned.
             Length = brf.Bounds.Value.MaxPoint.X - brf.Bounds.Value.MinPoint.X;
-            B = brf.Bounds.Value.MaxPoint.Z;
+            B = brf.Bounds.Value.MaxPoint.Z - brf.Bounds.Value.MinPoint.Z;
             H = brf.Bounds.Value.MaxPoint.Y - brf.Bounds.Value.MinPoint.Y;
             // Rotangle and Direction are never set for plain solids, so they keep their defaults
             // and Angle comes from a zero vector.

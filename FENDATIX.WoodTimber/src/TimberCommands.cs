@@ -852,10 +852,7 @@ namespace FENDATIX.WoodTimber
                         // vertical plane through the two points.
                         Vector2d ux = new Line2d(new Point2d(start.X, start.Y), new Point2d(end.X, end.Y)).Direction.GetPerpendicularVector();
 
-                        // The Z component is set from the start point's elevation, not from the
-                        // plan geometry, so the normal only stays horizontal when the start point
-                        // lies at Z 0.
-                        Vector3d normal = new Vector3d(-ux.X, -ux.Y, -start.Z);
+                        Vector3d normal = new Vector3d(-ux.X, -ux.Y, 0);
 
                         Plane pln = new Plane(start, normal);
                         double angle = click[2].GetDouble();
@@ -1408,8 +1405,8 @@ namespace FENDATIX.WoodTimber
                                     buffer.Add(new TypedValue((int)LispDataType.Text, ""));
                                     buffer.Add(new TypedValue((int)LispDataType.Text, ""));
                                     // Length is stored as a 16-bit integer in the BOM list.
-                                    buffer.Add(new TypedValue((int)LispDataType.Int16, timb.Length));
-                                    buffer.Add(new TypedValue((int)LispDataType.Double, 1));
+                                    buffer.Add(new TypedValue((int)LispDataType.Int16, Convert.ToInt16(timb.Length)));
+                                    buffer.Add(new TypedValue((int)LispDataType.Double, 1.0));
                                     return buffer;
                                 }
                             case "ALL":
@@ -1554,10 +1551,9 @@ namespace FENDATIX.WoodTimber
                     List<string> par = new List<string>();
 
                     int i;
-                    // The loop runs until it meets a value that is not a string. With keys up to
-                    // the very last argument it reads past the end and throws, so the call returns
-                    // null.
-                    for (i = 2; click[i].Value is string; i++)
+                    // The loop runs until it meets a value that is not a string or the end of the
+                    // arguments.
+                    for (i = 2; i < click.Length && click[i].Value is string; i++)
                     {
                         par.Add(((string)click[i].Value).ToUpper());
                     }

@@ -191,6 +191,9 @@ namespace SimpleBom
                     }
                 }
                 var tcsimage = bcd.GetTimberCSImage(timber);
+                d.TimberIndex.AddTimberIndexRow(id, null, null, ImageConverter.imageToByteArray(tcsimage),
+                    key.SL_EndCode + "/" + key.SR_EndCode + "/" + key.TL_EndCode + "/" + key.TR_EndCode,
+                    (short)(timber.CSShapeDims.Count > 0 ? 0 : -1));
                 id++;
             }
             d.Timber.AcceptChanges();

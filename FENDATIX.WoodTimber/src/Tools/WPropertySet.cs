@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Autodesk.Aec.DatabaseServices;
 using Autodesk.Aec.PropertyData.DatabaseServices;
 using Autodesk.AutoCAD.DatabaseServices;
@@ -257,10 +258,8 @@ namespace FENDATIX.WoodTimber.Tools
                     UpdatePropertyValue(ps, "Length", Math.Round(t.Length, 0));
                     UpdatePropertyValue(ps, "Volume", t.Volume);
                     UpdatePropertyValue(ps, "Area", t.AreaBrutto);
-                    // Needs Art_nr with at least three space-separated parts; otherwise an
-                    // exception is thrown here, outside the per-property catch, and stops the
-                    // whole update.
-                    UpdatePropertyValue(ps, "TypePlate", t.Art_nr.Split(' ')[2]);
+                    // The plate type is Art_nr's third space-separated part, empty without one.
+                    UpdatePropertyValue(ps, "TypePlate", t.Art_nr.Split(' ').ElementAtOrDefault(2) ?? "");
                     if (t.ArtNrERP == null)
                     {
                         t.ArtNrERP = t.Art_nr + "_" + t.Code;

@@ -276,8 +276,10 @@ namespace FENDATIX.Wood.Global
             else
             {
               elements.Add(EElementType.Pair);
-              // Only the ListBegin and the name are kept for a pair.
+              // Only the ListBegin and the name are kept for a pair; its value and DottedPair are
+              // stepped over.
               result.Add(values.GetRange(i, 2).ToArray());
+              i += 3;
             }
           }
           else
