@@ -152,10 +152,11 @@ namespace FENDATIX.Tests
             Assert.Equal("\"C30\"", Run("(T_Get st \"ART_NR\")"));
 
             Run("(setq sr (T_Make nil '((0 500 0) 0) '((3000 500 0) 0) '(0.5 0.5) 0.5))");
+            var turned = (ObjectId)Host.Eval(new Reader.Symbol("sr"))[0].Value;
             Func<double> baseRotation = () =>
             {
                 using (Transaction tr = FendaTix.AutoCAD.Tools.GlobalTools.NewTrans())
-                    return new XDataReader(((Entity)tr.GetObject((ObjectId)Host.Eval(new Reader.Symbol("sr"))[0].Value, OpenMode.ForRead)).XData, Timber.timberAppName).Data.GetRealValue("BASEROTANGLE");
+                    return new XDataReader(((Entity)tr.GetObject(turned, OpenMode.ForRead)).XData, Timber.timberAppName).Data.GetRealValue("BASEROTANGLE");
             };
             double made = baseRotation();
             Run("(T_Set sr \"CODE\" \"K2\")");
